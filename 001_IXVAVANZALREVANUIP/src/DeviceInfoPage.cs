@@ -1,0 +1,38 @@
+using System.Windows.Controls;
+using Microsoft.Win32;
+
+using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
+using IXVAVAN.ZALREVAN.UIP.DPI.UI;
+using IXVAVAN.ZALREVAN.UIP.DPI.Core;
+using IXVAVAN.ZALREVAN.UIP.DPI.Data;
+
+namespace IXVAVAN.ZALREVAN.UIP
+{
+    /// <summary>
+    /// Wizard page for device information; it only adjusts the wizard buttons on entering and
+    /// leaving.
+    /// </summary>
+    class DeviceInfoPage : MethodPage
+    {
+        public override void Enter()
+        {
+            // Set before base.Enter so the page opens with Finish showing.
+            Wizard.SetButtonState(MethodPageButtonState.Finish);
+            base.Enter();
+        }
+
+        public override void OnNext(LoadNextCallback callback)
+        {
+            // Restore Back/Next before handing control to the next page.
+            Wizard.SetButtonState(MethodPageButtonState.BackNext);
+            DataItemCollection collection = (Controller as WidgetController).BindableItemCollection;
+            // The callback must be called or the wizard does not advance.
+            callback();
+        }
+
+        public override void OnCancel(LoadCancelCallback cancelCallback)
+        {
+            base.OnCancel(cancelCallback);
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using System;
+using Fdi.DeviceAccess;
+using System.Diagnostics;
+using SOLRELIO.Client;
+using SOLRELIO.Configuration;
+using SOLRELIO.Common;
+
+namespace SOLRELIO.FDI
+{
+    /// <summary>
+    /// Runs device writes and raw transfers, each inside a device lock taken on the root node
+    /// specifier.
+    /// </summary>
+    public class FDIWriteHelper
+    {
+        readonly IDeviceAccess _DeviceAccess;
+
+        public FDIWriteHelper(IDeviceAccess deviceAccess)
+        {
+            Debug.Assert(deviceAccess != null);
+            _DeviceAccess = deviceAccess;
+        }
+
+        /// <summary>
+        /// The callback runs on the completion thread of the async operation, or on the caller's
+        /// thread if an error occurs early.
+        /// </summary>
+        public void StartWrite(Fdi.FdiList<WriteSpecifier> writeSpecifiers, Action<WriteResponse> writeResponseCallback)
+        {
+            NodeSpecifier lockNodeSpecifier = new NodeSpecifier(string.Empty, true);
+            WriteResponse writeResponse = new WriteResponse();
+            try
+            {
+                // An exception thrown by EndInitLock inside this callback is not caught here. In
+                // that case the write never starts and the callback is not invoked.
+                _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
+                {
+                    _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                    _DeviceAccess.DeviceModel.BeginWrite(writeSpecifiers, false, arWrite =>
+                    {
+                        try
+                        {
+                            writeResponse.WriteResults = _DeviceAccess.DeviceModel.EndWrite(arWrite);
+                            // The lock is released only after the write results have been read.
+                            // The callback waits for the exit lock to finish.
+                            _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, arExitLock =>
+                                {
+                                    _DeviceAccess.AccessControl.EndExitLock(arExitLock);
+                                    writeResponseCallback(writeResponse);
+                                }, "BeginExitLock");
+                        }
+                        catch (Exception e)
+                        {
+                            writeResponse.Exception = e;
+                            writeResponseCallback(writeResponse);
+                            Log.Debug("StartWrite :: Exception occurred while writing. ",writeResponse.Exception);
+                        }
+                    }, "BeginWrite");
+                }, "BeginInitLock");
+            }
+            catch (Exception e)
+            {
+                writeResponse.Exception = e;
+                writeResponseCallback(writeResponse);
+            }
+        }
+        public void StartTransfer(HartFrame hartFrame,Action<TransferResponse> transferResponseCallback)
+        {
+            TransferResponse transferResponse = new TransferResponse();
+            NodeSpecifier lockNodeSpecifier = new NodeSpecifier(string.Empty, true);
+            // Builds the transfer request as an XML element with the command and the data bytes as
+            // hex digits without dashes. For example, data {0x01, 0xAB} gives REQUEST="01AB".
+            // hartFrame.Data must not be null.
+            string sendData = String.Format("<TransferSendData xmlns=\"http://HCF/2012/FDI/PROFILE/HART\" COMMAND=\"{0}\" REQUEST=\"{1}\"></TransferSendData>", hartFrame.Command, BitConverter.ToString(hartFrame.Data).Replace("-", string.Empty));
+            try
+            {
+                // Order of steps: take the lock, enter direct access, transfer, leave direct
+                // access. Every failure is stored on the response and the callback is invoked.
+                _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
+                {
+                    try
+                    {
+                        _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                        _DeviceAccess.DirectAccess.BeginInitDirectAccess("", (directInitLock) =>
+                        {
+                            try
+                            {
+                              
+                                _DeviceAccess.DirectAccess.EndInitDirectAccess(directInitLock);
+                                try
+                                {
+                                    _DeviceAccess.DirectAccess.BeginTransfer(sendData, arWrite =>
+                                    {
+                                        try
+                                        {
+                                            transferResponse.TransferData = _DeviceAccess.DirectAccess.EndTransfer(arWrite);
+                                            try
+                                            {
+                                                // The device lock taken above is never released on
+                                                // this path; only direct access is exited.
+                                                _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, arExitLock =>
+                                                {
+                                                     try
+                                                    {
+                                                        _DeviceAccess.DirectAccess.EndExitDirectAccess(arExitLock);
+                                                    }
+                                                    catch (Exception e)
+                                                    {
+                                                        // A failure on exit is recorded, but TransferData
+                                                        // keeps whatever the transfer returned, and the
+                                                        // callback still runs once.
+                                                        transferResponse.Exception = e;
+                                                        
+                                                    }
+                                                    transferResponseCallback(transferResponse);
+                                                }, "BeginExitDirectAccess");
+                                            }
+                                            catch (Exception e)
+                                            {
+                                                transferResponse.Exception = e;
+                                                transferResponseCallback(transferResponse);
+                                            }
+                                        }
+                                        catch (Exception e)
+                                        {
+                                            transferResponse.Exception = e;
+                                            transferResponseCallback(transferResponse);
+                                        }
+                                    }, "BeginTransfer");
+                                }
+                                catch (Exception e)
+                                {
+                                    transferResponse.Exception = e;
+                                    transferResponseCallback(transferResponse);
+                                }
+                            }
+                            catch (Exception e)
+                            {
+                                transferResponse.Exception = e;
+                                transferResponseCallback(transferResponse);
+                            }
+                        },"BeginInitDirectAccess");
+                    }
+                    catch (Exception e)
+                    {
+                        transferResponse.Exception = e;
+                        transferResponseCallback(transferResponse);
+                    }
+                }, "BeginInitLock");
+            }
+            catch (Exception e)
+            {
+                transferResponse.Exception = e;
+                transferResponseCallback(transferResponse);
+            }
+        }
+    }
+}
