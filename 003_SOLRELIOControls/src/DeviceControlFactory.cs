@@ -42,7 +42,7 @@ namespace SOLRELIO.Controls
                     return null;
                 }
 
-                object resource = Application.Current.FindResource(element.TypeOf);
+                object resource = System.Windows.Application.Current.FindResource(element.TypeOf);
 
                 return resource as DataTemplate;
             }

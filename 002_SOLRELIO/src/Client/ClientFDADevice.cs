@@ -25,7 +25,7 @@ namespace SOLRELIO.Client
     /// change-notification worker, the feature-driven control rules, and the formatters and
     /// validators loaded from configuration.
     /// </summary>
-    public class ClientFDADevice : Device
+    public class ClientFDADevice : Device, IDevice
     {
         #region Class Variables
         //--------------------------------------------------------
@@ -933,7 +933,7 @@ namespace SOLRELIO.Client
                     if (element != null)
                     {
                         ElementDefinition def = null;
-                        foreach (var enumElement in element.Children)
+                        foreach (ElementDefinition enumElement in element.Children)
                         {
                             // Matches enum entries by comparing string forms, so a unit value of 3
                             // matches an entry whose value is "3" regardless of the numeric type.
@@ -1006,6 +1006,18 @@ namespace SOLRELIO.Client
                 diagnosticInfoCollection.Add(di);
             }
             return status;
+        }
+
+        /// <summary>
+        /// Reads the items synchronously and returns the values read; null when the read fails.
+        /// </summary>
+        public ItemValueResultCollection ReadSync(OperationContext context,
+          ItemCollection itemsToRead,
+          out DiagnosticInfoCollection diagnosticInfoCollection)
+        {
+            ItemValueResultCollection valueResultCollection;
+            StatusCode status = Read(context, itemsToRead, out valueResultCollection, out diagnosticInfoCollection);
+            return StatusCode.IsGood(status) ? valueResultCollection : null;
         }
 
         public StatusCode Read(string FDAName, out object value)

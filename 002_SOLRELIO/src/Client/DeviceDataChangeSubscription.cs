@@ -7,6 +7,7 @@ using System;
 using SOLRELIO.Common;
 
 using SOLRELIO.Data;
+using SOLRELIO.Network;
 
 using SOLRELIO.Feature;
 

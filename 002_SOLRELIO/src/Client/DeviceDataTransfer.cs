@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 
 using SOLRELIO.Common;
-using DPI.Diagnostics;
 using SOLRELIO.Data;
 using System.IO;
 using SOLRELIO.Util;

@@ -11,7 +11,6 @@ using SOLRELIO.Common;
 using SOLRELIO.Core;
 using SOLRELIO.Data;
 using SOLRELIO.Network;
-using DPI.Helper;
 
 using SOLRELIO.DataAccess;
 

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using SOLRELIO.Configuration;
-using DPI.Interface;
 using SOLRELIO.Util;
 
 namespace SOLRELIO.Common

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using SOLRELIO.Common;
 using SOLRELIO.Data;
 using SOLRELIO.Core;
-using DPI.Helper;
 using SOLRELIO.Network;
 
 namespace SOLRELIO.Common

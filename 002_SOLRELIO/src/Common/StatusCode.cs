@@ -1,7 +1,6 @@
 using System;
 using SOLRELIO.Network;
 using SOLRELIO.Client;
-using DPI.DPIContainer;
 
 namespace SOLRELIO.Common
 {
@@ -233,6 +232,16 @@ namespace SOLRELIO.Common
         /// The bad.
         /// </summary>
         public static StatusCode Bad { get { return new StatusCode((int)5100); } }
+
+        /// <summary>
+        /// The node id of a read or write is not known.
+        /// </summary>
+        public static StatusCode Bad_NodeIdInvalid { get { return new StatusCode(FDAStatusCodes.BadNodeIdInvalid); } }
+
+        /// <summary>
+        /// The request failed because its channel stopped or is not known.
+        /// </summary>
+        public static StatusCode BadChannelUnknown { get { return new StatusCode(FDAStatusCodes.BadConnectionClosed); } }
 
         /// <summary>
         /// Determines whether this instance is good.

@@ -83,7 +83,7 @@ namespace SOLRELIO.Core
 		{
             // The container is created first because every registration below goes into it, and
             // the application registers itself so resolved components get this same instance.
-            Container = new DPIContainer();
+            Container = new SOLRELIOContainer();
 
 			// The package must exist before the resource provider and device registry, since both
 			// are handed this package.

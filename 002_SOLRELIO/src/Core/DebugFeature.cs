@@ -4,7 +4,6 @@ using System;
 using System.Linq.Expressions;
 using SOLRELIO.Common;
 using SOLRELIO.Data;
-using DPI.Helper;
 using SOLRELIO.Feature;
 using SOLRELIO.Network;
 

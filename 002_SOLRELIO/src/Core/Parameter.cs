@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows;
 using SOLRELIO.Network;
 using SOLRELIO.Client;
-using DPI.DPIContainer;
 using SOLRELIO.UI;
 using SOLRELIO.Core;
 

@@ -1,5 +1,6 @@
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using SOLRELIO.UI;
 using SOLRELIO.Localization;
 

@@ -3,7 +3,6 @@ using System.Diagnostics;
 
 using SOLRELIO.Common;
 using SOLRELIO.Network;
-using DPI.Extensions;
 using SOLRELIO.Util;
 using SOLRELIO.Localization;
 

@@ -17,7 +17,7 @@ namespace SOLRELIO.Data
     /// Bindable device variable. It keeps the last known device value apart from the user's edit,
     /// and derives Status from the hot, invalid and dynamic flags.
     /// </summary>
-    public abstract class DataItemBase : SOLRELIOBase
+    public abstract class DataItemBase : DPIBase
     {
 
         #region Public EventHandlers

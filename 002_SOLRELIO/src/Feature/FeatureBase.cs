@@ -295,9 +295,9 @@ namespace SOLRELIO.Feature
 
                             _Device.Identity["BAUDRATE"].ToString() == 38400.ToString() &&
 
-                            _Device.Identity["PARITY"].ToString() == ((int)ParityType.NONE).ToString() &&
+                            _Device.Identity["PARITY"].ToString() == ((int)ParityType.None).ToString() &&
 
-                            _Device.Identity["STOP_BITS"].ToString() == ((int)StopBitsType.ONE).ToString()
+                            _Device.Identity["STOP_BITS"].ToString() == ((int)StopBitsType.One).ToString()
 
                             )
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using SOLRELIO.Common;
 using SOLRELIO.Connection;
 using SOLRELIO.Core;
-using SOLRELIO.Diagnostics;
 using SOLRELIO.Network;
 using SOLRELIO.Util;
 using System.Diagnostics;

@@ -5,11 +5,9 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 
 using SOLRELIO.Network;
-using DPI.Logging;
-using DPI.DataModule;
-using DPI.Protocol;
 using System.Diagnostics;
 using SOLRELIO.Common;
+using SOLRELIO.Connection;
 
 namespace SOLRELIO.Infrastructure
 {

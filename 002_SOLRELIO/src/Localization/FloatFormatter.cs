@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Diagnostics;
-using SOLRELIO.Diagnostics;
 
 namespace SOLRELIO.Localization
 {

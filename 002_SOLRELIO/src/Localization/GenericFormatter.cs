@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using SOLRELIO.Diagnostics;
 
 namespace SOLRELIO.Localization
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Text;
 using System.Diagnostics;
-using Device.Resources;
-using SOLRELIO.Diagnostics;
 
 namespace SOLRELIO.Localization
 {

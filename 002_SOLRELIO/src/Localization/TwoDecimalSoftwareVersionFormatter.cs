@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using SOLRELIO.Localization;
-using SOLRELIO.Diagnostics;
 
 namespace SOLRELIO.Localization
 {

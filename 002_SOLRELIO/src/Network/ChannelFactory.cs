@@ -6,7 +6,6 @@ namespace SOLRELIO.Network
     using System.Collections.Generic;
 
     using SOLRELIO.Common;
-    using DPI.ComponentModel;
     using SOLRELIO.Core;
     using SOLRELIO.Util;
 

@@ -1,9 +1,5 @@
 using SOLRELIO.Common;
-using DPI.ErrorUtility;
-using DPI.Diagnostics.Trace;
-using DPI.Diagnostics.Classes;
 using SOLRELIO.Client;
-using DPI.DPIContainer;
 
 
 namespace SOLRELIO.Network

@@ -1,6 +1,5 @@
 using System;
 using SOLRELIO.Client;
-using DPI.DPIContainer;
 using System.Windows;
 using SOLRELIO.Common;
 

@@ -9,9 +9,8 @@ using SOLRELIO.Common;
 using SOLRELIO.Data;
 using SOLRELIO.Configuration;
 using SOLRELIO.Core;
+using Request = SOLRELIO.Client.Request;
 using SOLRELIO.DataAccess;
-using DPI.DataKnowledge;
-using DPI.Helper;
 using SOLRELIO.Network;
 
 using SOLRELIO.UI;
@@ -526,6 +525,15 @@ namespace SOLRELIO.Network
             diagnosticInfos = null;
             // Base implementation reports Bad with null arrays; derived sources override it to
             // talk to the device.
+            return StatusCode.Bad;
+        }
+        /// <summary>
+        /// Writes the items, filling the result and diagnostic arrays slot by slot. The base
+        /// implementation reports Bad and leaves the arrays as they are; derived sources override
+        /// it to talk to the device.
+        /// </summary>
+        public virtual StatusCode Write(OperationContext context, ItemValueCollection itemsToWrite, ref ItemResult[] results, ref DiagnosticInfo[] diagnosticInfos)
+        {
             return StatusCode.Bad;
         }
         public virtual StatusCode Read(OperationContext context, Item itemToRead, out ItemValueResult resultValue, out DiagnosticInfo diagnosticInfo)

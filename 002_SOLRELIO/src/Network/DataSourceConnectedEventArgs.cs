@@ -1,5 +1,4 @@
 using System;
-using DPI.DPIContainer;
 using System.Windows;
 using SOLRELIO.Client;
 using SOLRELIO.Common;

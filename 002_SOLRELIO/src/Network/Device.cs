@@ -230,7 +230,7 @@ namespace SOLRELIO.Network
             catch (Exception ex)
             {
                 Debug.Assert(false, ex.Message);
-                this.Log.Error("Failed to load FDA device configuration file" + this._FDADeviceConfigurationPath, ex);
+                Log.Error("Failed to load FDA device configuration file" + this._FDADeviceConfigurationPath, ex);
             }
         }
 

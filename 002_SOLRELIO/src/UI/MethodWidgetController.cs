@@ -7,8 +7,6 @@ using SOLRELIO.Client;
 using SOLRELIO.Data;
 using SOLRELIO.Common;
 using SOLRELIO.Network;
-using Fdi.Ui.Controls;
-using Microsoft.Practices.Unity;
 namespace SOLRELIO.UI
 {
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Controls;
+using ItemCollection = SOLRELIO.Data.ItemCollection;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Data;

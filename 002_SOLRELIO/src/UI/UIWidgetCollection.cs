@@ -6,7 +6,6 @@ using System.Windows;
 using SOLRELIO.Common;
 using System.Windows.Controls;
 using System.Security.Cryptography.X509Certificates;
-using DPI.DPIContainer;
 using System.Windows.Interop;
 using System.Windows.Threading;
 using SOLRELIO.Client;

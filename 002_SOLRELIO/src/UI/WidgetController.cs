@@ -2022,7 +2022,7 @@ namespace SOLRELIO.UI
         {
             // This runs on the UI thread and blocks the caller until it is done, so calling it
             // from a thread that the UI thread waits on would deadlock.
-            Application.Current.Dispatcher.Invoke(new Action(() =>
+            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 if (value)
                 {

@@ -13,6 +13,16 @@ namespace SOLRELIO.Util
         public static readonly int InUseByServer = 1;
         public static readonly int InUse = 2;
 
+        /// <summary>
+        /// Status of a port, numbered as the constants above.
+        /// </summary>
+        public enum PortStatusType
+        {
+            Available = 0,
+            OpenedByUs = 1,
+            OpenedByOthers = 2
+        }
+
 
         #region API Properties
         /// <summary>

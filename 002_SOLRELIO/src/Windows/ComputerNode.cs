@@ -11,8 +11,8 @@ namespace SOLRELIO.Windows
             Type = NodeTypes.Computer;
             #region Initialize its icon
             //The application is not available when the usercontrol is created at design time
-            if (Application.Current != null)
-                Icon = Application.Current.FindResource("ComputerIcon") as System.Windows.Media.ImageSource;
+            if (System.Windows.Application.Current != null)
+                Icon = System.Windows.Application.Current.FindResource("ComputerIcon") as System.Windows.Media.ImageSource;
             #endregion
         }
     }

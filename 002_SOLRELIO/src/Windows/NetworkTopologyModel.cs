@@ -17,7 +17,7 @@ namespace SOLRELIO.Windows
     /// <summary>
     /// Class for building a NetworkTopologyModel from a DiSCModel ie all Containers and Devices
     /// </summary>
-    public class NetworkTopologyModel : SOLRELIOBase, IDisposable
+    public class NetworkTopologyModel : DPIBase, IDisposable
     {
         #region public Data Members
 
@@ -141,16 +141,16 @@ namespace SOLRELIO.Windows
             try
             {
                 if (!string.IsNullOrEmpty(imageSource))
-                    iS = Application.Current.FindResource(imageSource) as ImageSource;
+                    iS = System.Windows.Application.Current.FindResource(imageSource) as ImageSource;
             }
             catch (Exception)
             {
-                iS = Application.Current.FindResource("PlaceHolderIcon") as ImageSource;
+                iS = System.Windows.Application.Current.FindResource("PlaceHolderIcon") as ImageSource;
             }
             finally
             {
                 if (iS == null)
-                    iS = Application.Current.FindResource("PlaceHolderIcon") as ImageSource;
+                    iS = System.Windows.Application.Current.FindResource("PlaceHolderIcon") as ImageSource;
             }
 
             return iS;

@@ -11,7 +11,7 @@ namespace SOLRELIO.Windows
         {
             Type = NodeTypes.Protocol;
             // Without a running WPF application, such as in tests, the node has no icon.
-            if (Application.Current != null) Icon = Application.Current.FindResource("PlaceHolderIcon") as ImageSource;
+            if (System.Windows.Application.Current != null) Icon = System.Windows.Application.Current.FindResource("PlaceHolderIcon") as ImageSource;
         }
     }
 }

@@ -1,0 +1,11 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Common
+{
+    /// <summary>
+    /// An object that can be printed (implemented by <see cref="SOLRELIO.Data.Variable"/>).
+    /// </summary>
+    public interface IPrintable
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Configuration
+{
+    /// <summary>
+    /// A section of a configuration (base class <see cref="Section"/>).
+    /// </summary>
+    public interface ISection : IConfigurationElement
+    {
+    }
+}

@@ -1,0 +1,15 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Core
+{
+    /// <summary>
+    /// The package the program is installed in (implemented by <see cref="DPIPackage"/>).
+    /// </summary>
+    public interface IDPIPackage
+    {
+        /// <summary>
+        /// Gives the absolute path of a file named relative to the package folder.
+        /// </summary>
+        string GetFileAbsoultePath(string resourcePath);
+    }
+}

@@ -1,0 +1,11 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Core
+{
+    /// <summary>
+    /// A parameter of a command (implemented by <see cref="Parameter"/>).
+    /// </summary>
+    public interface IParameter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+// Event delegates of SOLRELIO.Data, written from their callers.
+namespace SOLRELIO.Data
+{
+    /// <summary>Raised when a variable's value changes.</summary>
+    public delegate void ValueChangedDelegate(object sender, ValueChangedEventArgs args);
+}

@@ -1,0 +1,12 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Data
+{
+    /// <summary>
+    /// A bindable item of a screen (implemented by <see cref="DataItem"/>).
+    /// </summary>
+    public interface IDataItem
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,6 @@
+// Event delegates of SOLRELIO.Feature, written from their callers.
+namespace SOLRELIO.Feature
+{
+    /// <summary>Raised when a feature changes.</summary>
+    public delegate void FeatureChangedDelegate(object sender, FeatureChangedEventArgs args);
+}

@@ -1,0 +1,11 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Feature
+{
+    /// <summary>
+    /// An expression over features (implemented by <see cref="FeatureExpression"/>).
+    /// </summary>
+    public interface IExpression
+    {
+    }
+}

@@ -1,0 +1,6 @@
+// Event delegates of SOLRELIO.Localization, written from their callers.
+namespace SOLRELIO.Localization
+{
+    /// <summary>Raised when the language changes; carries the new culture name.</summary>
+    public delegate void LanguageChangedDelegate(string culture);
+}

@@ -1,0 +1,12 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Localization
+{
+    /// <summary>
+    /// An object that follows a change of the language.
+    /// </summary>
+    public interface ILocalizable
+    {
+        void OnCultureChanged(string culture);
+    }
+}

@@ -1,0 +1,18 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+using System;
+using SOLRELIO.Core;
+
+namespace SOLRELIO.Localization
+{
+    /// <summary>
+    /// Gives the texts of the current language (implemented by <see cref="ResourceProvider"/>).
+    /// </summary>
+    public interface IResourceProvider : IDisposable
+    {
+        IDPIPackage Package { get; set; }
+
+        event LanguageChangedDelegate LanguageChanged;
+
+        string GetString(string lookupString);
+    }
+}

@@ -1,0 +1,11 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Localization
+{
+    /// <summary>
+    /// The culture side of a resource provider (implemented by <see cref="ResourceProvider"/>).
+    /// </summary>
+    public interface IResourceProviderCulture
+    {
+    }
+}

@@ -1,0 +1,19 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+using System;
+using SOLRELIO.Common;
+
+namespace SOLRELIO.Network
+{
+    /// <summary>
+    /// Connects a data source to a device (created by <see cref="ChannelFactory"/>).
+    /// </summary>
+    public interface IDataSourceConnector
+    {
+        Boolean IsConnected { get; }
+        IDataSource DataSource { get; }
+
+        void Initialize(NamedProperties connectionProperties);
+        void Connect();
+        Int32 GetTimeRemaining();
+    }
+}

@@ -1,0 +1,11 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Network
+{
+    /// <summary>
+    /// The network service of a device (<c>ClientFDADevice.ConnectionService</c>).
+    /// </summary>
+    public interface INetworkService
+    {
+    }
+}

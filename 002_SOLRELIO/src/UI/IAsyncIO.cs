@@ -1,0 +1,12 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+using System;
+
+namespace SOLRELIO.UI
+{
+    /// <summary>
+    /// Runs a screen's device reads and writes and hands the completions back to the screen (implemented by <see cref="UIAsyncIO"/>).
+    /// </summary>
+    public interface IAsyncIO : IDisposable
+    {
+    }
+}

@@ -1,0 +1,11 @@
+// Task priority levels of the SOLRELIO framework, written from their callers.
+namespace SOLRELIO.UI
+{
+    /// <summary>
+    /// Priority level of a <see cref="DPITask"/>.
+    /// </summary>
+    public enum eTASK_PRIORITY
+    {
+        PRIORITY_LEVEL4 = 4
+    }
+}

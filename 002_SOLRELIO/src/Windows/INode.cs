@@ -1,0 +1,14 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementation.
+
+namespace SOLRELIO.Windows
+{
+    /// <summary>
+    /// A node of the network topology (implemented by <see cref="Node"/>).
+    /// </summary>
+    public interface INode
+    {
+        string Name { get; set; }
+        string ComPort { get; set; }
+        int Address { get; set; }
+    }
+}

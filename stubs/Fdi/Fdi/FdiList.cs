@@ -1,0 +1,28 @@
+// Stand-in for the FDI host's interfaces and data types, written from the plug-in's callers
+// (not the host's own code): the list type the host uses for every collection argument and result.
+using System;
+using System.Collections.Generic;
+
+namespace Fdi
+{
+    /// <summary>
+    /// List used by the FDI host for collections of specifiers, results and action items.
+    /// The callers use Add, Count, the indexer, Contains, Remove and enumeration.
+    /// </summary>
+    /// <typeparam name="T">Type of the elements.</typeparam>
+    [Serializable]
+    public class FdiList<T> : List<T>
+    {
+        /// <summary>Creates an empty list.</summary>
+        public FdiList()
+        {
+        }
+
+        /// <summary>Creates a list holding the given elements, in order.</summary>
+        /// <param name="items">The elements to copy into the list.</param>
+        public FdiList(IEnumerable<T> items)
+            : base(items)
+        {
+        }
+    }
+}

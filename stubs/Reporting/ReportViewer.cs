@@ -1,0 +1,85 @@
+// Plain stand-in for the Microsoft Report Viewer (WinForms) library, written from this project's callers, not the vendor's code.
+using System.Collections.Generic;
+
+namespace Microsoft.Reporting.WinForms
+{
+    /// <summary>
+    /// Where a report is processed.
+    /// </summary>
+    public enum ProcessingMode
+    {
+        /// <summary>In this process, from a local report definition (the only mode the stand-in renders).</summary>
+        Local,
+        /// <summary>On a report server.</summary>
+        Remote
+    }
+
+    /// <summary>
+    /// Holder of a local report. This stand-in is a plain object, not a control: the project only
+    /// builds and renders the report through it and never shows it.
+    /// </summary>
+    public class ReportViewer
+    {
+        private readonly LocalReport _localReport = new LocalReport();
+
+        /// <summary>Creates a viewer in <see cref="WinForms.ProcessingMode.Local"/> mode with an empty local report.</summary>
+        public ReportViewer()
+        {
+            ProcessingMode = ProcessingMode.Local;
+        }
+
+        /// <summary>Where the report is processed; kept as set.</summary>
+        public ProcessingMode ProcessingMode { get; set; }
+
+        /// <summary>The local report: definition path, parameters, data sources, rendering.</summary>
+        public LocalReport LocalReport
+        {
+            get { return _localReport; }
+        }
+
+        /// <summary>Whether the viewer would be shown; kept as set, nothing is displayed.</summary>
+        public bool Visible { get; set; }
+    }
+
+    /// <summary>
+    /// A named report parameter with its values.
+    /// </summary>
+    public class ReportParameter
+    {
+        /// <summary>Creates a parameter with one value.</summary>
+        /// <param name="name">Parameter name as the report definition names it.</param>
+        /// <param name="value">The value (null is kept as a null value).</param>
+        public ReportParameter(string name, string value)
+        {
+            Name = name;
+            Values = new List<string> { value };
+        }
+
+        /// <summary>Parameter name as the report definition names it.</summary>
+        public string Name { get; set; }
+
+        /// <summary>The parameter's values.</summary>
+        public IList<string> Values { get; private set; }
+    }
+
+    /// <summary>
+    /// Named data (for example a list of rows) a report reads from; the stand-in only keeps it.
+    /// </summary>
+    public class ReportDataSource
+    {
+        /// <summary>Creates a data source.</summary>
+        /// <param name="name">Data set name as the report definition names it.</param>
+        /// <param name="value">The data.</param>
+        public ReportDataSource(string name, object value)
+        {
+            Name = name;
+            Value = value;
+        }
+
+        /// <summary>Data set name.</summary>
+        public string Name { get; set; }
+
+        /// <summary>The data.</summary>
+        public object Value { get; set; }
+    }
+}
