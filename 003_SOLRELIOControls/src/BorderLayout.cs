@@ -10,8 +10,6 @@ using SOLRELIO.Common;
 using SOLRELIO.UI;
 using SOLRELIO.Network;
 using SOLRELIO.Localization;
-using SOLRELIO.UIP;
-using SOLRELIO.Rules;
 
 namespace SOLRELIO.Controls
 {

@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using SOLRELIO.Common;
 using SOLRELIO.Network;
 using SOLRELIO.Configuration;
-using SOLRELIO.Controls.UI;
 using SOLRELIO.UI;
 using SOLRELIO.Localization;
 

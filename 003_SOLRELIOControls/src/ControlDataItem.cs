@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Windows.Media;
 using SOLRELIO.Core;
 using SOLRELIO.Data;
-using DPI.Resources;
 #pragma warning disable 1591
 namespace SOLRELIO.Controls
 {

@@ -4,12 +4,10 @@ namespace SOLRELIO.Controls
     using System.Collections.Generic;
     using System.Windows.Input;
 
-    using SOLRELIO.Core;
-
     /// <summary>
     /// Specification used to construct widgets from XML.
     /// </summary>
-    public class ControlDefinitionData : SOLRELIOBase
+    public class ControlDefinitionData : SOLRELIO.Core.DPIBase
     {
         #region Fields
         private string _Name = string.Empty;

@@ -6,14 +6,11 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 
-using DPI;
 using SOLRELIO.Core;
-using DPI.Utility;
 using SOLRELIO.Data;
 using SOLRELIO.Configuration;
 using SOLRELIO.Common;
 using SOLRELIO.Localization;
-using DPI.Interaction;
 
 namespace SOLRELIO.Controls
 {
@@ -455,22 +452,21 @@ namespace SOLRELIO.Controls
 
         /// <summary>
         /// Order matters: the data item must be set before labels and units, because the unit falls
-        /// back to DataItem.Definition.Unit. Definition is cast to DataControlDefinition here, so
-        /// it must be of that type.
+        /// back to DataItem.Definition.Unit.
         /// </summary>
         public override void Initialize()
         {
             base.Initialize();
             SetDataItem(Definition.DataItem);
             ApplyLabels();
-            if (((DataControlDefinition)Definition).ShowUnit == true)
+            if (Definition.ShowUnit == true)
             {
                 try
                 {
                     // An explicit UnitItem in the definition takes precedence over the unit
                     // declared by the data item's definition.
-                    String unit = !string.IsNullOrEmpty(((DataControlDefinition)Definition).UnitItem) ?
-                                         ((DataControlDefinition)Definition).UnitItem : 
+                    String unit = !string.IsNullOrEmpty(Definition.UnitItem) ?
+                                         Definition.UnitItem : 
                                          DataItem != null ? DataItem.Definition.Unit : string.Empty;
 
                     // An empty unit name leaves the unit unset; no data item is looked up.
@@ -486,9 +482,9 @@ namespace SOLRELIO.Controls
                     
                 }
             }
-            if (!string.IsNullOrEmpty(((DataControlDefinition)Definition).LabelItem))
+            if (!string.IsNullOrEmpty(Definition.LabelItem))
             {
-                SetLabelDataItem(((DataControlDefinition)Definition).LabelItem);
+                SetLabelDataItem(Definition.LabelItem);
             }
         }
         #endregion

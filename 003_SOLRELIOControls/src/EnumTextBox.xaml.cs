@@ -6,7 +6,6 @@ using SOLRELIO.Common;
 using SOLRELIO.Network;
 using SOLRELIO.UI;
 using SOLRELIO.Data;
-using DPI.Events;
 using System.Windows.Controls.Primitives;
 using SOLRELIO.Configuration;
 #pragma warning disable 1591

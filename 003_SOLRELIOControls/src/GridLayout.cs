@@ -8,8 +8,9 @@ using SOLRELIO.Common;
 using SOLRELIO.Network;
 using SOLRELIO.Controls;
 using SOLRELIO.Configuration;
-using SOLRELIO.Controls.UI;
 using SOLRELIO.UI;
+using ColumnDefinition = System.Windows.Controls.ColumnDefinition;
+using RowDefinition = System.Windows.Controls.RowDefinition;
 
 namespace SOLRELIO.Controls
 {

@@ -12,7 +12,6 @@ using SOLRELIO.UI;
 using SOLRELIO.Common;
 using SOLRELIO.Network;
 using SOLRELIO.Localization;
-using SOLRELIO.Localization.Parser;
 
 namespace SOLRELIO.Controls
 {

@@ -5,7 +5,6 @@ using SOLRELIO.Client;
 using SOLRELIO.Configuration;
 using SOLRELIO.Common;
 using SOLRELIO.UI;
-using SOLRELIO.Rules;
 
 namespace SOLRELIO.Controls
 {

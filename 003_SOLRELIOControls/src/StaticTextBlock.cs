@@ -7,11 +7,9 @@ using System.Windows.Media;
 using System.Windows.Controls;
 using SOLRELIO.Common;
 using System.Xml.Serialization;
-using SOLRELIO.Common.MarkupItems;
 using SOLRELIO.Network;
 using SOLRELIO.UI;
 using SOLRELIO.Configuration;
-using SOLRELIO.Controls.UI;
 using SOLRELIO.Controls;
 using SOLRELIO.Localization;
 

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using SOLRELIO.Common;
+using SOLRELIO.Configuration;
 using SOLRELIO.Network;
 using SOLRELIO.UI;
 using SOLRELIO.Localization;

@@ -8,8 +8,6 @@ using System.Windows.Media;
 
 using SOLRELIO.Common;
 using SOLRELIO.Core;
-using SOLRELIO.Configuration.Parser;
-using SOLRELIO.Localization.Parser;
 using SOLRELIO.Localization;
 using SOLRELIO.UI;
 using SOLRELIO.Configuration;

@@ -14,5 +14,6 @@ namespace SOLRELIO.Localization
         IDevice Device { get; set; }
 
         void Initialize();
+        string Format(object value, string formatString);
     }
 }

@@ -22,6 +22,7 @@ namespace SOLRELIO.Network
         string DeviceConfigurationPath { get; set; }
         DeviceConfiguration DeviceConfiguration { get; set; }
         DeviceWidgetCollection WidgetCollection { get; }
+        IControlFactory ControlFactory { get; set; }
         Queue<IVariable> PublishChangeNotificationQueue { get; set; }
 
         void Initialize();
@@ -64,7 +65,10 @@ namespace SOLRELIO.Network
         bool IsFeatureSetMatch(string expressionString);
         void FeatureChanged(List<string> features);
 
+        void RegisterControlWithRule(IControl control);
         void RemoveControl(IControl control);
+        void AddWidget(IWidgetController widget);
+        void RemoveWidget(IWidgetController widget);
         bool LaunchUseCase(string useCaseName);
         void LaunchUseCase(MenuItemDefinition menuDefinition);
     }

@@ -1,4 +1,6 @@
 // Event delegates and callbacks of SOLRELIO.UI, written from their callers.
+using System;
+
 namespace SOLRELIO.UI
 {
     /// <summary>Raised when the help text of a screen changes.</summary>
@@ -12,4 +14,19 @@ namespace SOLRELIO.UI
 
     /// <summary>Raised when a screen is to be printed.</summary>
     public delegate void PrintDelegate();
+
+    /// <summary>Called by a wizard page when the wizard may go on to the next page (or finish).</summary>
+    public delegate void LoadNextCallback();
+
+    /// <summary>Called by a wizard page when the wizard may cancel.</summary>
+    public delegate void LoadCancelCallback();
+
+    /// <summary>Called when an asynchronous step is done, with its result.</summary>
+    public delegate void GenericCallback(object result);
+
+    /// <summary>Raised by a widget to ask its parent to close it.</summary>
+    public delegate void RequestCloseWidgetDelegate(object sender, EventArgs e);
+
+    /// <summary>Raised when a widget has closed.</summary>
+    public delegate void WidgetClosedDelegate(object sender, EventArgs e);
 }

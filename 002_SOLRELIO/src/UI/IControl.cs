@@ -12,6 +12,7 @@ namespace SOLRELIO.UI
     {
         ControlDefinition Definition { get; set; }
         IDevice Device { get; set; }
+        IWidgetController Controller { get; set; }
         bool Enabled { get; set; }
         bool Visible { get; set; }
 

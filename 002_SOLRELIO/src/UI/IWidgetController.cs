@@ -1,7 +1,10 @@
 // Interface of the SOLRELIO framework, written from its callers and its implementation.
 using System;
+using System.Windows;
 using SOLRELIO.Client;
+using SOLRELIO.Common;
 using SOLRELIO.Data;
+using SOLRELIO.Localization;
 using SOLRELIO.Network;
 
 namespace SOLRELIO.UI
@@ -13,6 +16,12 @@ namespace SOLRELIO.UI
     {
         string Name { get; }
         IDevice Device { get; set; }
+        IWidget Widget { get; set; }
+        WidgetDefinition Definition { get; set; }
+        IAsyncIO AsyncIO { get; set; }
+        IResourceProvider ResourceProvider { get; }
+        DeviceDataSubscriptionCollection WidgetSubscriptions { get; }
+        bool IsDirty { get; }
 
         IControl GetControl(string name);
         DataItem GetItem(string itemName);
@@ -20,5 +29,29 @@ namespace SOLRELIO.UI
         void ClearHotItems(ItemResultCollection itemResultCollection);
         IAsyncResult WriteHotItemsAsync(int priority, DeviceWriteCallback callback = null);
         void ShowErrorMessage(string message);
+
+        void Initialize();
+        void SetParentWindow(Window window);
+        void AddControl(IControl control);
+        DataItem GetOrCreateBindableDataItem(string dataItemName);
+        IDeviceDataSubscription CreateSubscription(SubscriptionDefinition subscriptionDefintion);
+        void Subscribe();
+        void UnSubscribe();
+        void WidgetActivate();
+        void WidgetDeactivate();
+        void RefreshSync();
+        void RefreshAsync();
+        StatusCode WriteItem(DataItem dataItem);
+        StatusCode WriteHotItems();
+        void CancelChanges();
+        bool ExecuteEvent(string eventName);
+        bool ExecuteOperation(string operationName);
+        void ShowControlHelp(string text);
+        void ShowControlLabel(string text);
+        void OnNext();
+        void OnBack();
+        void OnFinish();
+        void OnCancel();
+        void Close();
     }
 }

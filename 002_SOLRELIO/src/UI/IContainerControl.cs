@@ -1,0 +1,12 @@
+// Interface of the SOLRELIO framework, written from its callers and its implementations.
+
+namespace SOLRELIO.UI
+{
+    /// <summary>
+    /// A control that holds child controls (layouts, tabs and widgets).
+    /// </summary>
+    public interface IContainerControl
+    {
+        ControlCollection ControlList { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+// Interface of the SOLRELIO framework, written from its implementation (SOLRELIO.Controls.WidgetControl).
+
+namespace SOLRELIO.UI
+{
+    /// <summary>
+    /// A widget that can be shown inside a wizard.
+    /// </summary>
+    public interface IWizardWidget
+    {
+    }
+}
