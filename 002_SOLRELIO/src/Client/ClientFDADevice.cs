@@ -1332,9 +1332,9 @@ namespace SOLRELIO.Client
 
         public void RemoveAllSubscription()
         {
-            // This takes a different lock object from the other subscription methods, so it does
-            // not exclude them. Each removal takes _SubscriptionLock itself.
-            lock (_SubscriptionCollection)
+            // The same lock as the other subscription methods; each removal takes it again, which
+            // a Monitor lock allows on one thread.
+            lock (_SubscriptionLock)
             {
                 // Iterates a snapshot, because RemoveSubscription changes the live collection.
                 foreach (IDeviceDataSubscription subscription in GetSubscriptions())

@@ -254,9 +254,9 @@ namespace SOLRELIO.Configuration
 					if (null!=referenceElement)
 					{
 						int index = parentConfigurationElement.Children.IndexOf(referenceElement);
-						// For a sibling at index 3 this gives 2, so the element lands one slot
-						// earlier than the sibling; at index 0 or when not found it goes first.
-						lastIndex = (index > 0) ? (index - 1) : 0;
+						// The element takes the sibling's slot, just before it; when the sibling is
+						// not found it goes first.
+						lastIndex = (index > 0) ? index : 0;
 					}
 					parentConfigurationElement.InsertElement(lastIndex, configurationElement);
 				}

@@ -219,10 +219,10 @@ namespace SOLRELIO.Core
                            }
                            else
                            {
-                               // Clearing works on bitValue, which is already 0 here, so the
-                               // stored result is 0 and not the shared word minus one bit.
+                               // Clearing: mask the bit at BitPosition out of the shared word,
+                               // e.g. BitPosition 1 on 0x0F gives 0x0D.
                                int bitmask = 1 << _BitPosition;
-                               bitValue = bitValue & ~bitmask;
+                               bitValue = processItemValue & ~bitmask;
                            }
                            _ProcessItemValue = bitValue;
                        }
@@ -669,9 +669,9 @@ namespace SOLRELIO.Core
                            }
                        }
                        bool isNumeric;
-                       byte number1;
+                       uint number1;
                        // see whether it is a number.
-                       isNumeric = byte.TryParse(_Value.ToString(), out number1);
+                       isNumeric = uint.TryParse(_Value.ToString(), out number1);
                        if (!isNumeric)
                        {
                            _Value = false;

@@ -126,7 +126,7 @@ namespace SOLRELIO.Core
                     }
                     return 1;
                 }
-                else if (_DataType == "Dobule")
+                else if (_DataType == "Double")
                 {
                     double lVal = Convert.ToDouble(l);
                     double rVal = Convert.ToDouble(r);

@@ -178,7 +178,7 @@ namespace SOLRELIO.Data
             { 
                 new Language() { ID = 1033, Code = "en-US", Name = "English (English)" },
                 new Language() { ID = 2052, Code = "zh-CHS", Name = "中国的 (Chinese)" },
-                new Language() { ID = 1041, Code = "je-JP", Name = "日本人 (Japanese)" },
+                new Language() { ID = 1041, Code = "ja-JP", Name = "日本人 (Japanese)" },
                 new Language() { ID = 1036, Code = "fr-FR", Name = "français (French)" },
                 new Language() { ID = 1031, Code = "de-DE", Name = "Deutsch (German)" }
             };

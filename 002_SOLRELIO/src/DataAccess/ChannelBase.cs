@@ -243,7 +243,7 @@ namespace SOLRELIO.DataAccess
                 // Keeps at most 101 entries: once over 100, the oldest entry is dropped before the
                 // new one is added.
                 if (_TrafficCollection != null && _TrafficCollection.Count > 100)
-                    _TrafficCollection.Remove(0); // remove the first item.
+                    _TrafficCollection.RemoveAt(0); // remove the first item.
                 
                 _TrafficCollection.Add(_CurrTrafficData);
             }

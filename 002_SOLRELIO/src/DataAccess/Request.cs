@@ -316,6 +316,7 @@ namespace SOLRELIO.DataAccess
     public class IOBufferCollection : System.Collections.ObjectModel.KeyedCollection<long, IOBuffer>
 
     {
+        private long _LastID = 0;
 
         /// <summary>
 
@@ -327,9 +328,9 @@ namespace SOLRELIO.DataAccess
 
         {
 
-            // Assigns the ID from the count before insertion, so items added to an empty
-            // collection get 1, 2, 3. Every call overwrites item.ID.
-            return item.ID = Count + 1;
+            // A new item gets the next ID (1, 2, 3, ...) and keeps it, so an item's key stays the
+            // same when older items are removed.
+            return item.ID != 0 ? item.ID : (item.ID = ++_LastID);
 
         }
 

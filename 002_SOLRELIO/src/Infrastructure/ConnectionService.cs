@@ -487,8 +487,6 @@ namespace SOLRELIO.Infrastructure
         /// <returns> <b>Reason code</b> </returns>
         public StatusCode Poll(string serverUrl, string deviceConnectionString, out IDeviceFinder finder)
         {
-            // Always Bad: the status from channel.Poll is not used, so callers must judge success
-            // by finder.
             StatusCode returnCode = StatusCode.Bad;
             finder = null;
 
@@ -498,7 +496,7 @@ namespace SOLRELIO.Infrastructure
             {
                 channel.Open(serverUrl);
                 // Per the summary, this blocks until the channel layer has an event.
-                channel.Poll(deviceConnectionString, SOLRELIOApplication, out finder);
+                returnCode = channel.Poll(deviceConnectionString, SOLRELIOApplication, out finder);
             }
             return returnCode;
         }

@@ -32,7 +32,7 @@ namespace SOLRELIO.Localization
             set 
             { 
                 _LanguageChange = value;
-                OnLanguageChanged("LanguageChange");
+                OnLanguageChanged(value);
             }
         }
 
@@ -201,15 +201,14 @@ namespace SOLRELIO.Localization
 
 		/// <summary>
 		/// Order matters here: upper-case tags are lowered first, then every list tag gets its own
-		/// line, then blank lines are dropped. Upper-case closing UL/OL tags become "&lt;ul&gt;",
-		/// not "&lt;/ul&gt;".
+		/// line, then blank lines are dropped.
 		/// </summary>
 		private string HtmlTidy(string text)
 		{
       text = text.Replace ("<UL>", "<ul>");
-      text = text.Replace ("</UL>", "<ul>");
+      text = text.Replace ("</UL>", "</ul>");
       text = text.Replace ("<OL>", "<ul>");
-      text = text.Replace ("</OL>", "<ul>");
+      text = text.Replace ("</OL>", "</ul>");
       text = text.Replace ("<LI>", "<li>");
       text = text.Replace ("</LI>", "</li>");
       text = text.Replace ("<ul>", "\r\n<ul>");

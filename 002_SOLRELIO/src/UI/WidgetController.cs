@@ -2166,7 +2166,7 @@ namespace SOLRELIO.UI
 
 
         /// <summary>
-        /// Despite the name, this returns every item in the collection, hot or not.
+        /// Returns the hot items of the given collection.
         /// </summary>
         public ItemValueCollection GetHotItems(DataItemCollection bindableItemCollection)
         {
@@ -2174,7 +2174,8 @@ namespace SOLRELIO.UI
 
             foreach (DataItem dataItem in bindableItemCollection)
             {
-                valueCollection.Add(GetItemValue(dataItem));
+                if (dataItem.IsHot)
+                    valueCollection.Add(GetItemValue(dataItem));
             }
 
             return valueCollection;
@@ -2579,7 +2580,10 @@ namespace SOLRELIO.UI
                                 RelatedItemToBindableItemMap[relatedItem.Name] = relatedItemCollection;
                             }
 
-                            relatedItemCollection.Add(dataItem);
+                            // Each subscription and each resume runs this again, so an item is
+                            // added only once.
+                            if (!relatedItemCollection.Contains(dataItem))
+                                relatedItemCollection.Add(dataItem);
                         }
                     }
 
@@ -4640,9 +4644,7 @@ namespace SOLRELIO.UI
         /// <param name="toDisableItemList"></param>
         public void DisableIfValueMatchOne<T>(string itemName, T[] values, params string[] toDisableItemList) where T : IConvertible, IComparable
         {
-            // Items are disabled when the value matches none of the list, despite the method's
-            // name.
-            if (!IsValuesEqualsTo(itemName, values))
+            if (IsValuesEqualsTo(itemName, values))
             {
                 DisableItems(toDisableItemList);
             }

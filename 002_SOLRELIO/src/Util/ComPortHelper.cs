@@ -193,8 +193,9 @@ namespace SOLRELIO.Util
         }
 
         /// <summary>
-        /// Returns true only when the port opens with exclusive read/write access; the handle is
-        /// closed at once. A failed open or any exception gives false.
+        /// Returns true when the port cannot be opened with exclusive read/write access, i.e. another
+        /// handle holds it; a port that opens is closed at once and gives false, as does any
+        /// exception.
         /// </summary>
         public static bool IsInUse(string fileName)
         {
@@ -218,7 +219,7 @@ namespace SOLRELIO.Util
                 {
                     handle = IntPtr.Zero;
                     Log.Error("IsInUse Invalid COM port handle name = " + fileName);
-                    return false;
+                    return true;
                 }
             }
             catch (Exception e)
@@ -227,7 +228,7 @@ namespace SOLRELIO.Util
                 Log.Error("Exception occured in IsInUse", e);
                 return false;
             }
-            return true;
+            return false;
         }
     }
 #endregion

@@ -63,8 +63,7 @@ namespace SOLRELIO.Util
 					// REVERSE the bytes, to getit back to the normal Indian format
 					Array.Reverse(int32Buff);
 
-					// Just copy 3 bytes to remove the top part of 4 byte int for the offset calcultiaon for the Length parameter
-					Array.Copy(int32Buff, 1, returnBuf, 0, param.Length);
+					Array.Copy(int32Buff, 0, returnBuf, 0, param.Length);
 					break;
 
 				case "Int16":
@@ -138,7 +137,7 @@ namespace SOLRELIO.Util
 
 					// REVERSE the bytes, to getit back to the normal Indian format
 					Array.Reverse(uInt32Buff);
-					Array.Copy(uInt32Buff, 1, returnBuf, 0, param.Length);
+					Array.Copy(uInt32Buff, 0, returnBuf, 0, param.Length);
 					break;
 
 				case "UInt16":

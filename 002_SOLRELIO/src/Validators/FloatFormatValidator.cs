@@ -56,7 +56,7 @@ namespace SOLRELIO.Validators
                     string[] formatSplit = _FormatValidatorDefn.format.Split('.');
                     string maxLength = formatSplit[0];
                     string decimals = formatSplit[1].TrimEnd('f', 'F');
-                    string floatstring = @"^[-+]?[0-9]{0," + maxLength + @"}(\\.[0-9]{" + "0," + decimals + @"}?)||(\\.)?$";
+                    string floatstring = @"^[-+]?[0-9]{0," + maxLength + @"}(\.[0-9]{" + "0," + decimals + @"})?$";
                     Regex regx = new Regex(floatstring);
                     status = regx.IsMatch(value.ToString());
                 }

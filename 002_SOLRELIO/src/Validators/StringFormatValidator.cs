@@ -57,11 +57,11 @@ namespace SOLRELIO.Validators
                         status = regxAlphaNumeric.IsMatch(value.ToString());
                         break;
                     case "numeric":
-                        Regex regxNumeric = new Regex(@"([0-9]*)$"); ;
+                        Regex regxNumeric = new Regex(@"^[0-9]*$");
                         status = regxNumeric.IsMatch(value.ToString());
                         break;
                     case "alphabetic":
-                        Regex regxAlpha = new Regex(@"([a-zA-Z]*)$");
+                        Regex regxAlpha = new Regex(@"^[a-zA-Z]*$");
                         status = regxAlpha.IsMatch(value.ToString());
                         break;
                     case "packedascii":

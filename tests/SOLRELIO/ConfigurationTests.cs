@@ -1,0 +1,52 @@
+// Tests of 002's configuration loading and device catalogue, over the XML files in Data/SOLRELIO.
+using System;
+using System.IO;
+using System.Linq;
+using SOLRELIO.Common;
+using SOLRELIO.Configuration;
+using SOLRELIO.Core;
+using Xunit;
+
+namespace ZALREVAN.Tests.SOLRELIO
+{
+    public class ConfigurationTests
+    {
+        /// <summary>The test data folder, used as the package folder.</summary>
+        internal static readonly string DataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "SOLRELIO");
+
+        /// <summary>A package over the test data folder; it has no package assembly, which is only logged.</summary>
+        internal static DPIPackage NewPackage()
+        {
+            return new DPIPackage(new AssemblyPackageInformation("NoPackage", "1.0", "", DataDir));
+        }
+
+        [Fact]
+        public void LoadBuildsSectionsFromDeclarationsTemplatesAndIncludes()
+        {
+            Configuration configuration = new Configuration();
+            Assert.True(configuration.Load(Path.Combine(DataDir, "Config.xml")));
+
+            Section items = configuration.GetSection("itemSection");
+            Assert.IsType<SmartParserSection>(items);
+            // Include.xml refined a, removed c and put d before b; the template was inserted last.
+            Assert.Equal(new[] { "a", "d", "b", "tmpl" }, items.Children.Select(e => e.Name));
+            ElementDefinition a = (ElementDefinition)items.GetElement("a");
+            Assert.Equal("10", a.Value);
+            Assert.Equal(3, a.Height);
+            Assert.True(items.GetElement("b").ContainsElement("b1"));
+            IConfigurationElement inner = items.GetElement("tmpl").GetElement("inner");
+            Assert.Same(items.GetElement("tmpl"), inner.Parent);
+        }
+
+        [Fact]
+        public void RegistryFindsTheDeviceDefinitionForAVersion()
+        {
+            DeviceRegistry registry = new DeviceRegistry(NewPackage());
+
+            DeviceDefinition definition = registry.Configuration.GetDeviceDefinition("26", "4", "7", "Positioner");
+
+            Assert.Equal("V2", definition.Name);
+            Assert.Equal("V2.xml", definition.ClientDeviceDefinition.ConfigurationPath);
+        }
+    }
+}
