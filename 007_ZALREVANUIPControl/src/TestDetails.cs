@@ -1,15 +1,4 @@
-using ABB.CommonUX.Controls;
-using ZALREVAN_UIP;
-using ZALREVAN_UIP.Control;
-using Infragistics.Controls.Charts;
-using Infragistics.Windows.DataPresenter;
-using Infragistics.Windows.Helpers;
-using Infragistics.Windows.Licensing;
 using System;
-using System.Windows;
-using System.Windows.Automation;
-using System.Windows.Controls;
-using uFdiUIP.DataTypes;
 
 namespace ZALREVAN_UIP.Control
 {

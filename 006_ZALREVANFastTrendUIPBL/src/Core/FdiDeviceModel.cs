@@ -1,19 +1,8 @@
-using Fdi ;
 using Fdi.DeviceAccess ;
-using Fdi.Comm ;
-using Fdi.DataModel ;
 using Fdi.Frame ;
-using Fdi.Exceptions ;
-using Fdi.Dtm;
-using Fdi.Util ;
-using Fdi.Communication;
-using uFdiUIP.Service;
-using uFdiUIP.Core;
 using uFdiUIP.Core.Log;
-using uFdiUIP.Core.Device;
 using uFdiUIP.DataTypes;
 using uFdiUIP.Core.Common;
-using uFdiUIP.Core.Communication;
 
 namespace ZALREVAN_FastTrendUIP.BL.Core
 {
@@ -56,7 +45,7 @@ namespace ZALREVAN_FastTrendUIP.BL.Core
         /// <summary>
         /// Blocks the caller until the online read completes, so it must not run on the UI thread.
         /// </summary>
-        public object CheckDeviceAccess(DpiList<ReadSpecifier> itemsToBrowse)
+        public object CheckDeviceAccess(DpiList<uFdiUIP.DataTypes.ReadSpecifier> itemsToBrowse)
         {
             // The read is online at read priority; the true and 1000 arguments pass through to
             // BeginRead unchanged.

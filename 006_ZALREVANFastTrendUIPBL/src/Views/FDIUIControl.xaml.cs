@@ -1,10 +1,8 @@
 using System;
 using ZALREVAN_FastTrendUIP.BL.Core;
 using ZALREVAN_FastTrendUIP.BL.Models;
-using ZALREVAN_FastTrendUIP.Control;
 using Fdi.DeviceAccess;
 using Fdi.Dtm.Ui;
-using Fdi.Exceptions;
 using Fdi.Frame;
 using System.Windows.Controls;
 using uFdiUIP.Core;
@@ -21,8 +19,8 @@ using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
 using uFdiUIP.Core.Util;
-using Fdi.Dtm;
 using System.Windows;
+using FDIUI;
 
 namespace ZALREVAN_FastTrendUIP.BL.Views
 {
@@ -56,7 +54,7 @@ namespace ZALREVAN_FastTrendUIP.BL.Views
         /// <summary>
         /// The device model
         /// </summary>
-        private IDeviceModel _DeviceModel;
+        private uFdiUIP.Core.Device.IDeviceModel _DeviceModel;
         /// <summary>
         /// The log
         /// </summary>
