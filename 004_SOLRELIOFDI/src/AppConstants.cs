@@ -1,6 +1,3 @@
-using SOLRELIO.Configuration;
-using SOLRELIO.Util;
-
 namespace SOLRELIO.FDI
 {
     public class AppConstants

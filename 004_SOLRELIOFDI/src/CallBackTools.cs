@@ -5,12 +5,6 @@ using System.Threading;
 namespace SOLRELIO.FDI
 {
     /// <summary>
-    /// end fucntion structure
-    /// </summary>
-    /// <returns></returns>
-    public delegate bool EndDelegate();
-
-    /// <summary>
     /// This class supports following functionalites
     /// 1. To return callback delegate to the begin function
     /// 2. access for returned asyncresult value from callback function

@@ -1,8 +1,5 @@
 using SOLRELIO.Configuration;
-using SOLRELIO.UI;
-using SOLRELIO.Util;
 using System.Xml.Serialization;
-using DPI.Interfaces.Core;
 
 namespace SOLRELIO.FDI
 {

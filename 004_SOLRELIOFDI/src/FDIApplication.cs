@@ -1,18 +1,10 @@
-using SOLRELIO.Configuration;
-using SOLRELIO.Network;
-using SOLRELIO.UI;
 using SOLRELIO.Util;
 using System;
 using System.Linq;
 using System.IO;
 using System.Reflection;
-using DPI.DataSource.Hart;
 using SOLRELIO.Core;
 using SOLRELIO.Common;
-using DPI.DataSource.Modbus;
-using DPI.DataSource.Service;
-using Fdi.Frame.Ui;
-using Fdi.Common;
 using Fdi.Frame;
 using Fdi.DeviceAccess;
 

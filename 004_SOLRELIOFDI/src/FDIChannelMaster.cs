@@ -1,10 +1,9 @@
 namespace SOLRELIO.FDI
 {
-    using SOLRELIO.Common;
     using SOLRELIO.DataAccess;
     using SOLRELIO.Network;
     using SOLRELIO.Util;
-    using DPI.Xmtr.DataModel;
+    using Fdi;
     using Fdi.DataTypes;
     using Fdi.DeviceAccess;
     using System;
@@ -495,7 +494,7 @@ namespace SOLRELIO.FDI
         {
             if (_DeviceAccess == null)
             {
-                SOLRELIO.Util.Log.Debug("DeviceAccess null");
+                Log.Debug("DeviceAccess null");
                 return new ChannelResponse() { StatusCode = (StatusCode)ChannelMasterFatalError };
             }
 

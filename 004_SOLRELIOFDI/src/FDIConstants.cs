@@ -1,18 +1,3 @@
-using Fdi.HCF.DDL.DDS;
-using Fdi.DevicePackageFiles;
-using Fdi.DDExpressionSolver;
-using Fdi.HCF;
-using Fdi.PC;
-using SOLRELIO.Core;
-using Fdi.DeviceAccess;
-using Fdi.Tools;
-using SOLRELIO.Data;
-using SOLRELIO.Common;
-using SOLRELIO.Configuration;
-using SOLRELIO.Util;
-using Fdi.Frame.Ui;
-using SOLRELIO.UI;
-
 namespace SOLRELIO.FDI
 {
     public static class FDIConstants

@@ -2,7 +2,6 @@ using System.Windows.Controls;
 using SOLRELIO.Configuration;
 using System.Windows;
 using System.Windows.Markup;
-using SOLRELIO.Util;
 using SOLRELIO.Controls;
 
 namespace SOLRELIO.FDI

@@ -1,7 +1,6 @@
 namespace SOLRELIO.FDI
 {
     using SOLRELIO.Common;
-    using SOLRELIO.Configuration;
     using SOLRELIO.Core;
     using SOLRELIO.Data;
     using SOLRELIO.Network;

@@ -7,7 +7,6 @@ using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Network;
 using System.Threading;
-using SOLRELIO.UI;
 using SOLRELIO.Util;
 using Microsoft.Win32;
 
@@ -128,7 +127,7 @@ namespace SOLRELIO.FDI
             StatusCode sc = StatusCode.Bad;
             valueResultCollection = null;
             diagnosticInfoCollection = null;
-            sc = Read(context, itemsToRead, ref valueResultCollection, ref diagnosticInfoCollection);
+            sc = Read(context, itemsToRead, out valueResultCollection, out diagnosticInfoCollection);
             // This assumes Read always fills valueResultCollection. If it stays null, this loop
             // throws.
             foreach (ItemValueResult ivr in valueResultCollection)
@@ -147,7 +146,7 @@ namespace SOLRELIO.FDI
                 while ((sc.Code == 5101) && !_Isstopped)
                 {
                     Log.Error("Communication error Occured!!");
-                    sc = Read(context, itemsToRead, ref valueResultCollection, ref diagnosticInfoCollection);
+                    sc = Read(context, itemsToRead, out valueResultCollection, out diagnosticInfoCollection);
                     if (StatusCode.IsGood(sc))
                     {
                         break;

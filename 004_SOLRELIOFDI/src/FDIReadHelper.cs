@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Fdi;
 using Fdi.DeviceAccess;
 
 namespace SOLRELIO.FDI

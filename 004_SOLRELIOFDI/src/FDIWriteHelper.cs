@@ -1,9 +1,6 @@
 using System;
 using Fdi.DeviceAccess;
 using System.Diagnostics;
-using SOLRELIO.Client;
-using SOLRELIO.Configuration;
-using SOLRELIO.Common;
 
 namespace SOLRELIO.FDI
 {

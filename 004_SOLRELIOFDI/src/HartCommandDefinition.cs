@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using SOLRELIO.Configuration;
 using SOLRELIO.Common;
-using SOLRELIO.Common.Types;
 
 
 namespace SOLRELIO.FDI

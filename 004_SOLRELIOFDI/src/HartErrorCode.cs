@@ -1,7 +1,3 @@
-using SOLRELIO.Core;
-using SOLRELIO.UI;
-using SOLRELIO.Util;
-
 namespace SOLRELIO.FDI
 {
     public enum HartErrorCode

@@ -1,9 +1,6 @@
 using SOLRELIO.Core;
 using SOLRELIO.Util;
 using System;
-using SOLRELIO.Configuration;
-using SOLRELIO.UI;
-using Fdi.Frame.Ui;
 
 namespace SOLRELIO.FDI
 {

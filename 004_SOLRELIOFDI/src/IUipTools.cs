@@ -1,5 +1,4 @@
 using Fdi;
-using Fdi.DeviceAccess;
 using System;
 
 namespace SOLRELIO.FDI

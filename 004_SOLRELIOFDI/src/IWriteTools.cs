@@ -1,9 +1,4 @@
 using System;
-using Fdi;
-using SOLRELIO.Controls;
-using Fdi.Client.Interfaces;
-using Fdi.DeviceAccess;
-using Fdi.DeviceAccess.Validation;
 
 
 namespace SOLRELIO.FDI

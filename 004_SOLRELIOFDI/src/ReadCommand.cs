@@ -3,7 +3,6 @@ using SOLRELIO.Configuration;
 using SOLRELIO.Core;
 using SOLRELIO.Data;
 using SOLRELIO.Network;
-using SOLRELIO.Util;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Fdi;
-using Fdi.Client;
 using Fdi.DeviceAccess;
 
 namespace SOLRELIO.FDI

@@ -1,4 +1,5 @@
 using System;
+using Fdi;
 using Fdi.DeviceAccess;
 
 namespace SOLRELIO.FDI

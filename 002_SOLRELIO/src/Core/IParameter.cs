@@ -7,5 +7,7 @@ namespace SOLRELIO.Core
     /// </summary>
     public interface IParameter
     {
+        string Name { get; }
+        object Value { get; set; }
     }
 }

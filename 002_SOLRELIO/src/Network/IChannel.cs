@@ -16,7 +16,9 @@ namespace SOLRELIO.Network
         void Start();
         void Stop();
         void CancelRequests(Guid sessionID);
+        void RequestChannel(IDataSource dataSource);
         void ReleaseChannel(IDataSource dataSource);
+        IChannelResponse ExecuteQuerySync(IChannelQuery query);
         List<IOBuffer> GetChannelTrafficData(int position, int count);
         List<IOBuffer> GetChannelTrafficData(int position, int count, int deviceAddress);
         List<IOBuffer> GetChannelTrafficData(String port, long timeStamp);

@@ -30,6 +30,7 @@ namespace SOLRELIO.Network
         void CancelRequests(Guid sessionID);
         void Disconnect();
         int GetCommunicationStatus();
+        void SetCommunicationStatus(int status);
         List<IOBuffer> GetChannelTrafficData(int position, int count);
         List<IOBuffer> GetChannelTrafficData(long startTicks, long endTicks);
     }

@@ -1,0 +1,121 @@
+// Tests of 004's data path on the stand-in FDI host: FDIDataSource -> DDCommand / ReadCommand ->
+// FDIChannelMaster (its queue and worker thread) -> the stand-in device, and the DD configuration
+// (tests/Data/FDI/DDConfiguration.xml) that maps item names to DD variables and HART commands.
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Fdi.DeviceAccess;
+using Fdi.StandIn;
+using SOLRELIO.Common;
+using SOLRELIO.Data;
+using SOLRELIO.FDI;
+using SOLRELIO.Network;
+using Xunit;
+using StatusCode = SOLRELIO.Common.StatusCode;
+
+namespace ZALREVAN.Tests.FDI
+{
+    public class FDIDataPathTests : IDisposable
+    {
+        private readonly StandInDeviceAccess _Device = new StandInDeviceAccess();
+        private readonly FDIDataSource _Source = new FDIDataSource("test");
+
+        public FDIDataPathTests()
+        {
+            _Source.DDConfigurationPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "FDI", "DDConfiguration.xml");
+            _Source.Initialize(new PollingChannelMaster(_Device));
+        }
+
+        public void Dispose()
+        {
+            _Source.Stop();
+        }
+
+        [Fact]
+        public void DDConfigurationMapsItemsToVariablesAndReadCommands()
+        {
+            DDConfiguration dd = _Source.DDConfiguration;
+
+            Assert.Equal("PV_VAR", dd.DDItemCollection.Single(i => i.Name == "PV").VarName);
+            Assert.Equal("Cmd33", dd.GetReadCommandNameForItem("Slot0Value"));
+            Assert.Equal(string.Empty, dd.GetReadCommandNameForItem("PV"));
+        }
+
+        [Fact]
+        public void ReadsDDVariableAndHartCommandItems()
+        {
+            _Device.SetValue("PV_VAR", 12.5f);
+            _Device.SetCommandResponse(33, new byte[] { 0, 0, 2, 39, 0x41, 0x48, 0x00, 0x00 });
+
+            ItemValueResult[] values;
+            StatusCode status = Read(out values, "PV", "Slot0Value");
+
+            Assert.True(StatusCode.IsGood(status), status.ToString());
+            Assert.Equal(12.5f, values[0].Value);
+            Assert.Equal(12.5f, values[1].Value);
+            StandInTransfer transfer = _Device.Direct.Transfers.Single();
+            Assert.Equal(33, transfer.Command);
+            Assert.Equal(new byte[] { 2 }, transfer.Request);
+        }
+
+        [Fact]
+        public void ReadReportsBadStatusOfTheDevice()
+        {
+            _Device.SetStatus("PV_VAR", Fdi.DeviceAccess.StatusCode.BadCommunicationError);
+
+            ItemValueResult[] values;
+            StatusCode status = Read(out values, "PV");
+
+            Assert.False(StatusCode.IsGood(status));
+            Assert.Equal(unchecked((int)Fdi.DeviceAccess.StatusCode.BadCommunicationError), values[0].StatusCode.Code);
+            Assert.Equal("BadCommunicationError", values[0].StatusCode.Message);
+        }
+
+        [Fact]
+        public void WritesDDVariableToTheDevice()
+        {
+            _Device.SetValue("SP_VAR", 0f);
+            ItemValueCollection items = new ItemValueCollection { new ItemValue("SP", 42.5f) };
+            ItemResult[] results = new ItemResult[1];
+            DiagnosticInfo[] diagnostics = new DiagnosticInfo[1];
+
+            StatusCode status = _Source.Write(new OperationContext(), items, ref results, ref diagnostics);
+
+            Assert.True(StatusCode.IsGood(status), status.ToString());
+            Assert.Equal(42.5f, _Device.GetValue("SP_VAR"));
+            Assert.False(_Device.Locks.IsLocked);
+        }
+
+        private StatusCode Read(out ItemValueResult[] values, params string[] names)
+        {
+            ItemCollection items = new ItemCollection();
+            foreach (string name in names)
+            {
+                items.Add(new Item(name));
+            }
+
+            DiagnosticInfo[] diagnostics;
+            return _Source.Read(new OperationContext(), items, out values, out diagnostics);
+        }
+
+        /// <summary>
+        /// The FDIChannelMaster with only ExecuteQuerySync's wait replaced: the original pumps
+        /// window messages through user32, which Linux lacks; this one polls the query's result.
+        /// </summary>
+        private sealed class PollingChannelMaster : FDIChannelMaster
+        {
+            public PollingChannelMaster(IDeviceAccess deviceAccess)
+                : base(deviceAccess)
+            {
+            }
+
+            public override IChannelResponse ExecuteQuerySync(IChannelQuery query)
+            {
+                ExecuteQuery(query);
+                Assert.True(SpinWait.SpinUntil(() => query.AsyncResult.IsCompleted, 5000), "The channel worker did not answer.");
+                return ((AsyncQueryResult)query.AsyncResult).Response;
+            }
+        }
+    }
+}

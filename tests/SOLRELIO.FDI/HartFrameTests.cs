@@ -1,0 +1,44 @@
+// Tests of 004's HartFrame: packing a HART master request and unpacking it again, with the
+// checksum, for the short (polling address) and the long (unique identifier) address.
+using System.Linq;
+using SOLRELIO.FDI;
+using Xunit;
+
+namespace ZALREVAN.Tests.FDI
+{
+    public class HartFrameTests
+    {
+        [Theory]
+        [InlineData(false, 0x81L, "FFFFFFFFFF" + "02" + "81" + "21" + "02" + "0200" + "A2")]
+        [InlineData(true, 0xA60B123456L, "FFFFFFFFFF" + "82" + "A60B123456" + "21" + "02" + "0200" + "7E")]
+        public void PacksAndUnpacksWithChecksum(bool longAddress, long address, string expectedHex)
+        {
+            HartFrame frame = new HartFrame(longAddress ? HartFrameType.Long : HartFrameType.Short)
+            {
+                Delimiter = longAddress ? HartDelimiter.MasterToSlaveLong : HartDelimiter.MasterToSlave,
+                MasterType = HartMasterType.PrimaryMaster,
+                PollingAddress = 1,
+                ManufactureID = 0x26,
+                DeviceTypeCode = 0x0B,
+                DeviceID = 0x123456,
+                Command = 33,
+                Data = new byte[] { 2, 0 },
+            };
+
+            byte[] packed = frame.Pack(HartMasterType.PrimaryMaster);
+            Assert.Equal(expectedHex, string.Concat(packed.Select(b => b.ToString("X2"))));
+
+            HartFrame unpacked = new HartFrame();
+            unpacked.Unpack(packed.Skip(frame.PreampleCount).ToArray());
+            Assert.False(unpacked.CheckSumError);
+            Assert.Equal(address, unpacked.Address);
+            Assert.Equal(33, unpacked.Command);
+            Assert.Equal(new byte[] { 2, 0 }, unpacked.Data);
+
+            packed[packed.Length - 2] ^= 0x01;
+            HartFrame corrupted = new HartFrame();
+            corrupted.Unpack(packed.Skip(frame.PreampleCount).ToArray());
+            Assert.True(corrupted.CheckSumError);
+        }
+    }
+}
