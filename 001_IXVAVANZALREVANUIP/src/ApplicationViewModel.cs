@@ -4,7 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows;
-using DPI;
+using SOLRELIO;
 using SOLRELIO.Common;
 using SOLRELIO.Core;
 using SOLRELIO.FDI;
@@ -12,6 +12,7 @@ using SOLRELIO.Network;
 using SOLRELIO.Util;
 using Fdi.DeviceAccess;
 using Fdi.Frame;
+using StatusCode = SOLRELIO.Common.StatusCode;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {
@@ -180,7 +181,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 Assembly deviceAssembly = null;
                 // Resolves the client type name into a type and its assembly. A null type ends the
                 // build with false.
-                TypeLoader.Load(ClientType, ref deviceType, ref deviceAssembly);
+                TypeLoader.Load(ClientType, out deviceType, out deviceAssembly);
 
                 if (deviceType == null)
                 {
@@ -261,9 +262,9 @@ namespace IXVAVAN.ZALREVAN.UIP
         public override void ReadFeatures()
         {
             // The device is cast to FDIDevice, so a device of any other type throws here.
-            DPI.Log.Debug("Enter Application.ReadFeatures");
+            SOLRELIO.Log.Debug("Enter Application.ReadFeatures");
             ((FDIDevice)_Device).ReadFeatures();
-            DPI.Log.Debug("Exit Application.ReadFeatures");
+            SOLRELIO.Log.Debug("Exit Application.ReadFeatures");
         }
         #endregion
 

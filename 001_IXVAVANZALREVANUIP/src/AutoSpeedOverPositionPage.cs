@@ -4,19 +4,16 @@ using System.Xml.Serialization;
 namespace IXVAVAN.ZALREVAN.UIP
 {
     using IXVAVAN.ZALREVAN.UIP;
-    using IXVAVAN.ZALREVAN.UIP.FDI;
+    using SOLRELIO.FDI;
     using SOLRELIO.UI;
     using SOLRELIO.Common;
     using System.Windows;
     using System.Windows.Data;
     using SOLRELIO.Data;
     using SOLRELIO.Controls;
-    using DPI.UIMessageDialog;
-    using SOLRELIO.UI.Wizards;
     using SOLRELIO.DeviceUI.Mediators;
     using SOLRELIO.Client;
     using System.Windows.Threading;
-    using DPI.DeviceData;
     using System.Collections.ObjectModel;
 
     /// <summary>

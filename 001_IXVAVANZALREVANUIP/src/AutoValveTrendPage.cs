@@ -5,11 +5,10 @@ using System.Windows.Data;
 using System.Windows.Threading;
 
 using IXVAVAN.ZALREVAN.UIP;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
+using SOLRELIO.Common;
+using SOLRELIO.Controls;
+using SOLRELIO.Data;
+using SOLRELIO.UI;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

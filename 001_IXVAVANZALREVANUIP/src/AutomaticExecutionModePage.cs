@@ -2,11 +2,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
+using SOLRELIO.Data;
+using SOLRELIO.Controls;
+using SOLRELIO.UI;
+using SOLRELIO.Common;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

@@ -1,5 +1,5 @@
 using System;
-using DPI;
+using SOLRELIO;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Controls;

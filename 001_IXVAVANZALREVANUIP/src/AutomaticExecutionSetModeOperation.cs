@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using DPI;
+using SOLRELIO;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Controls;

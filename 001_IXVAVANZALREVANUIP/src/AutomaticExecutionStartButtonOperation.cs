@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Utils = IXVAVAN.ZALREVAN.UIP.Utility.Utilities;
 
 using SOLRELIO.UI;
 using SOLRELIO.Data;
@@ -9,7 +8,6 @@ using SOLRELIO.Client;
 using SOLRELIO.Localization;
 using System.Windows;
 using SOLRELIO.DeviceUI;
-using IXVAVAN.ZALREVAN.UIP.Diagnostics;
 using SOLRELIO.Controls;
 
 namespace IXVAVAN.ZALREVAN.UIP

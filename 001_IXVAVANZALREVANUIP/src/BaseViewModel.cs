@@ -1,12 +1,10 @@
 #region << Using >>
 
-using DPI;
+using SOLRELIO;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Core;
 using SOLRELIO.Data;
-using DPI.DeviceTypes.HART.Data;
-using DPI.DeviceTypes.HART.RawData.Commands.MiscellaneousReading;
 using SOLRELIO.FDI;
 using SOLRELIO.UI;
 using Microsoft.Win32;
@@ -15,6 +13,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Threading;
 using System.Windows;
 
 #endregion << Using >>
@@ -261,7 +260,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 for (int count = 0; count < 5; count++)
                 {
                     collection[1].Value = count;
-                    statusCode = Controller.Device.Write(new OperationContext(), collection, ref itemResultCollection, ref ItemWriteDiagnosticInfos);
+                    statusCode = Controller.Device.Write(new OperationContext(), collection, out itemResultCollection, out ItemWriteDiagnosticInfos);
                     if (StatusCode.IsGood(statusCode))
                     {
                         ItemCollection items = new ItemCollection();
@@ -402,7 +401,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 // Here NumberOfArchives carries the archive index and ArchiveRequestedData is set
                 // to 1, which requests that archive's trend data.
                 itemValueCollection.Add(new ItemValue("NumberOfArchives", _archiveIndex));
-                statusCode = Controller.Device.Write(new OperationContext(), itemValueCollection, ref writeItemResultCollection, ref writeItemDiagnosticInfoCollection);
+                statusCode = Controller.Device.Write(new OperationContext(), itemValueCollection, out writeItemResultCollection, out writeItemDiagnosticInfoCollection);
                 if (StatusCode.IsError(statusCode))
                 {
                     HandleWriteStatusCode(statusCode.Message, writeItemResultCollection, true);
@@ -417,7 +416,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                     return;
                 }
                 object bufferNumberValue = null;
-                statusCode = Controller.Device.Read("BufferNumberValues", ref bufferNumberValue);
+                statusCode = Controller.Device.Read("BufferNumberValues", out bufferNumberValue);
                 if (StatusCode.IsGood(statusCode) && bufferNumberValue != null)
                 {
                     int count = 0;
@@ -529,7 +528,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             itemValueCollection.Add(new ItemValue("ValueBufferDate", DateTime.Now.Date));
             itemValueCollection.Add(new ItemValue("ValueBufferTime", DateTime.Now.TimeOfDay));
 
-            statusCode = Controller.Device.Write(new OperationContext(), itemValueCollection, ref itemResultCollection, ref diagnosticsInfo);
+            statusCode = Controller.Device.Write(new OperationContext(), itemValueCollection, out itemResultCollection, out diagnosticsInfo);
             if (StatusCode.IsError(statusCode))
             {
                 HandleWriteStatusCode(statusCode.Message, itemResultCollection, true);
@@ -586,6 +585,91 @@ namespace IXVAVAN.ZALREVAN.UIP
         }
 
         /// <summary>
+        /// This method will create the Subscription for Progress bar and diagnostics method
+        /// </summary>
+        internal void MonitorProgress()
+        {
+            DeviceSubscription = new DeviceDataIntervalSubscription(
+                            "TestProgressSubscription",
+                            Controller.Device, Guid.NewGuid());
+            // Progress is polled at interval 1, while the later state subscription uses 5.
+            DeviceSubscription.PublishingInterval = 1;
+            DeviceSubscription.isUpdateOnce = false;
+            DeviceSubscription.Priority = 1;
+            DeviceSubscription.AddItem(new Item("ValveDiagnosisProgress"));
+            Controller.Device.AddSubscription(DeviceSubscription);
+            DeviceSubscription.DeviceSubscriptionEvent += new DeviceSubscriptionEventDelegate(OnProgressSubscriptionEvent);
+            DeviceSubscription.Subscribe();
+
+            ProgressControl = new ProgressWindow(Controller, true);
+            ProgressControl.DataContext = ProgressInfoData = new ProgressInfoData() { ProgressStatus = Controller.Device.ResourceProvider.GetString("res_TestInProgress") };
+            ProgressControl.btnAbort.Click += new RoutedEventHandler(OnAbortClick);
+            // ShowDialog blocks until a subscription handler or the abort handler closes the
+            // progress window.
+            ProgressControl.ShowDialog();
+        }
+
+        /// <summary>
+        /// This is the event handler for progress bar subscription event announcement
+        /// </summary>       
+        protected void OnProgressSubscriptionEvent(object sender, SubscriptionEvent eventArgs)
+        {
+            // An event without a first result value is ignored, so the progress display keeps its
+            // last value.
+            if (eventArgs == null || ((ResultValueItemsEventArgs)eventArgs).Response == null || ((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection == null ||
+                 ((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value == null)
+                return;
+
+            double progressValue = 0;
+            // Parse to double
+            double.TryParse(((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value.ToString(), out progressValue);
+
+            ProgressInfoData.Value = Math.Round(progressValue).ToString();           
+            // Check the percentage
+
+            if (progressValue >= 100)
+            {
+                StopDeviceSubscription();
+                Thread.Sleep(200);
+                // Now subscribe for Diagnosis State
+                DiagnosisStateSubscription = new DeviceDataIntervalSubscription(
+                            "ValveDiagnosisState",
+                            Controller.Device, Guid.NewGuid());
+                DiagnosisStateSubscription.PublishingInterval = 5;
+                DiagnosisStateSubscription.isUpdateOnce = false;
+                DiagnosisStateSubscription.Priority = 1;
+                DiagnosisStateSubscription.AddItem(new Item("ValveDiagnosisState"));
+                Controller.Device.AddSubscription(DiagnosisStateSubscription);
+                DiagnosisStateSubscription.DeviceSubscriptionEvent += new DeviceSubscriptionEventDelegate(OnStateSubscriptionEvent);
+                DiagnosisStateSubscription.Subscribe();
+            }
+        }
+        /// <summary>
+        /// This is the event handler for Diagnosis State subscription event announcement
+        /// </summary>
+        protected void OnStateSubscriptionEvent(object sender, SubscriptionEvent eventArgs)
+        {
+            // Unbind from Progress subscription.
+            DeviceSubscription.DeviceSubscriptionEvent -= OnProgressSubscriptionEvent;
+
+            if (eventArgs == null || ((ResultValueItemsEventArgs)eventArgs).Response == null || ((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection == null ||
+                 ((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value == null)
+                return;
+
+            // Any other state value leaves the window open and the subscription running until the
+            // next event.
+            if(((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value.ToString().Equals("10"))
+            {
+                DiagnosisStateSubscription.DeviceSubscriptionEvent -= OnStateSubscriptionEvent;
+                // IsBufferReady is set before the window closes, so code that runs after
+                // ShowDialog returns can read it.
+                IsBufferReady = true;
+                StopDiagnosisStateSubscription();
+                CloseProgressWindow();
+            }
+        }
+
+        /// <summary>
         /// Handles the abort click.
         /// </summary>
         /// <param name="sender">The sender.</param>
@@ -627,7 +711,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             int loopCount = 0;
             if (isStepXAxis)
             {
-                statusCode = Controller.Device.Read("TimeInterval", ref tempObj);
+                statusCode = Controller.Device.Read("TimeInterval", out tempObj);
                 if (StatusCode.IsGood(statusCode))
                 {
                     int.TryParse(tempObj.ToString(), out timeInterval);

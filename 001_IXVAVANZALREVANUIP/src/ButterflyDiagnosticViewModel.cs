@@ -4,16 +4,12 @@ using System.ComponentModel;
 using System.Data;
 using System.Threading;
 using System.Windows;
-using Ixvavan.ServiceInterfaces;
-using UTTUIP.BaseClasses;
-using Log = DPI.Log;
+using Log = SOLRELIO.Log;
 using Item = SOLRELIO.Data.Item;
-using UIP.DPI.Comm.HARTIP;
 using IXVAVAN.ZALREVAN.UIP;
 using SOLRELIO.Common;
 using SOLRELIO.Client;
 using SOLRELIO.Data;
-using IXVAVAN.ZALREVAN.UIP.EDD;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

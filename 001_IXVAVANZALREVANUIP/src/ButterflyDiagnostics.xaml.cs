@@ -6,7 +6,6 @@ namespace IXVAVAN.ZALREVAN.UIP
     using System.Windows.Shapes;
     using SOLRELIO.Client;
     using SOLRELIO.UI;
-    using SOLRELIO.UI.MessageObject;
     using System.Windows.Controls;
     using System.Windows.Media;
 

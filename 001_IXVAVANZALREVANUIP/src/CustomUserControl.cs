@@ -6,12 +6,11 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Effects;
 using System.ComponentModel;
-using IXVAVAN.ZALREVAN.DPI.UI;
-using IXVAVAN.ZALREVAN.DPI.Network;
-using IXVAVAN.ZALREVAN.DPI.Data;
-using IXVAVAN.ZALREVAN.DPI.Framework;
-using IXVAVAN.ZALREVAN.DPI.Common;
-using IXVAVAN.ZALREVAN.DPI.Controls;
+using SOLRELIO.UI;
+using SOLRELIO.Network;
+using SOLRELIO.Data;
+using SOLRELIO.Common;
+using SOLRELIO.Controls;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

@@ -1,10 +1,10 @@
 using System.Windows.Controls;
 using Microsoft.Win32;
 
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Core;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
+using SOLRELIO.Controls;
+using SOLRELIO.UI;
+using SOLRELIO.Core;
+using SOLRELIO.Data;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

@@ -234,14 +234,14 @@ namespace IXVAVAN.ZALREVAN.UIP
             {
                 // On failure the control returns with Device and Container unset, and the tab
                 // headers and button captions left empty.
-                DPI.Log.Error("InitializeDataSource Failed. Exit Application!");            
+                SOLRELIO.Log.Error("InitializeDataSource Failed. Exit Application!");            
                 return;
             }
 
             //DataSource 기반으로로부터 Device 초기화
             if (!this._ApplicationViewModel.BuildDevice())
             {
-                DPI.Log.Error("BuildDevice Failed. Exit Application!");
+                SOLRELIO.Log.Error("BuildDevice Failed. Exit Application!");
                 return;
             }
 

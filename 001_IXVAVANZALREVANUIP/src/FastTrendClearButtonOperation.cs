@@ -1,7 +1,6 @@
 using System;
-using Utils = IXVAVAN.ZALREVAN.UIP.Utility.Utilities;
 
-using DPI;
+using SOLRELIO;
 using SOLRELIO.UI;
 using SOLRELIO.Data;
 using SOLRELIO.Common;
@@ -9,7 +8,6 @@ using SOLRELIO.Client;
 using SOLRELIO.Localization;
 using System.Windows;
 using SOLRELIO.DeviceUI;
-using IXVAVAN.ZALREVAN.UIP.Diagnostics;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

@@ -8,11 +8,11 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Data;
-using DPI;
+using SOLRELIO;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Data;
-using FDIApplication = FDI.Client.Application;
+using FDIApplication = SOLRELIO.FDI.FDIApplication;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

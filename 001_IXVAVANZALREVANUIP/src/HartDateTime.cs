@@ -1,5 +1,5 @@
 using System;
-using IXVAVAN.ZALREVAN.UIP.DPI.Core;
+using SOLRELIO.Core;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

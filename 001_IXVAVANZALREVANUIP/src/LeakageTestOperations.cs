@@ -1,5 +1,5 @@
 using System;
-using DPI;
+using SOLRELIO;
 using SOLRELIO.Common;
 using SOLRELIO.Data;
 using SOLRELIO.DeviceUI;

@@ -3,11 +3,10 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using IXVAVAN.ZALREVAN.UIP;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
+using SOLRELIO.Common;
+using SOLRELIO.UI;
+using SOLRELIO.Controls;
+using SOLRELIO.Data;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

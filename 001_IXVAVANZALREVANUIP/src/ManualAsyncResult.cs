@@ -30,7 +30,7 @@ namespace IXVAVAN.ZALREVAN.UIP
         /// <summary>Constructs a new source for asynchronous operation results.</summary>
         /// <param name="asyncCallback">The callback to invoke when this result has completed.</param>
         /// <param name="asyncState">The state object of this result.</param>
-        private ManualAsyncResult(AsyncCallback asyncCallback, object asyncState, bool completedSynchronously)
+        public ManualAsyncResult(AsyncCallback asyncCallback, object asyncState, bool completedSynchronously = false)
         {
             // The lock guards the result, exception and completed flag, which are set on one
             // thread and read on another.

@@ -2,19 +2,16 @@ using System;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {
-    using System;
-    using IXVAVAN.ZALREVAN.UIP.FDI;
+    using SOLRELIO.FDI;
     using SOLRELIO.UI;
     using SOLRELIO.Common;
     using System.Windows;
     using SOLRELIO.Data;
     using SOLRELIO.DeviceUI.Mediators;
-    using DPI.UIMessageDialog;
     using SOLRELIO.Controls;
     using SOLRELIO.Client;
     using SOLRELIO.Network;
 
-    using DPI.DeviceData;
     using NLog;
     using System.Windows.Controls;
     using Syncfusion.UI.Xaml.Charts;

@@ -1,14 +1,14 @@
 using System;
 using System.Linq;
 using System.Text;
-using IXVAVAN.ZALREVAN.UIP.FDI;
-using IXVAVAN.ZALREVAN.UIP.DPI;
-using IXVAVAN.ZALREVAN.UIP.DPI.DeviceUI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.Configuration;
+using SOLRELIO.FDI;
+using SOLRELIO;
+using SOLRELIO.DeviceUI;
+using SOLRELIO.Common;
+using SOLRELIO.UI;
+using SOLRELIO.Data;
+using SOLRELIO.Controls;
+using SOLRELIO.Configuration;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.IO;
@@ -982,7 +982,7 @@ namespace IXVAVAN.ZALREVAN.UIP
 
         #region IOperation Members
 
-        string IXVAVAN.ZALREVAN.UIP.DPI.Common.IOperation.Name
+        string SOLRELIO.Common.IOperation.Name
         {
             get
             {
@@ -994,7 +994,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             }
         }
 
-        OperationDefinition IXVAVAN.ZALREVAN.UIP.DPI.Common.IOperation.OperationDefinition
+        OperationDefinition SOLRELIO.Common.IOperation.OperationDefinition
         {
             get
             {
@@ -1006,7 +1006,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             }
         }
 
-        IXVAVAN.ZALREVAN.UIP.DPI.Network.IDevice IXVAVAN.ZALREVAN.UIP.DPI.Common.IOperation.Device
+        SOLRELIO.Network.IDevice SOLRELIO.Common.IOperation.Device
         {
             get
             {
@@ -1018,12 +1018,12 @@ namespace IXVAVAN.ZALREVAN.UIP
             }
         }
 
-        IXVAVAN.ZALREVAN.UIP.DPI.Localization.IResourceProvider IXVAVAN.ZALREVAN.UIP.DPI.Common.IOperation.ResourceProvider
+        SOLRELIO.Localization.IResourceProvider SOLRELIO.Common.IOperation.ResourceProvider
         {
             get { return base.ResourceProvider; }
         }
 
-        ControlDefinition IXVAVAN.ZALREVAN.UIP.DPI.Common.IOperation.ControlDefinition
+        ControlDefinition SOLRELIO.Common.IOperation.ControlDefinition
         {
             get
             {

@@ -4,11 +4,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
 using System.Collections.Generic;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.FDI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
+using SOLRELIO.UI;
+using SOLRELIO.Data;
+using SOLRELIO.Common;
+using SOLRELIO.FDI;
+using SOLRELIO.Controls;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {
@@ -642,7 +642,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 // The unlock failure is reported with a built message that includes the device
                 // message and code.
                 HandleStatusCode(strerrormsg, testItem, true);
-                DPI.Log.Error("Leakage test :: Error occured while unlocking device");
+                SOLRELIO.Log.Error("Leakage test :: Error occured while unlocking device");
                 return;
             }
 
@@ -658,7 +658,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             if (StatusCode.IsError(statusCode) || IsAborted)
             {
                 HandleStatusCode(statusCode, testItem, true);
-                DPI.Log.Error("Leakage test :: Error occured while writing Vavle Diagnosis Mode");
+                SOLRELIO.Log.Error("Leakage test :: Error occured while writing Vavle Diagnosis Mode");
                 return;
             }
 
@@ -670,7 +670,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             if (StatusCode.IsError(statusCode) || IsAborted)
             {
                 HandleStatusCode(statusCode, testItem, true);
-                DPI.Log.Error("Leakage test :: Error occured while Coordinator User Mode");
+                SOLRELIO.Log.Error("Leakage test :: Error occured while Coordinator User Mode");
                 return;
             }
 
@@ -694,7 +694,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             {
                 // Unlike the earlier steps, the Lock failure passes false to HandleStatusCode.
                 HandleStatusCode(statusCode, testItem, false);
-                DPI.Log.Error("Leakage test :: Error occured while locking device");
+                SOLRELIO.Log.Error("Leakage test :: Error occured while locking device");
                 return;
             }
 
@@ -767,7 +767,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             {
                 string strerrormsg = "Failed to unlock device. \nError message = " + statusCode.Message + ". \nError code = " + (uint)statusCode.Code + ".";
                 HandleStatusCode(strerrormsg, testItem, true);
-                DPI.Log.Error("Valve seat test :: Error occured while unlocking device");
+                SOLRELIO.Log.Error("Valve seat test :: Error occured while unlocking device");
                 return;
             }
 
@@ -784,7 +784,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             {
                 string strmessage = "Failed to write " + "ValveDiagnosis_offlineDiagnosisMode" + " parameter. " + "\n" + "Error message = " + statusCode.Message + ". \nError code = " + (uint)statusCode.Code + ".";
                 HandleStatusCode(strmessage, statusCode, testItem, true);
-                DPI.Log.Error("Valve seat test :: Error occured while writing Valve Diagnosis Mode");
+                SOLRELIO.Log.Error("Valve seat test :: Error occured while writing Valve Diagnosis Mode");
                 return;
             }
 
@@ -797,7 +797,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             {
                 string strmessage = "Failed to write " + "Coordinator_userMode" + " parameter. " + "\n" + "Error message = " + statusCode.Message + ". \nError code = " + (uint)statusCode.Code + ".";
                 HandleStatusCode(strmessage, statusCode, testItem, true);
-                DPI.Log.Error("Valve seat test :: Error occured while writing Cordinator User Mode");
+                SOLRELIO.Log.Error("Valve seat test :: Error occured while writing Cordinator User Mode");
                 return;
             }
 
@@ -819,7 +819,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             if (StatusCode.IsError(statusCode) || IsAborted)
             {
                 HandleStatusCode(statusCode, testItem, false);
-                DPI.Log.Error("Valve seat test :: Error occured while locking device");
+                SOLRELIO.Log.Error("Valve seat test :: Error occured while locking device");
                 return;
             }
 

@@ -10,7 +10,6 @@ using SOLRELIO.Common;
 using SOLRELIO.Controls;
 using SOLRELIO.Core;
 using SOLRELIO.Data;
-using FDI.Server.Package;
 using System.IO;
 using System.Linq;
 
@@ -273,7 +272,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             catch (Exception ex)
             {
                 ViewModel.FDIApplication.Frame.FrameUi.ShowMessageBox("Error occured while fetching data", Controller.ResourceProvider.GetString("res_EDP300UIP"));
-                DPI.Log.Error(ex.Message);
+                SOLRELIO.Log.Error(ex.Message);
             }
         }
         #endregion

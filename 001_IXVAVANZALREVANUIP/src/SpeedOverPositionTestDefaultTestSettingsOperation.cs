@@ -1,9 +1,9 @@
 using System;
 
-using IXVAVAN.ZALREVAN.UIP.DPI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.DeviceUI;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
+using SOLRELIO;
+using SOLRELIO.Common;
+using SOLRELIO.DeviceUI;
+using SOLRELIO.UI;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

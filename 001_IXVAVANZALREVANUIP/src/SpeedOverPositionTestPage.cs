@@ -3,11 +3,10 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using IXVAVAN.ZALREVAN.UIP;
-using IXVAVAN.ZALREVAN.UIP.DPI;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
+using SOLRELIO;
+using SOLRELIO.UI;
+using SOLRELIO.Common;
+using SOLRELIO.Data;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

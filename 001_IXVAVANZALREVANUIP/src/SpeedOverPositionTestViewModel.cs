@@ -4,18 +4,12 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using System.Collections.ObjectModel;
-using System.Threading;
 using System.Windows;
-using Ixvavan.ServiceInterfaces;
-using UTTUIP.BaseClasses;
-using Log = DPI.Log;
-using Item = SOLRELIO.Data.Item;
-using UIP.DPI.Comm.HARTIP;
+using Log = SOLRELIO.Log;
 using IXVAVAN.ZALREVAN.UIP;
 using SOLRELIO.Data;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
-using IXVAVAN.ZALREVAN.UIP.EDD;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {
@@ -171,7 +165,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 // argument is used.
                 object valueBufferNumValues = 00;
 
-                statusCode = Controller.Device.Read("BufferNumberValues", ref valueBufferNumValues);
+                statusCode = Controller.Device.Read("BufferNumberValues", out valueBufferNumValues);
                 if (StatusCode.IsError(statusCode) || IsAborted)
                 {
                     HandleStatusCode("Failed to read valueBufferNumValues from device", statusCode, false);
@@ -246,91 +240,6 @@ namespace IXVAVAN.ZALREVAN.UIP
                 // when the loop ends.
                 cordXList.RemoveAt(0);
                 cordYList.RemoveAt(0);
-            }
-        }
-
-        /// <summary>
-        /// This method will create the Subscription for Progress bar and diagnostics method
-        /// </summary>
-        internal void MonitorProgress()
-        {
-            DeviceSubscription = new DeviceDataIntervalSubscription(
-                            "TestProgressSubscription",
-                            Controller.Device, Guid.NewGuid());
-            // Progress is polled at interval 1, while the later state subscription uses 5.
-            DeviceSubscription.PublishingInterval = 1;
-            DeviceSubscription.isUpdateOnce = false;
-            DeviceSubscription.Priority = 1;
-            DeviceSubscription.AddItem(new Item("ValveDiagnosisProgress"));
-            Controller.Device.AddSubscription(DeviceSubscription);
-            DeviceSubscription.DeviceSubscriptionEvent += new DeviceSubscriptionEventDelegate(OnProgressSubscriptionEvent);
-            DeviceSubscription.Subscribe();
-
-            ProgressControl = new ProgressWindow(Controller, true);
-            ProgressControl.DataContext = ProgressInfoData = new ProgressInfoData() { ProgressStatus = Controller.Device.ResourceProvider.GetString("res_TestInProgress") };
-            ProgressControl.btnAbort.Click += new RoutedEventHandler(OnAbortClick);
-            // ShowDialog blocks until a subscription handler or the abort handler closes the
-            // progress window.
-            ProgressControl.ShowDialog();
-        }
-
-        /// <summary>
-        /// This is the event handler for progress bar subscription event announcement
-        /// </summary>       
-        private void OnProgressSubscriptionEvent(object sender, SubscriptionEvent eventArgs)
-        {
-            // An event without a first result value is ignored, so the progress display keeps its
-            // last value.
-            if (eventArgs == null || ((ResultValueItemsEventArgs)eventArgs).Response == null || ((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection == null ||
-                 ((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value == null)
-                return;
-
-            double progressValue = 0;
-            // Parse to double
-            double.TryParse(((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value.ToString(), out progressValue);
-
-            ProgressInfoData.Value = Math.Round(progressValue).ToString();           
-            // Check the percentage
-
-            if (progressValue >= 100)
-            {
-                StopDeviceSubscription();
-                Thread.Sleep(200);
-                // Now subscribe for Diagnosis State
-                DiagnosisStateSubscription = new DeviceDataIntervalSubscription(
-                            "ValveDiagnosisState",
-                            Controller.Device, Guid.NewGuid());
-                DiagnosisStateSubscription.PublishingInterval = 5;
-                DiagnosisStateSubscription.isUpdateOnce = false;
-                DiagnosisStateSubscription.Priority = 1;
-                DiagnosisStateSubscription.AddItem(new Item("ValveDiagnosisState"));
-                Controller.Device.AddSubscription(DiagnosisStateSubscription);
-                DiagnosisStateSubscription.DeviceSubscriptionEvent += new DeviceSubscriptionEventDelegate(OnStateSubscriptionEvent);
-                DiagnosisStateSubscription.Subscribe();
-            }
-        }
-        /// <summary>
-        /// This is the event handler for Diagnosis State subscription event announcement
-        /// </summary>
-        private void OnStateSubscriptionEvent(object sender, SubscriptionEvent eventArgs)
-        {
-            // Unbind from Progress subscription.
-            DeviceSubscription.DeviceSubscriptionEvent -= OnProgressSubscriptionEvent;
-
-            if (eventArgs == null || ((ResultValueItemsEventArgs)eventArgs).Response == null || ((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection == null ||
-                 ((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value == null)
-                return;
-
-            // Any other state value leaves the window open and the subscription running until the
-            // next event.
-            if(((ItemValueResult)(((ResultValueItemsEventArgs)eventArgs).Response.ResultCollection)[0]).Value.ToString().Equals("10"))
-            {
-                DiagnosisStateSubscription.DeviceSubscriptionEvent -= OnStateSubscriptionEvent;
-                // IsBufferReady is set before the window closes, so code that runs after
-                // ShowDialog returns can read it.
-                IsBufferReady = true;
-                StopDiagnosisStateSubscription();
-                CloseProgressWindow();
             }
         }
 

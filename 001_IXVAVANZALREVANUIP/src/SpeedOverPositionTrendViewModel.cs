@@ -82,7 +82,7 @@ namespace IXVAVAN.ZALREVAN.UIP
 
             ((DataItemBase)testItem.TestProgressDataItem).SetValue(2);
 
-            StatusCode statusCode = Controller.Device.Read("BufferNumberValues", ref bufferValue);
+            StatusCode statusCode = Controller.Device.Read("BufferNumberValues", out bufferValue);
             if (StatusCode.IsError(statusCode) || IsAborted)
             {
                 HandleStatusCode("Failed to read valueBufferNumValues from device", statusCode, testItem, false);
@@ -92,7 +92,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             if (bufferValue == null)
             {
                 HandleStatusCode("BufferNumber value is empty", statusCode, testItem, false);
-                global::DPI.Log.Error("BufferNumber value is null");
+                global::SOLRELIO.Log.Error("BufferNumber value is null");
                 return statusCode;
             }
 

@@ -3,19 +3,15 @@ using System.Windows;
 using IXVAVAN.ZALREVAN.UIP;
 namespace IXVAVAN.ZALREVAN.UIP
 {
-    using System;
-    using IXVAVAN.ZALREVAN.UIP.FDI;
+    using SOLRELIO.FDI;
     using SOLRELIO.UI;
     using SOLRELIO.Common;
-    using System.Windows;
     using SOLRELIO.Data;
     using SOLRELIO.DeviceUI.Mediators;
-    using DPI.UIMessageDialog;
     using SOLRELIO.Controls;
     using SOLRELIO.Client;
     using SOLRELIO.Network;
 
-    using DPI.DeviceData;
     using NLog;
     /// <summary>
     /// Mediator for the speed over position page, the last test page; it saves the graph and always

@@ -3,13 +3,11 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using IXVAVAN.ZALREVAN.UIP;
-using IXVAVAN.ZALREVAN.UIP.DPI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Conversions;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
+using SOLRELIO;
+using SOLRELIO.Controls;
+using SOLRELIO.UI;
+using SOLRELIO.Common;
+using SOLRELIO.Data;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

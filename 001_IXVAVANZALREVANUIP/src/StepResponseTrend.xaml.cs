@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using IXVAVAN.ZALREVAN.DPI.Common;
-using IXVAVAN.ZALREVAN.DPI.Data;
+using SOLRELIO.Common;
+using SOLRELIO.Data;
 using Syncfusion.UI.Xaml.Charts;
 
 namespace IXVAVAN.ZALREVAN.UIP

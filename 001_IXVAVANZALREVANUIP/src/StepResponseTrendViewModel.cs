@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using IXVAVAN.ZALREVAN.DPI.Framework;
+using SOLRELIO;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {
@@ -107,10 +107,9 @@ namespace IXVAVAN.ZALREVAN.UIP
             int bufferCount = 0;
             object result = null;
             testItem.TestProgressDataItem.SetValue(2);
-            SOLRELIO.Data.ItemValue itemVal;
             // The point count is read first, because every coordinate buffer below is read and
             // trimmed against it.
-            SOLRELIO.Common.StatusCode statusCode = Controller.Device.Read(s_BufferNumberValues, out itemVal);
+            SOLRELIO.Common.StatusCode statusCode = Controller.Device.Read(Definitions.s_BufferNumberValues, out result);
             if (SOLRELIO.Common.StatusCode.IsError(statusCode) || IsAborted )
             {
                 HandleStatusCode("Failed to read valueBufferNumValues from device", statusCode, testItem);
@@ -118,7 +117,6 @@ namespace IXVAVAN.ZALREVAN.UIP
             }
             // A successful read can still carry no value; this is reported as an error, but the
             // returned status code is the non-error one.
-            result = itemVal.Value;
 
             if (result == null)
             {
@@ -288,7 +286,7 @@ namespace IXVAVAN.ZALREVAN.UIP
         /// <param name="cordY3List"></param>
         /// <param name="cordY4List"></param>
         /// <param name="cordY5List"></param>
-        private void ExtractTrendValues(List<double> cordXList, List<double> cordYList, List<double> cordY1List,
+        protected void ExtractTrendValues(List<double> cordXList, List<double> cordYList, List<double> cordY1List,
                                                List<double> cordY2List, List<double> cordY3List, List<double> cordY4List,
                                                List<double> cordY5List)
         {

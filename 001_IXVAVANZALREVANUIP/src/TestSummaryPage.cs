@@ -7,11 +7,10 @@ using System.Windows.Threading;
 using System.Text.RegularExpressions;
 
 using IXVAVAN.ZALREVAN.UIP;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
+using SOLRELIO.Common;
+using SOLRELIO.Data;
+using SOLRELIO.UI;
+using SOLRELIO.Controls;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

@@ -1,13 +1,13 @@
 using System;
-using IXVAVAN.ZALREVAN.DPI.Network;
-using IXVAVAN.ZALREVAN.DPI.Client;
-using IXVAVAN.ZALREVAN.DPI.UI;
-using IXVAVAN.ZALREVAN.DPI.DeviceUI;
+using SOLRELIO.Network;
+using SOLRELIO.Client;
+using SOLRELIO.UI;
+using SOLRELIO.DeviceUI;
 using System.Windows.Threading;
 using System.Windows;
-using IXVAVAN.ZALREVAN.DPI;
-using IXVAVAN.ZALREVAN.DPI.Controls;
-using IXVAVAN.ZALREVAN.DPI.Data;
+using SOLRELIO;
+using SOLRELIO.Controls;
+using SOLRELIO.Data;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

@@ -3,11 +3,10 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using IXVAVAN.ZALREVAN.UIP;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
+using SOLRELIO.Common;
+using SOLRELIO.Data;
+using SOLRELIO.Controls;
+using SOLRELIO.UI;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

@@ -1,14 +1,12 @@
 using System;
-using Utils = IXVAVAN.ZALREVAN.UIP.Utility.Utilities;
 
-using DPI;
+using SOLRELIO;
 using SOLRELIO.Data;
 using SOLRELIO.Common;
 using SOLRELIO.Client;
 using SOLRELIO.Localization;
 using System.Windows;
 using SOLRELIO.DeviceUI;
-using IXVAVAN.ZALREVAN.UIP.Diagnostics;
 using SOLRELIO.UI;
 using SOLRELIO.Controls;
 

@@ -1,18 +1,12 @@
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
-using IXVAVAN.ZALREVAN.UIP.Core;
-using Syncfusion.Windows.Shared;
-using IXVAVAN.ZALREVAN.UIP.CommonItf;
-using IXVAVAN.ZALREVAN.UIP.DPI.Core;
-using IXVAVAN.ZALREVAN.UIP.ViewModel;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
+using SOLRELIO.Core;
+using SOLRELIO.Common;
+using SOLRELIO.Controls;
+using SOLRELIO.UI;
 using Syncfusion.UI.Xaml.Charts;
-using IXVAVAN.ZALREVAN.UIP.DPI.FDI.DD;
 using System.Windows.Media.Effects;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls.DD;
 using System.ComponentModel;
 
 namespace IXVAVAN.ZALREVAN.UIP

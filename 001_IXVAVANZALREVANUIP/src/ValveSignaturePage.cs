@@ -3,13 +3,11 @@ using System.Windows.Controls;
 using System.Windows.Threading;
 
 using IXVAVAN.ZALREVAN.UIP;
-using IXVAVAN.ZALREVAN.UIP.DPI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Common;
-using IXVAVAN.ZALREVAN.UIP.DPI.Controls;
-using IXVAVAN.ZALREVAN.UIP.DPI.Conversions;
-using IXVAVAN.ZALREVAN.UIP.DPI.Data;
-using IXVAVAN.ZALREVAN.UIP.DPI.UI;
-using IXVAVAN.ZALREVAN.UIP.DPI.Services;
+using SOLRELIO;
+using SOLRELIO.Common;
+using SOLRELIO.Controls;
+using SOLRELIO.Data;
+using SOLRELIO.UI;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {

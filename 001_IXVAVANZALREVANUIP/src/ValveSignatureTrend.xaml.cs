@@ -4,15 +4,12 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using IXVAVAN.ZALREVAN.DPI;
-using IXVAVAN.ZALREVAN.DPI.FDI;
-using IXVAVAN.ZALREVAN.DPI.Common;
+using SOLRELIO;
+using SOLRELIO.FDI;
+using SOLRELIO.Common;
 using System.Windows.Ink;
-using IXVAVAN.ZALREVAN.UIP.Trends;
-using IXVAVAN.ZALREVAN.DPI.Core;
-using IXVAVAN.ZALREVAN.UIP.Common;
-using IXVAVAN.ZALREVAN.DPI.Controls;
-using IXVAVAN.ZALREVAN.DPI.Controls.ViewModels;
+using SOLRELIO.Core;
+using SOLRELIO.Controls;
 using Syncfusion.UI.Xaml.Charts;
 
 namespace IXVAVAN.ZALREVAN.UIP

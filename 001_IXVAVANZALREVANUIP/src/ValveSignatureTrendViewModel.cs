@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {
-    using DPI;
+    using SOLRELIO;
     using SOLRELIO.Common;
     using SOLRELIO.Data;
 
@@ -97,7 +97,7 @@ namespace IXVAVAN.ZALREVAN.UIP
 
             testItem.TestProgressDataItem.SetValue(2);
 
-            StatusCode sc = Controller.Device.Read("BufferNumberValues", ref value);
+            StatusCode sc = Controller.Device.Read("BufferNumberValues", out value);
 
             if (StatusCode.IsError(sc) || IsAborted)
             {
@@ -203,7 +203,7 @@ namespace IXVAVAN.ZALREVAN.UIP
         /// Apply Trend X1 and X2 array extraction based on
         /// the XAxisValue
         /// </summary>
-        private void ExtractTrendValues(List<double> cordXList, List<double> cordY1List, List<double> cordY2List,
+        protected void ExtractTrendValues(List<double> cordXList, List<double> cordY1List, List<double> cordY2List,
             List<double> cordY3List, List<double> cordY4List)
         {
             // The loop runs once per X point and empties all five lists. Each Y list must hold at

@@ -1,5 +1,6 @@
 // Interface of the SOLRELIO framework, written from its callers and its implementation.
 using System;
+using SOLRELIO.Localization;
 using SOLRELIO.Network;
 
 namespace SOLRELIO.Common
@@ -13,6 +14,7 @@ namespace SOLRELIO.Common
         IDevice Device { get; set; }
         OperationDefinition OperationDefinition { get; set; }
         ControlDefinition ControlDefinition { get; set; }
+        IResourceProvider ResourceProvider { get; }
 
         bool Execute();
     }

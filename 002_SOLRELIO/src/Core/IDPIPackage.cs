@@ -1,4 +1,5 @@
 // Interface of the SOLRELIO framework, written from its callers and its implementation.
+using System.IO;
 
 namespace SOLRELIO.Core
 {
@@ -7,6 +8,10 @@ namespace SOLRELIO.Core
     /// </summary>
     public interface IDPIPackage
     {
+        string AppplicationPath { get; set; }
+
+        Stream GetFileStream(string resourceName);
+
         /// <summary>
         /// Gives the absolute path of a file named relative to the package folder.
         /// </summary>

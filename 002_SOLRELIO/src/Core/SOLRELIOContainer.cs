@@ -66,6 +66,14 @@ namespace SOLRELIO.Core
             _UnityContainer.RegisterInstance(instance, new ContainerControlledLifetimeManager());
         }
 
+        /// <summary>
+        /// Registers a type mapping with Unity's default (transient) lifetime.
+        /// </summary>
+        public void RegisterType(Type from, Type to)
+        {
+            _UnityContainer.RegisterType(from, to);
+        }
+
         public void RegisterTypeWithLifetimeManager(Type from, Type to)
         {
             _UnityContainer.RegisterType(from, to,

@@ -8,5 +8,6 @@ namespace SOLRELIO.Data
     public interface IDataItem
     {
         string Name { get; }
+        object UserValue { get; set; }
     }
 }

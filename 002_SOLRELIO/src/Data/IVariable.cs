@@ -11,6 +11,8 @@ namespace SOLRELIO.Data
         string Name { get; }
         object Value { get; }
 
+        event ValueChangedDelegate ValueChanged;
+
         void Initialize();
         void Close();
         void UpdateValue(Object value);

@@ -13,6 +13,7 @@ namespace SOLRELIO.Localization
 
         event LanguageChangedDelegate LanguageChanged;
 
+        bool Load(string resourceFile);
         string GetString(string lookupString);
     }
 }

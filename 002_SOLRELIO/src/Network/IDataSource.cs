@@ -13,7 +13,7 @@ namespace SOLRELIO.Network
     /// </summary>
     public interface IDataSource : IDisposable
     {
-        DeviceIdentity Identity { get; }
+        DeviceIdentity Identity { get; set; }
         string DeviceID { get; }
 
         StatusCode Read(OperationContext context, ItemCollection itemsToRead, out ItemValueResultCollection values, out DiagnosticInfoCollection diagnosticInfoCollection);
@@ -27,6 +27,7 @@ namespace SOLRELIO.Network
         IAsyncResult WriteAsync(OperationContext context, ItemValueCollection itemsToWrite, DeviceWriteCallback deviceReadcallback);
         IAsyncResult WriteAsync(OperationContext context, ItemValue itemToWrite, DeviceWriteCallback deviceReadcallback);
 
+        void Initialize(DeviceDefinition definition);
         void CancelRequests(Guid sessionID);
         void Disconnect();
         int GetCommunicationStatus();

@@ -54,6 +54,7 @@ namespace SOLRELIO.Network
         string GetLabelForItem(string itemName);
         DataItem CreateBindableDataItem(string dataItemName);
 
+        IDeviceDataSubscription GetSubscription(string name);
         IDeviceDataSubscription CreateSubscription();
         IDeviceDataSubscription CreateSubscription(string name);
         IDeviceDataSubscription CreateSubscription(string name, Guid sessionID);

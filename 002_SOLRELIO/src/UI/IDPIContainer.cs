@@ -15,6 +15,7 @@ namespace SOLRELIO.UI
         void RegisterInstanceWithLifetimeManager(Type t, object instance);
         void RegisterInstanceWithLifetimeManager<TInterface>(string name, TInterface instance);
         void RegisterInstanceWithLifetimeManager<TInterface>(TInterface instance);
+        void RegisterType(Type from, Type to);
         void RegisterTypeWithLifetimeManager(Type from, Type to);
         object Resolve(Type t, string name);
         object Resolve(Type t);

@@ -22,9 +22,16 @@ namespace SOLRELIO.UI
         IResourceProvider ResourceProvider { get; }
         DeviceDataSubscriptionCollection WidgetSubscriptions { get; }
         bool IsDirty { get; }
+        IDPIContainer Container { get; set; }
+        Fdi.Frame.IFrame Frame { get; set; }
+        DataItemCollection BindableItemCollection { get; }
 
         IControl GetControl(string name);
         DataItem GetItem(string itemName);
+        void SetValue(string itemName, object value);
+        void EnableGroup(string groupName);
+        void DisableGroup(string groupName);
+        void EnableOrDisableGroups(bool value, params string[] toEnableOrDisableGroupList);
         void ClearHotItems(ItemCollection itemCollection);
         void ClearHotItems(ItemResultCollection itemResultCollection);
         IAsyncResult WriteHotItemsAsync(int priority, DeviceWriteCallback callback = null);

@@ -1,0 +1,11 @@
+// Values of the plug-in, written from their uses.
+namespace IXVAVAN.ZALREVAN.UIP
+{
+    /// <summary>
+    /// HART unit codes of the pressure values.
+    /// </summary>
+    public enum DeviceUnitCodeEnum
+    {
+        PressureBar = 7
+    }
+}

@@ -1,0 +1,14 @@
+// Values of the plug-in, written from their uses.
+namespace IXVAVAN.ZALREVAN.UIP
+{
+    /// <summary>
+    /// Pneumatic type of the positioner.
+    /// </summary>
+    public enum EnumPneumatictype
+    {
+        SingleActFailSafe = 0,
+        SingleActFailFreeze = 1,
+        DoubleActFailSafe = 2,
+        DoubleActFailFreeze = 3
+    }
+}
