@@ -7,7 +7,7 @@ using SOLRELIO.Common;
 
 namespace IXVAVAN.ZALREVAN.UIP
 {
-    class IsSelectUniversalInputEnabled : FeatureBase
+    class IsSelectUniversalInputEnabled : FeatureBase, IFeature
     {
         IVariable _Variable = null;
 
