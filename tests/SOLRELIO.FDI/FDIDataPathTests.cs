@@ -98,24 +98,5 @@ namespace ZALREVAN.Tests.FDI
             DiagnosticInfo[] diagnostics;
             return _Source.Read(new OperationContext(), items, out values, out diagnostics);
         }
-
-        /// <summary>
-        /// The FDIChannelMaster with only ExecuteQuerySync's wait replaced: the original pumps
-        /// window messages through user32, which Linux lacks; this one polls the query's result.
-        /// </summary>
-        private sealed class PollingChannelMaster : FDIChannelMaster
-        {
-            public PollingChannelMaster(IDeviceAccess deviceAccess)
-                : base(deviceAccess)
-            {
-            }
-
-            public override IChannelResponse ExecuteQuerySync(IChannelQuery query)
-            {
-                ExecuteQuery(query);
-                Assert.True(SpinWait.SpinUntil(() => query.AsyncResult.IsCompleted, 5000), "The channel worker did not answer.");
-                return ((AsyncQueryResult)query.AsyncResult).Response;
-            }
-        }
     }
 }
