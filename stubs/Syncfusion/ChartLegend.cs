@@ -28,7 +28,7 @@ namespace Syncfusion.UI.Xaml.Charts
         /// <summary>Identifies the <see cref="DockPosition"/> property.</summary>
         public static readonly DependencyProperty DockPositionProperty = DependencyProperty.Register(
             "DockPosition", typeof(ChartDock), typeof(ChartLegend),
-            new FrameworkPropertyMetadata(ChartDock.Top, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
+            new PropertyMetadata(ChartDock.Top));
 
         /// <summary>Side of the chart the legend is placed on (default <see cref="ChartDock.Top"/>).</summary>
         public ChartDock DockPosition
