@@ -11,6 +11,7 @@ using uFdiUIP.DataTypes;
 using System.Collections.Generic;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
+using IXVAVAN.ZALREVAN.UIP;
 
 namespace ZALREVAN_ButterflyDiagnosticsUIP.Control
 {
