@@ -851,9 +851,8 @@ namespace IXVAVAN.ZALREVAN.UIP
                 if ((Controller != null) && (Controller.BindableItemCollection != null))
                 {
                     DataItemCollection itemCollection = Controller.BindableItemCollection;
-                    // Presence is checked for the selection key, not the result key, yet the
-                    // result key is indexed afterwards.
-                    if (!itemCollection.Contains(parameterName))
+                    // Without the result item the graph flag stays "True".
+                    if (!itemCollection.Contains(testResult))
                     {
                         return "True";
                     }

@@ -92,8 +92,8 @@ namespace IXVAVAN.ZALREVAN.UIP
             _ProgressDataCollection.Add(AddItem("ValveSignatureTest", "res_ValveSignatureTest", "ValveSignatureResult", "ValveSignatureProgress"));
             _ProgressDataCollection.Add(AddItem("StepResponseTest", "res_StepResponseTest", "StepResponseTestResult", "StepResponseTestProgress"));
             _ProgressDataCollection.Add(AddItem("SpeedOverPositionTest", "res_SpeedOverPositionTest", "SpeedOverPositionTestResult", "SpeedOverPositionTestProgress"));
-            _ProgressDataCollection.Add(AddItem("LekageTest", "res_LeakageTest", "LeakageTestResult", "ValveSeatTestProgress"));
-            _ProgressDataCollection.Add(AddItem("ValveSeatTest", "res_ValveSeatTest", "ValveSeatTestResult", "LeakageTestProgress"));
+            _ProgressDataCollection.Add(AddItem("LekageTest", "res_LeakageTest", "LeakageTestResult", "LeakageTestProgress"));
+            _ProgressDataCollection.Add(AddItem("ValveSeatTest", "res_ValveSeatTest", "ValveSeatTestResult", "ValveSeatTestProgress"));
 
             FDIApplication = container.Resolve<IFDIApplication>();
         }

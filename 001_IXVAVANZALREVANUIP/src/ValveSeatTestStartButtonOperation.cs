@@ -49,9 +49,9 @@ namespace IXVAVAN.ZALREVAN.UIP
 
             (Controller.Widget as MethodWidget).SetButtonState(MethodPageButtonState.Run);
             Controller.EnableOrDisableGroups(false, controlList);
-            // Result 3 is what this page shows while a test is in progress; the completion handler
+            // Result 5 is what this page shows while a test is in progress; the completion handler
             // replaces it with 1 or 2.
-            _DataItem.SetValue(3);
+            _DataItem.SetValue(5);
 
             _StopButtonControl = Controller.GetControl("ValveSeatTestStopButton");
             if (_StopButtonControl != null) _StopButtonControl.Enabled = true;

@@ -68,8 +68,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 EnableDisable();
                 return false;
             }
-            // The result is set to 3 on success, the same value the start operation shows while a
-            // test is running.
+            // The result is set to 3 (Aborted) on success, as the leakage test's stop sets Stopped.
             EnumDataItem _DataItem = Controller.GetItem("ValveSeatTestResult") as EnumDataItem;
             EnableDisable();
             _DataItem.SetValue(3);
