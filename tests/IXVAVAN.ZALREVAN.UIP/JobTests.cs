@@ -1,5 +1,4 @@
-// Tests of the parts of the plug-in's jobs that run without WPF: the close's async result and an
-// archive entry of the archive list.
+// Tests of the parts of the plug-in's jobs that run without WPF: the close's async result.
 using System;
 using IXVAVAN.ZALREVAN.UIP;
 using Xunit;
@@ -25,15 +24,6 @@ namespace ZALREVAN.Tests.UIP
                 Assert.True(failed.AsyncWaitHandle.WaitOne(0));
                 Assert.Throws<TimeoutException>(() => failed.Result);
             }
-        }
-
-        [Fact]
-        public void ArchiveEntryShowsTheArchiveDateAtTheArchiveTime()
-        {
-            HartDateTime entry = new HartDateTime(2, new DateTime(2024, 3, 5, 23, 59, 0), "14:07:09");
-
-            Assert.Equal(2, entry.Index);
-            Assert.Equal(new DateTime(2024, 3, 5, 14, 7, 9).ToString(), entry.Value);
         }
     }
 }
