@@ -173,15 +173,11 @@ namespace SOLRELIO.Controls
 
         private void BuildLayout(BorderLayoutDefinition layout)
         {
-            // Only the first child is used; the list must not be empty or this throws before the
-            // count check below.
-            ControlDefinition controlDefn = layout.Children[0] as ControlDefinition;
-            // The child is created before the count is checked, so it is built even if it is not
-            // attached.
-            IControl child = this.Device.ControlFactory.CreateControl(this.Controller, this, controlDefn);
-
             if (layout.GetElementCount() > 0)
             {
+                // Only the first child is used.
+                ControlDefinition controlDefn = layout.Children[0] as ControlDefinition;
+                IControl child = this.Device.ControlFactory.CreateControl(this.Controller, this, controlDefn);
                 // A child that is not a UIElement becomes null, and the border then stays empty.
                 Child = child as UIElement;
             }

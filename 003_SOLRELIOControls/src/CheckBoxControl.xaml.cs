@@ -52,7 +52,7 @@ namespace SOLRELIO.Controls
                 this.Margin = new Thickness(Convert.ToDouble(margins[0]), Convert.ToDouble(margins[1]),
                     Convert.ToDouble(margins[2]), Convert.ToDouble(margins[3]));
             }
-            if (!(string.IsNullOrWhiteSpace(checkBoxDefinition.IncludeIf)) || this.Device.IsFeatureSetMatch(checkBoxDefinition.IncludeIf))
+            if (!(string.IsNullOrWhiteSpace(checkBoxDefinition.IncludeIf)) && !this.Device.IsFeatureSetMatch(checkBoxDefinition.IncludeIf))
             {
                 this.IsEnabled = false;
                 this.chkControl.IsEnabled = false;
@@ -75,14 +75,14 @@ namespace SOLRELIO.Controls
             this.DataContext = this.DataItem;
         }
         /// <summary>
-        /// sets default value for the dataitem if it is null or false
-        /// when checkbox is intialized.
+        /// sets the definition's default (IsDefault, as the box shows it) for the dataitem
+        /// if it is null or false when checkbox is intialized.
         /// </summary>
         private void SetDefultValue()
         {
             if ((this.DataItem != null && this.DataItem.UserValue == null) || (this.DataItem != null && (this.DataItem.UserValue).Equals(false)))
             {
-                this.DataItem.SetValue(true);
+                this.DataItem.SetValue(((CheckBoxDefinition)this.Definition).IsDefault);
             }
         }
 

@@ -318,9 +318,7 @@ namespace SOLRELIO.Controls
         /// </summary>
         public virtual bool Enabled
         {
-            // The getter returns _Enabled, but the setter writes only IsEnabled and never the
-            // field, so the two can disagree.
-            get { return _Enabled; }
+            get { return this.IsEnabled; }
             set
             {
                 // Dispatcher.Invoke blocks the calling thread until the UI thread has applied the
@@ -351,9 +349,7 @@ namespace SOLRELIO.Controls
         /// </summary>
         public virtual bool Visible
         {
-            // The setter never writes _Visible either, so the getter reflects the field alone, not
-            // the current Visibility.
-            get { return _Visible; }
+            get { return this.Visibility == System.Windows.Visibility.Visible; }
             set
             {
                 if (!this.Dispatcher.CheckAccess())

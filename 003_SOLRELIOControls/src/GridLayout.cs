@@ -172,11 +172,11 @@ namespace SOLRELIO.Controls
             {
                 ColumnDefinition col = new ColumnDefinition();
                 // A Width of -1 gives every column an equal star share; any other width gives
-                // fixed 20 pixel columns regardless of that value.
+                // every column that many pixels.
                 if (Definition.Width == -1)
                     col.Width = new GridLength(1, GridUnitType.Star);
                 else
-                    col.Width = new GridLength(20, GridUnitType.Pixel);
+                    col.Width = new GridLength(Definition.Width, GridUnitType.Pixel);
                 ColumnDefinitions.Add(col);
             }
             // One Auto row always exists, so an empty definition still yields a single row.

@@ -170,12 +170,11 @@ namespace SOLRELIO.Controls
                 this.SetLabelText(this.Device.ResourceProvider.GetString(layout.Label));
             }
 
-            // Only the first child is built; further children are ignored.
-            ControlDefinition cd = layout.Children[0] as ControlDefinition;
-            var control = this.Device.ControlFactory.CreateControl(this.Controller, this, cd);
             if (layout.GetElementCount() > 0)
             {
-                this.Content = control;
+                // Only the first child is built; further children are ignored.
+                ControlDefinition cd = layout.Children[0] as ControlDefinition;
+                this.Content = this.Device.ControlFactory.CreateControl(this.Controller, this, cd);
             }
         }
 

@@ -22,7 +22,7 @@ namespace SOLRELIO.Controls
         }
 
         /// <summary>
-        /// The concrete definition type follows ControlType: Line gives a LineTextDefinition, Wave
+        /// The concrete definition type follows ControlType: Line gives a LineLabelDefinition, Wave
         /// a WaveLabelDefinition, Plain a LabelDefinition. Name and label are copied onto whichever
         /// was created.
         /// </summary>
@@ -32,7 +32,7 @@ namespace SOLRELIO.Controls
             switch (this.ControlType)
             {
                 case ControlStyle.Line:
-                    cd = new LineTextDefinition();
+                    cd = new LineLabelDefinition();
                     break;
                 case ControlStyle.Wave:
                     cd = new WaveLabelDefinition();

@@ -199,7 +199,7 @@ namespace SOLRELIO.Controls
         {
             if (this.Dispatcher.CheckAccess())
             {
-                this.Combo.IsReadOnly = IsEditable;
+                this.Combo.IsReadOnly = !IsEditable;
             }
             else
             {

@@ -34,7 +34,7 @@ namespace SOLRELIO.Controls
 
         public override ControlDefinition CreateControlDefinition()
         {
-            ControlDefinition cd = new TextDefinition();
+            ControlDefinition cd = new ValueTextDefinition();
             cd.Name = this.ControlName;
             cd.Label = this.ControlLabel;
             cd.Enabled = this.Enabled;

@@ -62,6 +62,11 @@ namespace SOLRELIO.FDI
             }
             #endregion
 
+            // With no DD item there is nothing to read here (the worker refuses an empty group);
+            // the items are left to the HART commands.
+            if (clientGroup.ItemCollection.Count == 0)
+                return StatusCode.Good;
+
             // The channel may replace clientGroup with the group it returns, and the results are
             // built from whichever group comes back.
             retValue = ExecuteCommand(ref clientGroup, AccessType.Read);
@@ -116,6 +121,11 @@ namespace SOLRELIO.FDI
             }
 
             #endregion
+
+            // With no item to write, nothing is sent (the worker refuses an empty group) and the
+            // write fails.
+            if (clientGroup.ItemCollection.Count == 0)
+                return retValue;
 
             retValue = ExecuteCommand(ref clientGroup, AccessType.Write);
 

@@ -505,9 +505,9 @@ namespace SOLRELIO.FDI
                 return new ChannelResponse() { StatusCode = (StatusCode)ChannelMasterFatalError };
             }
 
-            // ExecuteQuery assigns query.AsyncResult, and Run may later replace it, so the wait
-            // loop polls query.AsyncResult while the returned response comes from queryResult.
-            AsyncQueryResult queryResult = (ExecuteQuery(query) as AsyncQueryResult);
+            // ExecuteQuery assigns query.AsyncResult, and Run later replaces it with the result it
+            // completes, so the wait loop polls query.AsyncResult and its response is returned.
+            ExecuteQuery(query);
 
             //Define our timer, that will control how long we will wait for
             //the response
@@ -548,7 +548,7 @@ namespace SOLRELIO.FDI
                 return new ChannelResponse() { StatusCode = (StatusCode)ChannelMasterFatalError };
             }
 
-            return queryResult.Response;
+            return ((AsyncQueryResult)query.AsyncResult).Response;
         }
 
         [DllImport("user32.dll", SetLastError = true)]

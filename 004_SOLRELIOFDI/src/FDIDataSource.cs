@@ -500,10 +500,9 @@ namespace SOLRELIO.FDI
             DDCommand ddCommand = new DDCommand(this, _Channel);
             if (null != ddCommand)
             {
-                ItemValueCollection itemsInDD = new ItemValueCollection();
                 ItemResultCollection resultDD = null;
                 // Write operation through the DD command.
-                returnStatus = ddCommand.Write(context, itemsInDD, out resultDD, out diagnosticInfo);
+                returnStatus = ddCommand.Write(context, itemsToWrite, out resultDD, out diagnosticInfo);
                 // A non-good DD status returns at once, leaving every item at its preset error
                 // code.
                 if (!StatusCode.IsGood(returnStatus))

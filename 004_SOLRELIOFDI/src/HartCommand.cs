@@ -370,18 +370,18 @@ namespace SOLRELIO.FDI
             }
             
             int counter = 0;
-            // Only this number of bytes is allocated, yet the copy loop below writes every
-            // parameter, including those skipped above. A shared position therefore makes the copy
-            // overrun the frame.
+            // The copy loop below skips the same parameters, so it fills exactly these bytes.
             frame.Data = new byte[totalLength];
             frame.Command = _CommandNumber;
+            previous = -1;
             foreach (SOLRELIO.Core.IParameter param in Requests)
             {
                 Parameter p = (Parameter)param;
-                if(null == p)
+                if(null == p || p.Position == previous)
                 {
                     continue;
                 }
+                previous = p.Position;
                 byte[] dataBytes = p.Pack();
                 Array.Copy(dataBytes, 0, frame.Data, counter, p.Length);
                 counter += p.Length;
@@ -542,7 +542,7 @@ namespace SOLRELIO.FDI
         {
             byte retVal = 0;
             IParameter reqParam = _Requests.Where(P => P.Name.Equals(param.ProcessItemName)).FirstOrDefault();
-            if (null != param)
+            if (null != reqParam)
             {
                 param.ProcessItemValue = reqParam.Value;
             }

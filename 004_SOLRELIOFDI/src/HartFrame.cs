@@ -15,8 +15,7 @@ namespace SOLRELIO.FDI
         public static readonly byte _MAXDATASIZE = 255;
 
         /// <summary>
-        /// Long is the default, so a frame built without choosing a type is packed with the
-        /// five-byte address from manufacturer, device type and device ID.
+        /// Long is the default. Pack takes the address width and content from the delimiter.
         /// </summary>
         private HartFrameType _FrameType = HartFrameType.Long;
         private HartDelimiter _Delimiter = 0;
@@ -380,24 +379,24 @@ namespace SOLRELIO.FDI
             // The address is rebuilt from its parts here, which replaces any value set through
             // Address.
             _Address = 0;
-            if (_FrameType == HartFrameType.Long)
+            // The address follows the delimiter, as its width in Pack does.
+            if (IsLongAddress)
             {
                 if (_MasterType == HartMasterType.PrimaryMaster)
                 {
                     _Address = 0x80;
                 }
 
-                // Adding 0x80 sets the high bit because ManufactureID is one byte. For example,
-                // 0x1F becomes 0x9F.
-                _Address = _Address + _ManufactureID;
+                // The first byte keeps the low 6 bits of ManufactureID; bit 7 is the master flag
+                // and bit 6 the burst flag. For example, 0x1F becomes 0x9F.
+                _Address = _Address + (_ManufactureID & 0x3F);
 
                 _Address <<= 8;
 
                 _Address = _Address | _DeviceTypeCode;
-                // Shifting by 24 leaves three bytes for DeviceID. A DeviceID above 0xFFFFFF
-                // overwrites the device type bits.
+                // Shifting by 24 leaves three bytes for DeviceID, which keeps its low 3 bytes.
                 _Address <<= 24;
-                _Address = _Address | _DeviceID;
+                _Address = _Address | (_DeviceID & 0xFFFFFF);
             }
             else
             {
@@ -515,8 +514,6 @@ namespace SOLRELIO.FDI
                         state = HartFrameState.CheckByte;
                         break;
                     case HartFrameState.CheckByte:
-                        // When the buffer ends after the data, the loop stops before this step, so
-                        // no checksum is read and CheckSumError keeps its old value.
                         CheckSum = commandBuffer[index];
                         int chksum = 0;
                         // The XOR covers every byte from the delimiter up to but not including the
@@ -535,6 +532,9 @@ namespace SOLRELIO.FDI
                         break;
                 }
             }
+            // A buffer that ends before the check byte has no checksum to match.
+            if (state != HartFrameState.Ready)
+                CheckSumError = true;
         }
 
         /// <summary>

@@ -142,8 +142,8 @@ namespace SOLRELIO.FDI
                 if (requestItem.Value == null)
                 {
                     // A request without a value gets a default from FDIConstants.Value by
-                    // position. A third such request is out of range of the two-entry array.
-                    requestItem.Value = SOLRELIO.FDI.FDIConstants.Value[count];
+                    // position; positions past the table get 0, as the table's entries are.
+                    requestItem.Value = SOLRELIO.FDI.FDIConstants.Value.ElementAtOrDefault(count);
                 }
                 requests.Add(requestItem);
                 count++;

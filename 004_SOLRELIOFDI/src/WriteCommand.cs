@@ -135,11 +135,11 @@ namespace SOLRELIO.FDI
             return retVal;
         }
         /// <summary>
-        /// Writes only: this always logs and returns Bad, and both output values are null.
+        /// Writes only: this always logs and returns Bad, with no values and null diagnostics.
         /// </summary>
         public override StatusCode Read(OperationContext context, ItemCollection itemsToRead, out ItemValueResultCollection values, out DiagnosticInfoCollection diagnosticInfo)
         {
-            values = null; 
+            values = new ItemValueResultCollection();
             diagnosticInfo = null;
 
             StringBuilder parameterString = new StringBuilder();

@@ -42,21 +42,32 @@ namespace ZALREVAN.Tests.FDI
             Assert.Equal(string.Empty, dd.GetReadCommandNameForItem("PV"));
         }
 
-        [Fact]
-        public void ReadsDDVariableAndHartCommandItems()
+        [Theory]
+        [InlineData("PV,Slot0Value")]
+        [InlineData("Slot0Value")]
+        public void ReadsDDVariableAndHartCommandItems(string names)
         {
             _Device.SetValue("PV_VAR", 12.5f);
             _Device.SetCommandResponse(33, new byte[] { 0, 0, 2, 39, 0x41, 0x48, 0x00, 0x00 });
 
             ItemValueResult[] values;
-            StatusCode status = Read(out values, "PV", "Slot0Value");
+            StatusCode status = Read(out values, names.Split(','));
 
             Assert.True(StatusCode.IsGood(status), status.ToString());
-            Assert.Equal(12.5f, values[0].Value);
-            Assert.Equal(12.5f, values[1].Value);
+            Assert.All(values, v => Assert.Equal(12.5f, v.Value));
             StandInTransfer transfer = _Device.Direct.Transfers.Single();
             Assert.Equal(33, transfer.Command);
-            Assert.Equal(new byte[] { 2 }, transfer.Request);
+            Assert.Equal(new byte[] { 2, 0 }, transfer.Request);
+        }
+
+        [Fact]
+        public void ReadOfItemOnlyInAWriteCommandReplyFails()
+        {
+            ItemValueResult[] values;
+            StatusCode status = Read(out values, "PV", "UpperRange");
+
+            Assert.False(StatusCode.IsGood(status));
+            Assert.Equal(5104, values[1].StatusCode.Code);
         }
 
         [Fact]
@@ -72,19 +83,36 @@ namespace ZALREVAN.Tests.FDI
             Assert.Equal("BadCommunicationError", values[0].StatusCode.Message);
         }
 
-        [Fact]
-        public void WritesDDVariableToTheDevice()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void WritesDDVariableToTheDevice(bool collectionOverload)
         {
             _Device.SetValue("SP_VAR", 0f);
             ItemValueCollection items = new ItemValueCollection { new ItemValue("SP", 42.5f) };
             ItemResult[] results = new ItemResult[1];
             DiagnosticInfo[] diagnostics = new DiagnosticInfo[1];
+            ItemResultCollection resultCollection;
+            DiagnosticInfoCollection diagnosticCollection;
 
-            StatusCode status = _Source.Write(new OperationContext(), items, ref results, ref diagnostics);
+            StatusCode status = collectionOverload
+                ? _Source.Write(new OperationContext(), items, out resultCollection, out diagnosticCollection)
+                : _Source.Write(new OperationContext(), items, ref results, ref diagnostics);
 
             Assert.True(StatusCode.IsGood(status), status.ToString());
             Assert.Equal(42.5f, _Device.GetValue("SP_VAR"));
             Assert.False(_Device.Locks.IsLocked);
+        }
+
+        [Fact]
+        public void WriteOfItemWithoutDDEntryFails()
+        {
+            ItemValueCollection items = new ItemValueCollection { new ItemValue("Unknown", 1f) };
+            ItemResult[] results = new ItemResult[1];
+            DiagnosticInfo[] diagnostics = new DiagnosticInfo[1];
+
+            Assert.False(StatusCode.IsGood(_Source.Write(new OperationContext(), items, ref results, ref diagnostics)));
+            Assert.Equal(5100, results[0].StatusCode.Code);
         }
 
         private StatusCode Read(out ItemValueResult[] values, params string[] names)

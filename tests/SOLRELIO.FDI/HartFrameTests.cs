@@ -1,5 +1,6 @@
 // Tests of 004's HartFrame: packing a HART master request and unpacking it again, with the
-// checksum, for the short (polling address) and the long (unique identifier) address.
+// checksum, for the short (polling address) and the long (unique identifier) address; a frame
+// cut before its check byte is a checksum error.
 using System.Linq;
 using SOLRELIO.FDI;
 using Xunit;
@@ -8,25 +9,31 @@ namespace ZALREVAN.Tests.FDI
 {
     public class HartFrameTests
     {
+        // The frame type stays at its default (Long): the delimiter decides the address. The long
+        // address keeps 6 bits of the manufacturer id and 3 bytes of the device id.
         [Theory]
-        [InlineData(false, 0x81L, "FFFFFFFFFF" + "02" + "81" + "21" + "02" + "0200" + "A2")]
-        [InlineData(true, 0xA60B123456L, "FFFFFFFFFF" + "82" + "A60B123456" + "21" + "02" + "0200" + "7E")]
-        public void PacksAndUnpacksWithChecksum(bool longAddress, long address, string expectedHex)
+        [InlineData(HartDelimiter.MasterToSlave, 0x81L, "FFFFFFFFFF" + "02" + "81" + "21" + "02" + "0200" + "A2")]
+        [InlineData(HartDelimiter.MasterToSlaveLong, 0xA60B123456L, "FFFFFFFFFF" + "82" + "A60B123456" + "21" + "02" + "0200" + "7E")]
+        public void PacksAndUnpacksWithChecksum(HartDelimiter delimiter, long address, string expectedHex)
         {
-            HartFrame frame = new HartFrame(longAddress ? HartFrameType.Long : HartFrameType.Short)
+            HartFrame frame = new HartFrame()
             {
-                Delimiter = longAddress ? HartDelimiter.MasterToSlaveLong : HartDelimiter.MasterToSlave,
+                Delimiter = delimiter,
                 MasterType = HartMasterType.PrimaryMaster,
                 PollingAddress = 1,
-                ManufactureID = 0x26,
+                ManufactureID = 0xE6,
                 DeviceTypeCode = 0x0B,
-                DeviceID = 0x123456,
+                DeviceID = 0x7F123456,
                 Command = 33,
                 Data = new byte[] { 2, 0 },
             };
 
             byte[] packed = frame.Pack(HartMasterType.PrimaryMaster);
             Assert.Equal(expectedHex, string.Concat(packed.Select(b => b.ToString("X2"))));
+
+            HartFrame truncated = new HartFrame();
+            truncated.Unpack(packed.Skip(frame.PreampleCount).Take(packed.Length - frame.PreampleCount - 1).ToArray());
+            Assert.True(truncated.CheckSumError);
 
             HartFrame unpacked = new HartFrame();
             unpacked.Unpack(packed.Skip(frame.PreampleCount).ToArray());
