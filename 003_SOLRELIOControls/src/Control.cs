@@ -335,12 +335,12 @@ namespace SOLRELIO.Controls
         }
 
         /// <summary>
-        /// Backing value of the Enabled property.
+        /// Not read by the Enabled property, which reads IsEnabled.
         /// </summary>
         public bool _Enabled;
 
         /// <summary>
-        /// Backing value of the Visible property.
+        /// Not read by the Visible property, which reads Visibility.
         /// </summary>
         public bool _Visible;
 
