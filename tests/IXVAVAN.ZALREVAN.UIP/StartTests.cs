@@ -79,5 +79,22 @@ namespace ZALREVAN.Tests.UIP
             Assert.NotEmpty(typeNames);
             Assert.All(typeNames, N => Assert.True(TypeLoader.LoadType(N) != null, N));
         }
+
+        [Fact]
+        public void EveryControlOfTheUIConfigurationHasATemplate()
+        {
+            // The control factory finds a control's template by its element name (TypeOf); a View
+            // only holds a page's or widget's controls.
+            XNamespace xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
+            string[] keys = XDocument.Load(s_Package.GetManifestResourceStream("ControlDictionary.xaml"))
+                .Root.Elements().Select(E => (string)E.Attribute(xaml + "Key")).ToArray();
+            XDocument ui = XDocument.Load(Path.Combine(s_PackageFolder, "Repositories", "ZALREVAN.UI.xml"));
+            string[] controls = ui.Descendants("add")
+                .Where(A => typeof(ControlDefinition).IsAssignableFrom(TypeLoader.LoadType((string)A.Attribute("type"))))
+                .Select(A => (string)A.Attribute("name")).Where(N => N != "View").ToArray();
+
+            Assert.NotEmpty(controls);
+            Assert.All(controls, C => Assert.Contains(C, keys));
+        }
     }
 }
