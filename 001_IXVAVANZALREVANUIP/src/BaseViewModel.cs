@@ -585,6 +585,164 @@ namespace IXVAVAN.ZALREVAN.UIP
         }
 
         /// <summary>
+        /// Starts a manual diagnosis test: writes the test's settings as the user entered them,
+        /// puts the device into the test's diagnosis mode and the service user mode, and marks the
+        /// result in progress. A missing setting returns Bad before the device is unlocked.
+        /// </summary>
+        internal StatusCode StartManualTest(string[] settingItems, ValveDiagnosisMode mode)
+        {
+            StatusCode lastStatusCode = StatusCode.Bad;
+            List<DataItem> settings = settingItems.Select(N => Controller.GetItem(N)).ToList();
+
+            // The test cannot start without a value for each setting, so this returns Bad before
+            // the device is unlocked or anything is written.
+            int missing = settings.FindIndex(D => D == null || D.UserValue == null);
+            if (missing >= 0)
+            {
+                Log.Error(settingItems[missing] + " value is null");
+                return lastStatusCode;
+            }
+
+            lastStatusCode = UnLock();
+
+            // A user abort counts as failure at every step, so the sequence stops at the first
+            // write that follows an abort.
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+                string message = string.Format("Failed to unlock device. \nError message = {0}. \nError code = {1}.",
+                    lastStatusCode.Message, (uint)lastStatusCode.Code);
+
+               HandleStatusCode(message,lastStatusCode, true);
+                return lastStatusCode;
+            }
+            // Write the respective parameters aka Air Capacity
+            foreach (DataItem setting in settings)
+            {
+                lastStatusCode = Controller.Device.Write(setting.Name, setting.UserValue);
+                if (StatusCode.IsError(lastStatusCode) || IsAborted)
+                {
+                    string message = string.Format("Failed to write {0} parameter. \nError message = {1}. \nError code = {2}.",
+                        setting.Name, lastStatusCode.Message, (uint)lastStatusCode.Code);
+
+                    HandleStatusCode(message, lastStatusCode, true);
+                    return lastStatusCode;
+                }
+                // Clearing IsHot only after a successful write keeps the value marked pending if the
+                // device rejected it.
+                setting.IsHot = false;
+            }
+
+            // set to Diagnostic Method
+            lastStatusCode = Controller.Device.Write("ValveDiagnosisMode", (int)mode);
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+                HandleStatusCode(lastStatusCode, true);
+                return lastStatusCode;
+            }
+
+            // set to User Mode
+            lastStatusCode = Controller.Device.Write("UserMode", (int)UserMode.Service);
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+                HandleStatusCode(lastStatusCode, true);
+                return lastStatusCode;
+            }
+
+            // A failed Lock passes false to HandleStatusCode, unlike the earlier steps, which pass
+            // true.
+            lastStatusCode = Lock();
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+
+                HandleStatusCode(lastStatusCode, false);
+                return lastStatusCode;
+            }
+            // InProgress is set only after every step succeeds, so any early return leaves the
+            // value set in Initialize or by an earlier run.
+            TestResultDataItem.SetValue((int)ButterflyTestResult.InProgress);
+            return lastStatusCode;
+        }
+
+        /// <summary>
+        /// Reads the trend channels of a manual test, each given by its first item and start index
+        /// (the buffer count is read first unless assigned), trimmed to the buffer count. The
+        /// values are null when a read fails or a channel stays empty.
+        /// </summary>
+        /// <param name="isStepXAxis">True reads the first channel as the step response's time axis.</param>
+        /// <param name="isValveSpecial">Per channel, true reads it with the valve's special scaling.</param>
+        internal StatusCode ReadTrendChannels(int bufferNumberValue, bool isValueAssigned, int[,] channels, bool isStepXAxis, bool[] isValveSpecial, out List<double>[] values)
+        {
+            StatusCode statusCode = StatusCode.Bad;
+            values = null;
+
+            if (!isValueAssigned)
+            {
+                // This placeholder is replaced by the device read; only the result of the out
+                // argument is used.
+                object valueBufferNumValues = 00;
+
+                statusCode = Controller.Device.Read(Definitions.s_BufferNumberValues, out valueBufferNumValues);
+                if (StatusCode.IsError(statusCode) || IsAborted)
+                {
+                    HandleStatusCode("Failed to read valueBufferNumValues from device", statusCode, false);
+                    return statusCode;
+                }
+                if (valueBufferNumValues == null)
+                {
+                    HandleStatusCode("BufferNumber value is empty", statusCode, false);
+                    Log.Error("BufferNumber value is null");
+                    return statusCode;
+                }
+                // If the value does not parse, bufferNumberValue stays 0, so every list is trimmed
+                // to empty and no points are added.
+                bufferNumberValue = 0;
+                int.TryParse(valueBufferNumValues.ToString(), out bufferNumberValue);
+            }
+
+            List<double>[] read = new List<double>[channels.GetLength(0)];
+            for (int channel = 0; channel < read.Length; channel++)
+            {
+                read[channel] = new List<double>();
+                statusCode = FrameAndReadValues(channels[channel, 0], channels[channel, 1], bufferNumberValue, read[channel],
+                                                channel == 0, channel == 0 && isStepXAxis, isValveSpecial[channel]);
+                if (StatusCode.IsError(statusCode) || IsAborted)
+                {
+                    HandleStatusCode("Failed to read values from device", statusCode, false);
+                    return statusCode;
+                }
+                //In some cases the extracted buffer numbers are more, so removing the extra values at the end
+                for (int i = read[channel].Count; i > bufferNumberValue; --i)
+                    read[channel].RemoveAt(i - 1);
+            }
+
+            if (read.All(C => C.Count > 0))
+            {
+                values = read;
+            }
+            return statusCode;
+        }
+
+        /// <summary>
+        /// Reads the columns of a CSV file of trend points: the first two lines are the headers,
+        /// a line with fewer columns is skipped.
+        /// </summary>
+        internal List<double>[] ReadCsvColumns(string filePath, int columnCount)
+        {
+            List<double>[] columns = Enumerable.Range(0, columnCount).Select(I => new List<double>()).ToArray();
+            foreach (string line in System.IO.File.ReadAllLines(filePath).Skip(2))
+            {
+                string[] values = line.Split(';');
+                if (values.Length < columnCount)
+                    continue;
+                for (int column = 0; column < columnCount; column++)
+                {
+                    columns[column].Add(ConvertGraphValue(values[column]));
+                }
+            }
+            return columns;
+        }
+
+        /// <summary>
         /// This method will create the Subscription for Progress bar and diagnostics method
         /// </summary>
         internal void MonitorProgress()

@@ -2,11 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Windows;
 using SOLRELIO.Common;
-using SOLRELIO.Data;
 using Log = SOLRELIO.Log;
 
 namespace IXVAVAN.ZALREVAN.UIP
@@ -40,6 +38,11 @@ namespace IXVAVAN.ZALREVAN.UIP
             { Definitions.s_StepResponseCord_Y11, Definitions.s_StepResponseCord_Y12 }
         };
 
+        /// <summary>
+        /// The three pressures are read with the valve's special scaling.
+        /// </summary>
+        private static readonly bool[] s_IsValveSpecial = { false, false, true, true, true, false, false };
+
         #endregion
 
         #region "Methods"
@@ -60,59 +63,7 @@ namespace IXVAVAN.ZALREVAN.UIP
         internal StatusCode StartTest()
         {
             DataPoints.Clear();
-            StatusCode lastStatusCode = StatusCode.Bad;
-            List<DataItem> settings = s_SettingItems.Select(N => Controller.GetItem(N)).ToList();
-
-            if (settings.Any(D => D == null || D.UserValue == null))
-            {
-                Log.Error("Step response settings value is null");
-                return lastStatusCode;
-            }
-
-            lastStatusCode = UnLock();
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                string message = string.Format("Failed to unlock device. \nError message = {0}. \nError code = {1}.",
-                    lastStatusCode.Message, (uint)lastStatusCode.Code);
-                HandleStatusCode(message, lastStatusCode, true);
-                return lastStatusCode;
-            }
-
-            foreach (DataItem setting in settings)
-            {
-                lastStatusCode = Controller.Device.Write(setting.Name, setting.UserValue);
-                if (StatusCode.IsError(lastStatusCode) || IsAborted)
-                {
-                    string message = string.Format("Failed to write {0} parameter. \nError message = {1}. \nError code = {2}.",
-                        setting.Name, lastStatusCode.Message, (uint)lastStatusCode.Code);
-                    HandleStatusCode(message, lastStatusCode, true);
-                    return lastStatusCode;
-                }
-                setting.IsHot = false;
-            }
-
-            lastStatusCode = Controller.Device.Write("ValveDiagnosisMode", (int)ValveDiagnosisMode.StepResponseTest);
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                HandleStatusCode(lastStatusCode, true);
-                return lastStatusCode;
-            }
-
-            lastStatusCode = Controller.Device.Write("UserMode", (int)UserMode.Service);
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                HandleStatusCode(lastStatusCode, true);
-                return lastStatusCode;
-            }
-
-            lastStatusCode = Lock();
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                HandleStatusCode(lastStatusCode, false);
-                return lastStatusCode;
-            }
-            TestResultDataItem.SetValue((int)ButterflyTestResult.InProgress);
-            return lastStatusCode;
+            return StartManualTest(s_SettingItems, ValveDiagnosisMode.StepResponseTest);
         }
 
         /// <summary>
@@ -120,47 +71,9 @@ namespace IXVAVAN.ZALREVAN.UIP
         /// </summary>
         internal override StatusCode GetTrend(int bufferNumberValue, bool isValueAssigned)
         {
-            StatusCode statusCode = StatusCode.Bad;
-
-            if (!isValueAssigned)
-            {
-                object valueBufferNumValues = null;
-                statusCode = Controller.Device.Read(Definitions.s_BufferNumberValues, out valueBufferNumValues);
-                if (StatusCode.IsError(statusCode) || IsAborted)
-                {
-                    HandleStatusCode("Failed to read valueBufferNumValues from device", statusCode, false);
-                    return statusCode;
-                }
-                if (valueBufferNumValues == null)
-                {
-                    HandleStatusCode("BufferNumber value is empty", statusCode, false);
-                    Log.Error("BufferNumber value is null");
-                    return statusCode;
-                }
-                bufferNumberValue = 0;
-                int.TryParse(valueBufferNumValues.ToString(), out bufferNumberValue);
-            }
-
-            // The time axis is read as the step X axis; the three pressures with the valve's
-            // special scaling.
-            List<double>[] channels = new List<double>[s_Channels.GetLength(0)];
-            for (int channel = 0; channel < channels.Length; channel++)
-            {
-                channels[channel] = new List<double>();
-                statusCode = FrameAndReadValues(s_Channels[channel, 0], s_Channels[channel, 1], bufferNumberValue, channels[channel],
-                                                channel == 0, channel == 0, channel >= 2 && channel <= 4);
-                if (StatusCode.IsError(statusCode) || IsAborted)
-                {
-                    HandleStatusCode("Failed to read values from device", statusCode, false);
-                    return statusCode;
-                }
-                if (channels[channel].Count > bufferNumberValue)
-                {
-                    channels[channel].RemoveRange(bufferNumberValue, channels[channel].Count - bufferNumberValue);
-                }
-            }
-
-            if (channels.All(C => C.Count > 0))
+            List<double>[] channels;
+            StatusCode statusCode = ReadTrendChannels(bufferNumberValue, isValueAssigned, s_Channels, true, s_IsValveSpecial, out channels);
+            if (channels != null)
             {
                 ExtractTrendValues(channels[0], channels[1], channels[2], channels[3], channels[4], channels[5], channels[6]);
             }
@@ -191,20 +104,9 @@ namespace IXVAVAN.ZALREVAN.UIP
         internal void LoadDataPoints(string filePath)
         {
             DataPoints.Clear();
-            List<double>[] columns = Enumerable.Range(0, 7).Select(I => new List<double>()).ToArray();
             try
             {
-                // The first two lines are the headers; a line with fewer columns is skipped.
-                foreach (string line in File.ReadAllLines(filePath).Skip(2))
-                {
-                    string[] values = line.Split(';');
-                    if (values.Length < columns.Length)
-                        continue;
-                    for (int column = 0; column < columns.Length; column++)
-                    {
-                        columns[column].Add(ConvertGraphValue(values[column]));
-                    }
-                }
+                List<double>[] columns = ReadCsvColumns(filePath, 7);
                 ExtractTrendValues(columns[0], columns[1], columns[2], columns[3], columns[4], columns[5], columns[6]);
             }
             catch (Exception ex)

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using SOLRELIO.Common;
-using SOLRELIO.Data;
 using Log = SOLRELIO.Log;
 
 namespace IXVAVAN.ZALREVAN.UIP
@@ -18,6 +17,26 @@ namespace IXVAVAN.ZALREVAN.UIP
     /// </summary>
     public class ValveSignatureTestViewModel : ValveSignatureTrendViewModel
     {
+        #region Variables
+
+        /// <summary>
+        /// The settings of the test, written to the device before it starts.
+        /// </summary>
+        private static readonly string[] s_SettingItems = { "Steps" };
+
+        /// <summary>
+        /// First item and start index of each trend channel, 1000 buffer indexes apart: position,
+        /// universal input, pressure outputs 1 and 2 and supply pressure.
+        /// </summary>
+        private static readonly int[,] s_Channels = { { 1, 0 }, { 1001, 1000 }, { 2001, 2000 }, { 3001, 3000 }, { 4001, 4000 } };
+
+        /// <summary>
+        /// The pressures are read with the valve's special scaling.
+        /// </summary>
+        private static readonly bool[] s_IsValveSpecial = { false, false, true, true, true };
+
+        #endregion
+
         #region "Methods"
 
         /// <summary>
@@ -37,56 +56,7 @@ namespace IXVAVAN.ZALREVAN.UIP
         {
             X1DataPoints.Clear();
             X2DataPoints.Clear();
-            StatusCode lastStatusCode = StatusCode.Bad;
-            DataItem stepsDataItem = Controller.GetItem("Steps");
-
-            if (stepsDataItem == null || stepsDataItem.UserValue == null)
-            {
-                Log.Error("Steps value is null");
-                return lastStatusCode;
-            }
-
-            lastStatusCode = UnLock();
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                string message = string.Format("Failed to unlock device. \nError message = {0}. \nError code = {1}.",
-                    lastStatusCode.Message, (uint)lastStatusCode.Code);
-                HandleStatusCode(message, lastStatusCode, true);
-                return lastStatusCode;
-            }
-
-            lastStatusCode = Controller.Device.Write(stepsDataItem.Name, stepsDataItem.UserValue);
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                string message = string.Format("Failed to write {0} parameter. \nError message = {1}. \nError code = {2}.",
-                    stepsDataItem.Name, lastStatusCode.Message, (uint)lastStatusCode.Code);
-                HandleStatusCode(message, lastStatusCode, true);
-                return lastStatusCode;
-            }
-            stepsDataItem.IsHot = false;
-
-            lastStatusCode = Controller.Device.Write("ValveDiagnosisMode", (int)ValveDiagnosisMode.ValveSignatureTest);
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                HandleStatusCode(lastStatusCode, true);
-                return lastStatusCode;
-            }
-
-            lastStatusCode = Controller.Device.Write("UserMode", (int)UserMode.Service);
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                HandleStatusCode(lastStatusCode, true);
-                return lastStatusCode;
-            }
-
-            lastStatusCode = Lock();
-            if (StatusCode.IsError(lastStatusCode) || IsAborted)
-            {
-                HandleStatusCode(lastStatusCode, false);
-                return lastStatusCode;
-            }
-            TestResultDataItem.SetValue((int)ButterflyTestResult.InProgress);
-            return lastStatusCode;
+            return StartManualTest(s_SettingItems, ValveDiagnosisMode.ValveSignatureTest);
         }
 
         /// <summary>
@@ -95,46 +65,9 @@ namespace IXVAVAN.ZALREVAN.UIP
         /// </summary>
         internal override StatusCode GetTrend(int bufferNumberValue, bool isValueAssigned)
         {
-            StatusCode statusCode = StatusCode.Bad;
-
-            if (!isValueAssigned)
-            {
-                object valueBufferNumValues = null;
-                statusCode = Controller.Device.Read("BufferNumberValues", out valueBufferNumValues);
-                if (StatusCode.IsError(statusCode) || IsAborted)
-                {
-                    HandleStatusCode("Failed to read valueBufferNumValues from device", statusCode, false);
-                    return statusCode;
-                }
-                if (valueBufferNumValues == null)
-                {
-                    HandleStatusCode("BufferNumber value is empty", statusCode, false);
-                    Log.Error("BufferNumber value is null");
-                    return statusCode;
-                }
-                bufferNumberValue = 0;
-                int.TryParse(valueBufferNumValues.ToString(), out bufferNumberValue);
-            }
-
-            // The five channels lie 1000 buffer indexes apart; the pressures are read with the
-            // valve's special scaling.
-            List<double>[] channels = new List<double>[5];
-            for (int channel = 0; channel < channels.Length; channel++)
-            {
-                channels[channel] = new List<double>();
-                statusCode = FrameAndReadValues(channel * 1000 + 1, channel * 1000, bufferNumberValue, channels[channel], channel == 0, false, channel >= 2);
-                if (StatusCode.IsError(statusCode) || IsAborted)
-                {
-                    HandleStatusCode("Failed to read values from device", statusCode, false);
-                    return statusCode;
-                }
-                if (channels[channel].Count > bufferNumberValue)
-                {
-                    channels[channel].RemoveRange(bufferNumberValue, channels[channel].Count - bufferNumberValue);
-                }
-            }
-
-            if (channels.All(C => C.Count > 0))
+            List<double>[] channels;
+            StatusCode statusCode = ReadTrendChannels(bufferNumberValue, isValueAssigned, s_Channels, false, s_IsValveSpecial, out channels);
+            if (channels != null)
             {
                 ExtractTrendValues(channels[0], channels[1], channels[2], channels[3], channels[4]);
             }
@@ -166,20 +99,9 @@ namespace IXVAVAN.ZALREVAN.UIP
         {
             X1DataPoints.Clear();
             X2DataPoints.Clear();
-            List<double>[] columns = Enumerable.Range(0, 5).Select(I => new List<double>()).ToArray();
             try
             {
-                // The first two lines are the headers; a line with fewer columns is skipped.
-                foreach (string line in File.ReadAllLines(filePath).Skip(2))
-                {
-                    string[] values = line.Split(';');
-                    if (values.Length < columns.Length)
-                        continue;
-                    for (int column = 0; column < columns.Length; column++)
-                    {
-                        columns[column].Add(ConvertGraphValue(values[column]));
-                    }
-                }
+                List<double>[] columns = ReadCsvColumns(filePath, 5);
                 ExtractTrendValues(columns[0], columns[1], columns[2], columns[3], columns[4]);
             }
             catch (Exception ex)
