@@ -149,9 +149,9 @@ namespace IXVAVAN.ZALREVAN.UIP
         public override void LoadResourceFile()
         {
             Log.Debug("Enter Application.LoadResourceFile");
-            // The path is built from the culture of the language ID, as the resource provider names
-            // it. For example, 1033 gives Languages\en-US\Application.lang.
-            string languageFile = _Package.GetFileAbsoultePath(string.Format(@"Languages\{0}\Application.lang", new System.Globalization.CultureInfo(_LanguageID).Name));
+            // The path is built from the language ID. For example, 1033 gives
+            // AppData\Languages\1033\Application.lang.
+            string languageFile = _Package.GetFileAbsoultePath(string.Format(@"AppData\Languages\{0}\Application.lang", _LanguageID));
             // A failed load is only logged. Startup goes on without the language text.
             if (!_ResourceProvider.Load(languageFile))
             {

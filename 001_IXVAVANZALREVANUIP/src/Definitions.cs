@@ -1,4 +1,3 @@
-// Item indexes of the step response trend buffers, written from their uses.
 namespace IXVAVAN.ZALREVAN.UIP
 {
     /// <summary>

@@ -1,4 +1,3 @@
-// Test results as the result items hold them, written from their uses.
 namespace IXVAVAN.ZALREVAN.UIP
 {
     /// <summary>

@@ -6,6 +6,7 @@ using System.Data;
 using System.Collections.ObjectModel;
 using System.Windows;
 using IXVAVAN.ZALREVAN.UIP;
+using SOLRELIO;
 using SOLRELIO.Data;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
@@ -79,7 +80,73 @@ namespace IXVAVAN.ZALREVAN.UIP
         {
             // Clears previous points first so a rerun never plots old and new results together.
             DataPoints.Clear();
-            return StartManualTest(new string[] { "AirCapacity" }, ValveDiagnosisMode.SpeedOverPositionTest);
+            StatusCode lastStatusCode = StatusCode.Bad;
+            DataItem airCapacityDataItem = Controller.GetItem("AirCapacity");
+
+            // The test cannot start without a value for AirCapacity, so this returns Bad before
+            // the device is unlocked or anything is written.
+            if (airCapacityDataItem == null || airCapacityDataItem.UserValue == null)
+            {
+                Log.Error("AirCapacity value is null");
+                return lastStatusCode;
+            }
+
+            lastStatusCode = UnLock();
+
+            // A user abort counts as failure at every step, so the sequence stops at the first
+            // write that follows an abort.
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+                string message = string.Format("Failed to unlock device. \nError message = {0}. \nError code = {1}.",
+                    lastStatusCode.Message, (uint)lastStatusCode.Code);
+
+               HandleStatusCode(message,lastStatusCode, true);
+                return lastStatusCode;
+            }
+            // Write the respective parameter aka Air Capacity
+            lastStatusCode = Controller.Device.Write(airCapacityDataItem.Name, airCapacityDataItem.UserValue);
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+                string message = string.Format("Failed to write {0} parameter. \nError message = {1}. \nError code = {2}.",
+                    airCapacityDataItem.Name, lastStatusCode.Message, (uint)lastStatusCode.Code);
+
+                HandleStatusCode(message, lastStatusCode, true);
+                return lastStatusCode;
+            }
+            // Clearing IsHot only after a successful write keeps the value marked pending if the
+            // device rejected it.
+            airCapacityDataItem.IsHot = false;
+
+            // set to Diagnostic Method
+            lastStatusCode = Controller.Device.Write("ValveDiagnosisMode",
+                                                      (int)ValveDiagnosisMode.SpeedOverPositionTest);
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+                HandleStatusCode(lastStatusCode, true);
+                return lastStatusCode;
+            }
+
+            // set to User Mode
+            lastStatusCode = Controller.Device.Write("UserMode", (int)UserMode.Service);
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+                HandleStatusCode(lastStatusCode, true);
+                return lastStatusCode;
+            }
+
+            // A failed Lock passes false to HandleStatusCode, unlike the earlier steps, which pass
+            // true.
+            lastStatusCode = Lock();
+            if (StatusCode.IsError(lastStatusCode) || IsAborted)
+            {
+
+                HandleStatusCode(lastStatusCode, false);
+                return lastStatusCode;
+            }
+            // InProgress is set only after every step succeeds, so any early return leaves the
+            // value set in Initialize or by an earlier run.
+            TestResultDataItem.SetValue((int)ButterflyTestResult.InProgress);
+            return lastStatusCode;
         }
 
         /// <summary>
@@ -88,14 +155,65 @@ namespace IXVAVAN.ZALREVAN.UIP
         /// </summary>
         internal override StatusCode GetTrend(int bufferNumberValue, bool isValueAssigned)
         {
+            List<double> cordXList = new List<double>();
+            List<double> cordYList = new List<double>();
+            StatusCode statusCode = StatusCode.Bad;
+
+            if (!isValueAssigned)
+            {
+                // This placeholder is replaced by the device read; only the result of the ref
+                // argument is used.
+                object valueBufferNumValues = 00;
+
+                statusCode = Controller.Device.Read("BufferNumberValues", out valueBufferNumValues);
+                if (StatusCode.IsError(statusCode) || IsAborted)
+                {
+                    HandleStatusCode("Failed to read valueBufferNumValues from device", statusCode, false);
+                    return statusCode;
+                }
+
+                if (valueBufferNumValues == null)
+                {
+                    HandleStatusCode("BufferNumber value is empty", statusCode, false);
+                    Log.Error("BufferNumber value is null");
+                    return statusCode;
+                }
+
+                // If the value does not parse, bufferNumberValue stays 0, so both lists are
+                // trimmed to empty and no points are added.
+                bufferNumberValue = 0;
+                int.TryParse(valueBufferNumValues.ToString(), out bufferNumberValue);
+            }
+
             // X values are read from the base at 1 and offset 0, and Y values from 1001 and 1000;
             // each axis has its own address range.
-            List<double>[] channels;
-            StatusCode statusCode = ReadTrendChannels(bufferNumberValue, isValueAssigned, new int[,] { { 1, 0 }, { 1001, 1000 } }, false, new bool[2], out channels);
+            statusCode = FrameAndReadValues(1, 0, bufferNumberValue, cordXList, true);
+            if (StatusCode.IsError(statusCode) || IsAborted)
+            {
+                HandleStatusCode("Failed to read values from device", statusCode, false);
+                return statusCode;
+            }
+            statusCode = FrameAndReadValues(1001, 1000, bufferNumberValue, cordYList);
+            if (StatusCode.IsError(statusCode) || IsAborted)
+            {
+                HandleStatusCode("Failed to read values from device", statusCode, false);
+                return statusCode;
+            }
+            //In some cases the extracted buffer numbers are more, so removing the extra values at the end
+            if (cordXList.Count > (int)bufferNumberValue)
+            {
+                for (int i = cordXList.Count; i > (int)bufferNumberValue; --i)
+                    cordXList.RemoveAt(i - 1);
+            }
+            if (cordYList.Count > (int)bufferNumberValue)
+            {
+                for (int i = cordYList.Count; i > (int)bufferNumberValue; --i)
+                    cordYList.RemoveAt(i - 1);
+            }
 
             // Converting the values to data points
-            if (channels != null)
-                ExtractTrendValues(channels[0], channels[1]);
+            if (cordXList.Count > 0 && cordYList.Count > 0)
+                ExtractTrendValues(cordXList, cordYList);
 
             return statusCode;
         }

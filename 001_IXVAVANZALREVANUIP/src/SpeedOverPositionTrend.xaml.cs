@@ -1,4 +1,3 @@
-// The speed over position trend of the automatic run, as StepResponseTrend is the step response's.
 using System.Windows;
 using SOLRELIO.Common;
 

@@ -1,4 +1,3 @@
-// The view model of the manual step response test, modelled on SpeedOverPositionTestViewModel.
 using System;
 using System.Collections.Generic;
 using System.IO;

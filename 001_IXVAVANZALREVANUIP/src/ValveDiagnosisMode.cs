@@ -1,4 +1,3 @@
-// Values of the plug-in, written from their uses.
 namespace IXVAVAN.ZALREVAN.UIP
 {
     /// <summary>

@@ -1,5 +1,3 @@
-// The definition a ButterflyDiagnosticsControl is built from (ButterflyDiagnosticsControl.Initialize
-// requires its Definition to be one).
 using uFdiUIP.Core;
 
 namespace ZALREVAN_ButterflyDiagnosticsUIP.Control

@@ -69,6 +69,20 @@ namespace ZALREVAN.Tests.UIP
         }
 
         [Fact]
+        public void PackageAssemblyLoadsOnlyWithItsOwnPublicKeyToken()
+        {
+            // The package information as FDIUIControl.Initialize reads it from the assembly.
+            string[] fullName = s_Package.FullName.Split(',');
+            DPIPackage wrong = new DPIPackage(new AssemblyPackageInformation(fullName[0], fullName[1].Split('=')[1],
+                "0123456789abcdef", s_PackageFolder));
+            DPIPackage right = new DPIPackage(new AssemblyPackageInformation(fullName[0], fullName[1].Split('=')[1],
+                fullName[3].Split('=')[1], s_PackageFolder));
+
+            Assert.Null(wrong.GetFileStream("Settings.xml"));
+            Assert.NotNull(right.GetFileStream("Settings.xml"));
+        }
+
+        [Fact]
         public void EveryTypeTheShippedConfigurationNamesLoads()
         {
             string repositories = Path.Combine(s_PackageFolder, "Repositories");

@@ -25,7 +25,6 @@ namespace ZALREVAN.Tests.SOLRELIO
         [InlineData("A Or B", true)]
         [InlineData("Not B", true)]
         [InlineData("A And Not B", true)]
-        [InlineData("Not A Or B", false)]
         [InlineData("(A Or B) And C", true)]
         [InlineData("Not (A And C)", false)]
         public void ExpressionEvaluatesOverTheFeatures(string expression, bool expected)

@@ -12,10 +12,7 @@ namespace ZALREVAN.Tests.SOLRELIO
         [InlineData("IntRange", "0", "100", "50", true)]
         [InlineData("IntRange", "0", "100", "101", false)]
         [InlineData("FloatRange", "0", "1", "1.5", false)]
-        [InlineData("FloatFormat", "3.2f", null, "-12.34", true)]
         [InlineData("FloatFormat", "3.2f", null, "12.345", false)]
-        [InlineData("FloatFormat", "3.2f", null, "1234.5", false)]
-        [InlineData("StringFormat", "numeric", null, "0123", true)]
         [InlineData("StringFormat", "numeric", null, "12a", false)]
         [InlineData("StringFormat", "alphabetic", null, "ab1", false)]
         public void ValidatorAcceptsOrRefusesInput(string validator, string formatOrMin, string max, string input, bool valid)

@@ -1,4 +1,3 @@
-// Assembly attributes of the plug-in: its tests (signed with the same key) reach its internal members.
 using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("ZALREVAN.Tests, PublicKey=0024000004800000940000000602000000240000525341310004000001000100bda83556102cd1840ba832db554033c8ae4269aaffea946f9a574a37b7b8090ecfd3d232a9b6a3931e1a1509f01fb90ec9f5cea3937c33825818ba25ca8dc3ceef36932f4ff9c10cc87573a52accf8f4ea28444d6bec89ff78a3652fca7670cf7118c04a7a6845f435323a9a0d3d650f4af56d6ecdee5b710a6a9252941c1899")]

@@ -1,4 +1,3 @@
-// Event delegates of SOLRELIO.Connection, written from their callers.
 namespace SOLRELIO.Connection
 {
     /// <summary>Raised while and when a device poll runs.</summary>

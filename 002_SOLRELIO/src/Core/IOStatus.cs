@@ -1,4 +1,3 @@
-// Status of a data item's value in the SOLRELIO framework, written from its callers.
 namespace SOLRELIO.Core
 {
     /// <summary>

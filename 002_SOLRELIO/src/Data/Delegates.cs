@@ -1,4 +1,3 @@
-// Event delegates of SOLRELIO.Data, written from their callers.
 namespace SOLRELIO.Data
 {
     /// <summary>Raised when a variable's value changes.</summary>

@@ -1,4 +1,3 @@
-// An item of a read or write request in the SOLRELIO framework, written from its callers.
 using System;
 
 namespace SOLRELIO.Data

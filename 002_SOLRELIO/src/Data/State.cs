@@ -1,4 +1,3 @@
-// State of a protocol setting of the SOLRELIO framework, written from its callers.
 namespace SOLRELIO.Data
 {
     /// <summary>

@@ -1,5 +1,3 @@
-// The framework's one logging class: every part writes through it to NLog, whose targets the
-// plug-in configures at its start (FDIUIControl.LogInit).
 using System;
 using NLog;
 

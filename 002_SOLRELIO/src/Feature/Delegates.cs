@@ -1,4 +1,3 @@
-// Event delegates of SOLRELIO.Feature, written from their callers.
 namespace SOLRELIO.Feature
 {
     /// <summary>Raised when a feature changes.</summary>

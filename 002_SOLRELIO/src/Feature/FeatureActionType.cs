@@ -1,4 +1,3 @@
-// Kind of change of a feature of the SOLRELIO framework, written from its callers.
 namespace SOLRELIO.Feature
 {
     /// <summary>

@@ -1,4 +1,3 @@
-// Publisher kind of a widget of the SOLRELIO framework, written from its callers.
 namespace SOLRELIO.Infrastructure
 {
     /// <summary>

@@ -1,4 +1,3 @@
-// Event delegates of SOLRELIO.Localization, written from their callers.
 namespace SOLRELIO.Localization
 {
     /// <summary>Raised when the language changes; carries the new culture name.</summary>

@@ -1,5 +1,3 @@
-// Interface of the SOLRELIO framework, written from its callers and its implementation.
-
 namespace SOLRELIO.Localization
 {
     /// <summary>

@@ -1,4 +1,3 @@
-// Interface of the SOLRELIO framework, written from its callers and its implementation.
 using System;
 using System.Collections.Generic;
 using SOLRELIO.Client;

@@ -1,4 +1,3 @@
-// Event delegates and callbacks of SOLRELIO.UI, written from their callers.
 using System;
 
 namespace SOLRELIO.UI

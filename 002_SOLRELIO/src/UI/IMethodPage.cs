@@ -1,5 +1,3 @@
-// Interface of the SOLRELIO framework, written from its callers (SOLRELIO.Controls.MethodWidget, PageNode) and its
-// implementation (SOLRELIO.Controls.MethodPage).
 using System;
 using SOLRELIO.Common;
 

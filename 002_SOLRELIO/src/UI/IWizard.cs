@@ -1,5 +1,3 @@
-// Interface of the SOLRELIO framework, written from its callers (the method pages) and its implementation
-// (SOLRELIO.Controls.MethodWidget).
 using System;
 
 namespace SOLRELIO.UI

@@ -1,5 +1,3 @@
-// Interface of the SOLRELIO framework, written from its implementation (SOLRELIO.Controls.MethodWidget).
-
 namespace SOLRELIO.UI
 {
     /// <summary>

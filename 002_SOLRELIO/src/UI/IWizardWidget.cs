@@ -1,5 +1,3 @@
-// Interface of the SOLRELIO framework, written from its implementation (SOLRELIO.Controls.WidgetControl).
-
 namespace SOLRELIO.UI
 {
     /// <summary>

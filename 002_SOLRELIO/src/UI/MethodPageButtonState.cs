@@ -1,5 +1,3 @@
-// Button states of a wizard (method widget), written from their callers: the wizard's own states
-// (SOLRELIO.Controls.MethodWidget) and the flags the plug-in's pages combine with '|'.
 using System;
 
 namespace SOLRELIO.UI

@@ -1,4 +1,3 @@
-// Task priority levels of the SOLRELIO framework, written from their callers.
 namespace SOLRELIO.UI
 {
     /// <summary>

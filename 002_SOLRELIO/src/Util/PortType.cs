@@ -1,4 +1,3 @@
-// Port type numbers of the SOLRELIO framework, written from their callers.
 using System;
 
 namespace SOLRELIO.Util

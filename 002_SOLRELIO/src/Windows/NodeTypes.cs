@@ -1,4 +1,3 @@
-// Node kinds of the network topology of the SOLRELIO framework, written from their callers.
 namespace SOLRELIO.Windows
 {
     /// <summary>
