@@ -1,4 +1,5 @@
 // Plain stand-in for the Syncfusion WPF chart library, written from this project's callers, not the vendor's code.
+using System;
 using System.Windows;
 
 namespace Syncfusion.UI.Xaml.Charts
@@ -79,6 +80,34 @@ namespace Syncfusion.UI.Xaml.Charts
         {
             get { return (NumericalPadding)GetValue(RangePaddingProperty); }
             set { SetValue(RangePaddingProperty, value); }
+        }
+    }
+
+    /// <summary>
+    /// An axis of date and time values, with the range it shows.
+    /// </summary>
+    public class DateTimeAxis : ChartAxis
+    {
+        /// <summary>Identifies the <see cref="Minimum"/> property.</summary>
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
+            "Minimum", typeof(DateTime?), typeof(DateTimeAxis), new PropertyMetadata(null));
+
+        /// <summary>Identifies the <see cref="Maximum"/> property.</summary>
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(
+            "Maximum", typeof(DateTime?), typeof(DateTimeAxis), new PropertyMetadata(null));
+
+        /// <summary>Start of the shown range; null (the default) for the start of the data.</summary>
+        public DateTime? Minimum
+        {
+            get { return (DateTime?)GetValue(MinimumProperty); }
+            set { SetValue(MinimumProperty, value); }
+        }
+
+        /// <summary>End of the shown range; null (the default) for the end of the data.</summary>
+        public DateTime? Maximum
+        {
+            get { return (DateTime?)GetValue(MaximumProperty); }
+            set { SetValue(MaximumProperty, value); }
         }
     }
 }
