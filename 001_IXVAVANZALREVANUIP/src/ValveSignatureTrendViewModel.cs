@@ -18,13 +18,13 @@ namespace IXVAVAN.ZALREVAN.UIP
         public ObservableCollection<ValveSignatureData> X1DataPoints
         {
             get { return _X1DataPoints; }
-            set { _X1DataPoints = value; }
+            set { _X1DataPoints = value; OnPropertyChanged("X1DataPoints"); }
         }
 
         public ObservableCollection<ValveSignatureData> X2DataPoints
         {
             get { return _X2DataPoints; }
-            set { _X2DataPoints = value; }
+            set { _X2DataPoints = value; OnPropertyChanged("X2DataPoints"); }
         }
 
         public ValveSignatureTrendViewModel()

@@ -96,7 +96,9 @@ namespace SOLRELIO.Controls
             {
                 return;
             }
-            Source = GetImageSource(layout.ImageSource);
+            // An image with no imageSource gets its source from the page that shows it.
+            if (!String.IsNullOrEmpty(layout.ImageSource))
+                Source = GetImageSource(layout.ImageSource);
             CurrentStateDefinition = layout;
 
 

@@ -520,6 +520,12 @@ namespace SOLRELIO.Controls
                     this.btnCancel.IsEnabled = true;
                     break;
 
+                // The states set when a test or save ends open navigation again as Ready does.
+                case MethodPageButtonState.Start:
+                case MethodPageButtonState.Finished:
+                case MethodPageButtonState.TestEnd:
+                case MethodPageButtonState.DefaultFlagMask:
+                case MethodPageButtonState.StopEnabled:
                 case MethodPageButtonState.Ready :
                     this.btnBack.Visibility = Visibility.Visible;
                     this.btnBack.IsEnabled = true;
@@ -556,10 +562,40 @@ namespace SOLRELIO.Controls
                     this.btnCancel.IsEnabled = false;
                     break;
 
+                // The states set when a test or save starts block navigation as DisableNavigation
+                // does.
+                case MethodPageButtonState.Run:
+                case MethodPageButtonState.Stop:
+                case MethodPageButtonState.TestStarted:
+                case MethodPageButtonState.ButtonDisable:
+                case MethodPageButtonState.StopSaveSettingsEnabled:
                 case MethodPageButtonState.DisableNavigation:
                     this.btnBack.IsEnabled = false;
                     this.btnNext.IsEnabled = false;
                     this.btnHome.IsEnabled = false;
+                    break;
+
+                // The button flags (Back, Next, Cancel, Finish, combined with '|') show and enable
+                // the buttons they name and hide the others of the four; the Enable flags show and
+                // enable the one button they name and leave the rest.
+                default:
+                    Button[] buttons = { this.btnBack, this.btnNext, this.btnCancel, this.btnFinish };
+                    MethodPageButtonState[] flags = { MethodPageButtonState.Back | MethodPageButtonState.EnableBack,
+                        MethodPageButtonState.Next | MethodPageButtonState.EnableForward,
+                        MethodPageButtonState.Cancel | MethodPageButtonState.EnableCancel, MethodPageButtonState.Finish };
+                    bool hideOthers = (methodPageButtonState & (MethodPageButtonState.BackNext | MethodPageButtonState.Cancel | MethodPageButtonState.Finish)) != 0;
+                    for (int index = 0; index < buttons.Length; index++)
+                    {
+                        if ((methodPageButtonState & flags[index]) != 0)
+                        {
+                            buttons[index].Visibility = Visibility.Visible;
+                            buttons[index].IsEnabled = true;
+                        }
+                        else if (hideOthers)
+                        {
+                            buttons[index].Visibility = Visibility.Collapsed;
+                        }
+                    }
                     break;
             }
         }
