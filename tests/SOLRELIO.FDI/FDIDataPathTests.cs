@@ -19,7 +19,7 @@ namespace ZALREVAN.Tests.FDI
     public class FDIDataPathTests : IDisposable
     {
         private readonly StandInDeviceAccess _Device = new StandInDeviceAccess();
-        private readonly FDIDataSource _Source = new FDIDataSource("test");
+        private FDIDataSource _Source = new FDIDataSource("test");
 
         public FDIDataPathTests()
         {
@@ -58,6 +58,26 @@ namespace ZALREVAN.Tests.FDI
             StandInTransfer transfer = _Device.Direct.Transfers.Single();
             Assert.Equal(33, transfer.Command);
             Assert.Equal(new byte[] { 2, 0 }, transfer.Request);
+        }
+
+        [Fact]
+        public void ReadsTrendBufferItemsPastValueBuffer198OnTheShippedDDConfiguration()
+        {
+            _Source.Stop();
+            _Source = new FDIDataSource("shipped") { DDConfigurationPath = Path.Combine(Path.GetDirectoryName(
+                new Uri(typeof(IXVAVAN.ZALREVAN.UIP.ApplicationViewModel).Assembly.CodeBase).LocalPath), "Repositories", "ZALREVAN.DD.xml") };
+            _Source.Initialize(new PollingChannelMaster(_Device));
+            string[] names = { "valueBuffer199", "valueBuffer3500", "valueBuffer6999" };
+            for (int index = 0; index < names.Length; index++)
+            {
+                _Device.SetValue(names[index], index + 1);
+            }
+
+            ItemValueResult[] values;
+            StatusCode status = Read(out values, names);
+
+            Assert.True(StatusCode.IsGood(status), status.ToString());
+            Assert.Equal(new object[] { 1, 2, 3 }, values.Select(v => v.Value));
         }
 
         [Fact]
