@@ -52,8 +52,9 @@ namespace C5
     }
 
     /// <summary>
-    /// Priority queue kept as a binary min-heap. Items of equal priority come out in the order
-    /// they were added. Not thread safe: callers lock around it.
+    /// Priority queue kept as a binary min-heap, ordered by the default comparer of
+    /// <typeparamref name="T"/>. Items of equal priority come out in the order they were added.
+    /// Not thread safe: callers lock around it.
     /// </summary>
     /// <typeparam name="T">Type of the queued items.</typeparam>
     public class IntervalHeap<T> : IPriorityQueue<T>
@@ -71,22 +72,10 @@ namespace C5
             internal Handle Handle;
         }
 
-        private readonly IComparer<T> _Comparer;
+        private readonly IComparer<T> _Comparer = Comparer<T>.Default;
         private Entry[] _Entries = new Entry[16];
         private int _Count;
         private long _NextSequence;
-
-        /// <summary>Creates an empty queue ordered by the default comparer of <typeparamref name="T"/>.</summary>
-        public IntervalHeap() : this(null)
-        {
-        }
-
-        /// <summary>Creates an empty queue ordered by <paramref name="comparer"/>.</summary>
-        /// <param name="comparer">Orders the items; null means the default comparer.</param>
-        public IntervalHeap(IComparer<T> comparer)
-        {
-            _Comparer = comparer ?? Comparer<T>.Default;
-        }
 
         /// <inheritdoc />
         public int Count

@@ -17,25 +17,19 @@ namespace InversionOfControl
     public class ComponentInfo
     {
         private readonly CompactContainer _Container;
+        internal readonly string _Key;
+        internal readonly Type _Service;
+        internal readonly Type _Implementation;
         internal object _Instance;
         internal bool _HasInstance;
 
         internal ComponentInfo(CompactContainer container, string key, Type service, Type implementation)
         {
             _Container = container;
-            Key = key;
-            Service = service;
-            Implementation = implementation;
+            _Key = key;
+            _Service = service;
+            _Implementation = implementation;
         }
-
-        /// <summary>The key the component was registered under.</summary>
-        public string Key { get; private set; }
-
-        /// <summary>The service type the component was registered for.</summary>
-        public Type Service { get; private set; }
-
-        /// <summary>The type that implements the service.</summary>
-        public Type Implementation { get; private set; }
 
         /// <summary>
         /// The component's single instance; made (with constructor injection) on first access
@@ -148,8 +142,8 @@ namespace InversionOfControl
             ComponentInfo info;
             lock (_Lock)
             {
-                info = _Registrations.Find(r => r.Service == typeof(T))
-                    ?? _Registrations.Find(r => typeof(T).IsAssignableFrom(r.Implementation));
+                info = _Registrations.Find(r => r._Service == typeof(T))
+                    ?? _Registrations.Find(r => typeof(T).IsAssignableFrom(r._Implementation));
             }
             if (info == null)
                 throw new InvalidOperationException("No component is registered for " + typeof(T) + ".");
@@ -172,7 +166,7 @@ namespace InversionOfControl
             ComponentInfo info;
             lock (_Lock)
             {
-                info = _Registrations.Find(r => r.Key == name);
+                info = _Registrations.Find(r => r._Key == name);
             }
             if (info == null)
                 throw new InvalidOperationException("No component is registered under the key '" + name + "'.");
@@ -190,7 +184,7 @@ namespace InversionOfControl
         {
             lock (_Lock)
             {
-                int index = _Registrations.FindIndex(r => r.Key == name && (type == null || r.Service == type));
+                int index = _Registrations.FindIndex(r => r._Key == name && (type == null || r._Service == type));
                 if (index < 0)
                     return false;
                 _Registrations.RemoveAt(index);
@@ -200,11 +194,11 @@ namespace InversionOfControl
 
         private void Register(ComponentInfo info)
         {
-            if (info.Key == null) throw new ArgumentNullException("key");
+            if (info._Key == null) throw new ArgumentNullException("key");
             lock (_Lock)
             {
-                if (_Registrations.Exists(r => r.Key == info.Key))
-                    throw new ArgumentException("A component is already registered under the key '" + info.Key + "'.", "key");
+                if (_Registrations.Exists(r => r._Key == info._Key))
+                    throw new ArgumentException("A component is already registered under the key '" + info._Key + "'.", "key");
                 _Registrations.Add(info);
             }
         }
@@ -213,7 +207,7 @@ namespace InversionOfControl
         {
             lock (_Lock)
             {
-                return _Registrations.FindAll(r => service.IsAssignableFrom(r.Service) || service.IsAssignableFrom(r.Implementation));
+                return _Registrations.FindAll(r => service.IsAssignableFrom(r._Service) || service.IsAssignableFrom(r._Implementation));
             }
         }
 
@@ -224,10 +218,10 @@ namespace InversionOfControl
                 if (info._HasInstance)
                     return info._Instance;
                 if (!_Creating.Add(info))
-                    throw new InvalidOperationException("Circular dependency while creating " + info.Implementation + ".");
+                    throw new InvalidOperationException("Circular dependency while creating " + info._Implementation + ".");
                 try
                 {
-                    info._Instance = Create(info.Implementation);
+                    info._Instance = Create(info._Implementation);
                     info._HasInstance = true;
                     return info._Instance;
                 }
@@ -280,9 +274,9 @@ namespace InversionOfControl
             {
                 if (_Creating.Contains(r))
                     continue;
-                if (!parameter.ParameterType.IsAssignableFrom(r.Service) && !parameter.ParameterType.IsAssignableFrom(r.Implementation))
+                if (!parameter.ParameterType.IsAssignableFrom(r._Service) && !parameter.ParameterType.IsAssignableFrom(r._Implementation))
                     continue;
-                if (string.Equals(r.Key, parameter.Name, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals(r._Key, parameter.Name, StringComparison.OrdinalIgnoreCase))
                     return r;
                 if (first == null)
                     first = r;

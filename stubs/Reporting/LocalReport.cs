@@ -1,7 +1,6 @@
 // Plain stand-in for the Microsoft Report Viewer (WinForms) library, written from this project's callers, not the vendor's code.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -9,10 +8,15 @@ using System.Text;
 namespace Microsoft.Reporting.WinForms
 {
     /// <summary>
-    /// The data sources of a local report.
+    /// The data sources of a local report. The project adds none (its report has no data sets,
+    /// only parameters), so the stand-in holds none.
     /// </summary>
-    public class ReportDataSourceCollection : Collection<ReportDataSource>
+    public class ReportDataSourceCollection
     {
+        /// <summary>Removes every data source: there are none to remove.</summary>
+        public void Clear()
+        {
+        }
     }
 
     /// <summary>
@@ -31,7 +35,7 @@ namespace Microsoft.Reporting.WinForms
         /// <summary>Whether the report may show images from outside paths; kept as set.</summary>
         public bool EnableExternalImages { get; set; }
 
-        /// <summary>The data sources; kept, not read by the stand-in.</summary>
+        /// <summary>The data sources (none).</summary>
         public ReportDataSourceCollection DataSources
         {
             get { return _dataSources; }
@@ -56,21 +60,7 @@ namespace Microsoft.Reporting.WinForms
             }
         }
 
-        /// <summary>Sets several parameters, each as <see cref="SetParameters(ReportParameter)"/> does.</summary>
-        /// <param name="parameters">The parameters.</param>
-        public void SetParameters(IEnumerable<ReportParameter> parameters)
-        {
-            if (parameters == null)
-            {
-                throw new ArgumentNullException("parameters");
-            }
-            foreach (ReportParameter parameter in parameters)
-            {
-                SetParameters(parameter);
-            }
-        }
-
-        /// <summary>Nothing to reload: parameters and data sources are read when the report is rendered.</summary>
+        /// <summary>Nothing to reload: parameters are read when the report is rendered.</summary>
         public void Refresh()
         {
         }

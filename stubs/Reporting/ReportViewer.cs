@@ -8,10 +8,8 @@ namespace Microsoft.Reporting.WinForms
     /// </summary>
     public enum ProcessingMode
     {
-        /// <summary>In this process, from a local report definition (the only mode the stand-in renders).</summary>
-        Local,
-        /// <summary>On a report server.</summary>
-        Remote
+        /// <summary>In this process, from a local report definition.</summary>
+        Local
     }
 
     /// <summary>
@@ -60,26 +58,5 @@ namespace Microsoft.Reporting.WinForms
 
         /// <summary>The parameter's values.</summary>
         public IList<string> Values { get; private set; }
-    }
-
-    /// <summary>
-    /// Named data (for example a list of rows) a report reads from; the stand-in only keeps it.
-    /// </summary>
-    public class ReportDataSource
-    {
-        /// <summary>Creates a data source.</summary>
-        /// <param name="name">Data set name as the report definition names it.</param>
-        /// <param name="value">The data.</param>
-        public ReportDataSource(string name, object value)
-        {
-            Name = name;
-            Value = value;
-        }
-
-        /// <summary>Data set name.</summary>
-        public string Name { get; set; }
-
-        /// <summary>The data.</summary>
-        public object Value { get; set; }
     }
 }

@@ -8,8 +8,6 @@ namespace Syncfusion.UI.Xaml.Charts
     /// </summary>
     public enum NumericalPadding
     {
-        Auto,
-        None,
         Round,
         Additional
     }
@@ -65,7 +63,7 @@ namespace Syncfusion.UI.Xaml.Charts
 
         /// <summary>Identifies the <see cref="RangePadding"/> property.</summary>
         public static readonly DependencyProperty RangePaddingProperty = DependencyProperty.Register(
-            "RangePadding", typeof(NumericalPadding), typeof(NumericalAxis), new PropertyMetadata(NumericalPadding.Auto));
+            "RangePadding", typeof(NumericalPadding), typeof(NumericalAxis), new PropertyMetadata(NumericalPadding.Round));
 
         /// <summary>Distance between two labels; NaN (the default) for automatic.</summary>
         public double Interval
@@ -74,7 +72,7 @@ namespace Syncfusion.UI.Xaml.Charts
             set { SetValue(IntervalProperty, value); }
         }
 
-        /// <summary>How the data range is padded (default <see cref="NumericalPadding.Auto"/>).</summary>
+        /// <summary>How the data range is padded (default <see cref="NumericalPadding.Round"/>).</summary>
         public NumericalPadding RangePadding
         {
             get { return (NumericalPadding)GetValue(RangePaddingProperty); }

@@ -9,12 +9,6 @@ namespace Syncfusion.UI.Xaml.Charts
     /// </summary>
     public enum ChartDock
     {
-        /// <summary>Left of the plot.</summary>
-        Left,
-        /// <summary>Above the plot, under the header.</summary>
-        Top,
-        /// <summary>Right of the plot.</summary>
-        Right,
         /// <summary>Below the plot.</summary>
         Bottom
     }
@@ -28,9 +22,9 @@ namespace Syncfusion.UI.Xaml.Charts
         /// <summary>Identifies the <see cref="DockPosition"/> property.</summary>
         public static readonly DependencyProperty DockPositionProperty = DependencyProperty.Register(
             "DockPosition", typeof(ChartDock), typeof(ChartLegend),
-            new PropertyMetadata(ChartDock.Top));
+            new PropertyMetadata(ChartDock.Bottom));
 
-        /// <summary>Side of the chart the legend is placed on (default <see cref="ChartDock.Top"/>).</summary>
+        /// <summary>Side of the chart the legend is placed on (default <see cref="ChartDock.Bottom"/>).</summary>
         public ChartDock DockPosition
         {
             get { return (ChartDock)GetValue(DockPositionProperty); }

@@ -27,20 +27,19 @@ namespace Fdi.DataTypes
     [Serializable]
     public class BooleanValue : DataValue
     {
+        private readonly bool _value;
+
         /// <summary>Creates the value.</summary>
         /// <param name="value">The value held.</param>
         public BooleanValue(bool value)
         {
-            TypedValue = value;
+            _value = value;
         }
-
-        /// <summary>The value held, typed.</summary>
-        public bool TypedValue { get; private set; }
 
         /// <summary>The value as an object.</summary>
         public override object Value
         {
-            get { return TypedValue; }
+            get { return _value; }
         }
     }
 
@@ -48,20 +47,19 @@ namespace Fdi.DataTypes
     [Serializable]
     public class IntValue : DataValue
     {
+        private readonly int _value;
+
         /// <summary>Creates the value.</summary>
         /// <param name="value">The value held.</param>
         public IntValue(int value)
         {
-            TypedValue = value;
+            _value = value;
         }
-
-        /// <summary>The value held, typed.</summary>
-        public int TypedValue { get; private set; }
 
         /// <summary>The value as an object.</summary>
         public override object Value
         {
-            get { return TypedValue; }
+            get { return _value; }
         }
     }
 
@@ -69,20 +67,19 @@ namespace Fdi.DataTypes
     [Serializable]
     public class UIntValue : DataValue
     {
+        private readonly uint _value;
+
         /// <summary>Creates the value.</summary>
         /// <param name="value">The value held.</param>
         public UIntValue(uint value)
         {
-            TypedValue = value;
+            _value = value;
         }
-
-        /// <summary>The value held, typed.</summary>
-        public uint TypedValue { get; private set; }
 
         /// <summary>The value as an object.</summary>
         public override object Value
         {
-            get { return TypedValue; }
+            get { return _value; }
         }
     }
 
@@ -90,41 +87,19 @@ namespace Fdi.DataTypes
     [Serializable]
     public class FloatValue : DataValue
     {
+        private readonly float _value;
+
         /// <summary>Creates the value.</summary>
         /// <param name="value">The value held.</param>
         public FloatValue(float value)
         {
-            TypedValue = value;
+            _value = value;
         }
-
-        /// <summary>The value held, typed.</summary>
-        public float TypedValue { get; private set; }
 
         /// <summary>The value as an object.</summary>
         public override object Value
         {
-            get { return TypedValue; }
-        }
-    }
-
-    /// <summary>A double-precision floating-point value.</summary>
-    [Serializable]
-    public class DoubleValue : DataValue
-    {
-        /// <summary>Creates the value.</summary>
-        /// <param name="value">The value held.</param>
-        public DoubleValue(double value)
-        {
-            TypedValue = value;
-        }
-
-        /// <summary>The value held, typed.</summary>
-        public double TypedValue { get; private set; }
-
-        /// <summary>The value as an object.</summary>
-        public override object Value
-        {
-            get { return TypedValue; }
+            get { return _value; }
         }
     }
 
@@ -132,20 +107,19 @@ namespace Fdi.DataTypes
     [Serializable]
     public class StringValue : DataValue
     {
+        private readonly string _value;
+
         /// <summary>Creates the value.</summary>
         /// <param name="value">The value held.</param>
         public StringValue(string value)
         {
-            TypedValue = value;
+            _value = value;
         }
-
-        /// <summary>The value held, typed.</summary>
-        public string TypedValue { get; private set; }
 
         /// <summary>The value as an object.</summary>
         public override object Value
         {
-            get { return TypedValue; }
+            get { return _value; }
         }
     }
 
@@ -153,20 +127,19 @@ namespace Fdi.DataTypes
     [Serializable]
     public class DateTimeValue : DataValue
     {
+        private readonly DateTime _value;
+
         /// <summary>Creates the value.</summary>
         /// <param name="value">The value held.</param>
         public DateTimeValue(DateTime value)
         {
-            TypedValue = value;
+            _value = value;
         }
-
-        /// <summary>The value held, typed.</summary>
-        public DateTime TypedValue { get; private set; }
 
         /// <summary>The value as an object.</summary>
         public override object Value
         {
-            get { return TypedValue; }
+            get { return _value; }
         }
     }
 
@@ -174,20 +147,19 @@ namespace Fdi.DataTypes
     [Serializable]
     public class TimeSpanValue : DataValue
     {
+        private readonly TimeSpan _value;
+
         /// <summary>Creates the value.</summary>
         /// <param name="value">The value held.</param>
         public TimeSpanValue(TimeSpan value)
         {
-            TypedValue = value;
+            _value = value;
         }
-
-        /// <summary>The value held, typed.</summary>
-        public TimeSpan TypedValue { get; private set; }
 
         /// <summary>The value as an object.</summary>
         public override object Value
         {
-            get { return TypedValue; }
+            get { return _value; }
         }
     }
 }

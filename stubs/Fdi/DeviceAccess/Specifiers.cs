@@ -7,25 +7,21 @@ namespace Fdi.DeviceAccess
 {
     /// <summary>
     /// Names one node of the device model by its path (for example "/ParameterSet/PV"; the empty
-    /// path is the root) and says whether the online (device) or the offline model is meant.
+    /// path is the root).
     /// </summary>
     [Serializable]
     public class NodeSpecifier
     {
         /// <summary>Creates a node specifier.</summary>
         /// <param name="nodePath">Path of the node.</param>
-        /// <param name="online">True for the online (device) model, false for the offline model.</param>
+        /// <param name="online">True for the online (device) model; not kept, the stand-in host has one model.</param>
         public NodeSpecifier(string nodePath, bool online)
         {
             NodePath = nodePath;
-            Online = online;
         }
 
         /// <summary>Path of the node.</summary>
         public string NodePath { get; private set; }
-
-        /// <summary>True for the online (device) model, false for the offline model.</summary>
-        public bool Online { get; private set; }
 
         /// <summary>The path.</summary>
         public override string ToString()
@@ -40,18 +36,14 @@ namespace Fdi.DeviceAccess
     {
         /// <summary>Creates a read specifier.</summary>
         /// <param name="node">The node to read.</param>
-        /// <param name="attribute">The attribute to read.</param>
+        /// <param name="attribute">The attribute to read; not kept, the callers read only the basic value.</param>
         public ReadSpecifier(NodeSpecifier node, AttributeType attribute)
         {
             Node = node;
-            Attribute = attribute;
         }
 
         /// <summary>The node to read.</summary>
         public NodeSpecifier Node { get; private set; }
-
-        /// <summary>The attribute to read.</summary>
-        public AttributeType Attribute { get; private set; }
     }
 
     /// <summary>One node and the value to write to it.</summary>
@@ -80,27 +72,19 @@ namespace Fdi.DeviceAccess
     {
         /// <summary>Creates a monitored item specifier.</summary>
         /// <param name="node">The node to watch.</param>
-        /// <param name="attribute">The attribute to watch.</param>
+        /// <param name="attribute">The attribute to watch; not kept, the callers watch only the basic value.</param>
         /// <param name="clientHandle">Handle chosen by the caller; notifications for this item carry it.</param>
-        /// <param name="samplingInterval">Requested sampling interval in milliseconds.</param>
+        /// <param name="samplingInterval">Requested sampling interval in milliseconds; not kept, changes are sent when they happen.</param>
         public MonitoredItemSpecifier(NodeSpecifier node, AttributeType attribute, uint clientHandle, uint samplingInterval)
         {
             Node = node;
-            Attribute = attribute;
             ClientHandle = clientHandle;
-            SamplingInterval = samplingInterval;
         }
 
         /// <summary>The node to watch.</summary>
         public NodeSpecifier Node { get; private set; }
 
-        /// <summary>The attribute to watch.</summary>
-        public AttributeType Attribute { get; private set; }
-
         /// <summary>Handle chosen by the caller; notifications for this item carry it.</summary>
         public uint ClientHandle { get; private set; }
-
-        /// <summary>Requested sampling interval in milliseconds.</summary>
-        public uint SamplingInterval { get; private set; }
     }
 }

@@ -15,29 +15,17 @@ namespace Fdi.DeviceAccess
         /// <summary>The operation failed, without a more precise reason.</summary>
         Bad = 0x80000000,
 
-        /// <summary>An unexpected error occurred.</summary>
-        BadUnexpectedError = 0x80010000,
 
         /// <summary>Communication with the device failed.</summary>
         BadCommunicationError = 0x80050000,
 
-        /// <summary>The operation timed out.</summary>
-        BadTimeout = 0x800A0000,
 
         /// <summary>The node path does not name a node.</summary>
         BadNodeIdUnknown = 0x80340000,
 
-        /// <summary>The node cannot be read.</summary>
-        BadNotReadable = 0x803A0000,
 
-        /// <summary>The node cannot be written.</summary>
-        BadNotWritable = 0x803B0000,
 
-        /// <summary>The value is out of the node's range.</summary>
-        BadOutOfRange = 0x803C0000,
 
-        /// <summary>The monitored item id does not name a monitored item.</summary>
-        BadMonitoredItemIdInvalid = 0x80420000,
 
         /// <summary>The value does not have the node's type.</summary>
         BadTypeMismatch = 0x80740000,

@@ -38,24 +38,10 @@ namespace Fdi
     [Serializable]
     public class FdiInvalidNodeException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiInvalidNodeException()
-            : base("The node is not valid.")
-        {
-        }
-
         /// <summary>Creates the error with the given message.</summary>
         /// <param name="message">Text of the error.</param>
         public FdiInvalidNodeException(string message)
             : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiInvalidNodeException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }
@@ -66,26 +52,6 @@ namespace Fdi
     [Serializable]
     public class FdiTimeoutException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiTimeoutException()
-            : base("The operation timed out.")
-        {
-        }
-
-        /// <summary>Creates the error with the given message.</summary>
-        /// <param name="message">Text of the error.</param>
-        public FdiTimeoutException(string message)
-            : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiTimeoutException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 
     /// <summary>
@@ -94,12 +60,6 @@ namespace Fdi
     [Serializable]
     public class FdiUnexpectedErrorException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiUnexpectedErrorException()
-            : base("An unexpected error occurred.")
-        {
-        }
-
         /// <summary>Creates the error with the given message.</summary>
         /// <param name="message">Text of the error.</param>
         public FdiUnexpectedErrorException(string message)
@@ -122,26 +82,6 @@ namespace Fdi
     [Serializable]
     public class FdiMaxAgeInvalidException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiMaxAgeInvalidException()
-            : base("The maximum age is not valid.")
-        {
-        }
-
-        /// <summary>Creates the error with the given message.</summary>
-        /// <param name="message">Text of the error.</param>
-        public FdiMaxAgeInvalidException(string message)
-            : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiMaxAgeInvalidException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 
     /// <summary>
@@ -150,24 +90,10 @@ namespace Fdi
     [Serializable]
     public class FdiNothingToDoException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiNothingToDoException()
-            : base("There is nothing to do.")
-        {
-        }
-
         /// <summary>Creates the error with the given message.</summary>
         /// <param name="message">Text of the error.</param>
         public FdiNothingToDoException(string message)
             : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiNothingToDoException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }
@@ -178,26 +104,6 @@ namespace Fdi
     [Serializable]
     public class FdiTooManyOperationsException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiTooManyOperationsException()
-            : base("Too many operations are running.")
-        {
-        }
-
-        /// <summary>Creates the error with the given message.</summary>
-        /// <param name="message">Text of the error.</param>
-        public FdiTooManyOperationsException(string message)
-            : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiTooManyOperationsException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 
     /// <summary>
@@ -206,24 +112,10 @@ namespace Fdi
     [Serializable]
     public class FdiInvalidSubscriptionIdException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiInvalidSubscriptionIdException()
-            : base("The subscription id is not valid.")
-        {
-        }
-
         /// <summary>Creates the error with the given message.</summary>
         /// <param name="message">Text of the error.</param>
         public FdiInvalidSubscriptionIdException(string message)
             : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiInvalidSubscriptionIdException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }
@@ -234,26 +126,6 @@ namespace Fdi
     [Serializable]
     public class FdiTooManySubscriptionsException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiTooManySubscriptionsException()
-            : base("Too many subscriptions.")
-        {
-        }
-
-        /// <summary>Creates the error with the given message.</summary>
-        /// <param name="message">Text of the error.</param>
-        public FdiTooManySubscriptionsException(string message)
-            : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiTooManySubscriptionsException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 
     /// <summary>
@@ -262,26 +134,6 @@ namespace Fdi
     [Serializable]
     public class FdiLockRequiredException : FdiException
     {
-        /// <summary>Creates the error with a default message.</summary>
-        public FdiLockRequiredException()
-            : base("A lock is required.")
-        {
-        }
-
-        /// <summary>Creates the error with the given message.</summary>
-        /// <param name="message">Text of the error.</param>
-        public FdiLockRequiredException(string message)
-            : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiLockRequiredException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 
     /// <summary>
@@ -293,21 +145,6 @@ namespace Fdi
         /// <summary>Creates the error with a default message.</summary>
         public FdiCannotCloseUiException()
             : base("The user interface cannot be closed.")
-        {
-        }
-
-        /// <summary>Creates the error with the given message.</summary>
-        /// <param name="message">Text of the error.</param>
-        public FdiCannotCloseUiException(string message)
-            : base(message)
-        {
-        }
-
-        /// <summary>Creates the error with the given message and cause.</summary>
-        /// <param name="message">Text of the error.</param>
-        /// <param name="innerException">The error that caused this one.</param>
-        public FdiCannotCloseUiException(string message, Exception innerException)
-            : base(message, innerException)
         {
         }
     }

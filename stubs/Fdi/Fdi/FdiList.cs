@@ -13,16 +13,5 @@ namespace Fdi
     [Serializable]
     public class FdiList<T> : List<T>
     {
-        /// <summary>Creates an empty list.</summary>
-        public FdiList()
-        {
-        }
-
-        /// <summary>Creates a list holding the given elements, in order.</summary>
-        /// <param name="items">The elements to copy into the list.</param>
-        public FdiList(IEnumerable<T> items)
-            : base(items)
-        {
-        }
     }
 }

@@ -13,15 +13,8 @@ namespace Fdi
     {
         /// <summary>Creates a new, unique id.</summary>
         public InvokeId()
-            : this(Guid.NewGuid())
         {
-        }
-
-        /// <summary>Creates an id with the given value.</summary>
-        /// <param name="value">The value of the id.</param>
-        public InvokeId(Guid value)
-        {
-            Value = value;
+            Value = Guid.NewGuid();
         }
 
         /// <summary>The value of the id.</summary>

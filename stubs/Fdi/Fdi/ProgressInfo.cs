@@ -5,20 +5,16 @@ using System;
 namespace Fdi
 {
     /// <summary>
-    /// A progress report: percentage done, an optional message and a caller-defined state.
+    /// A progress report: an optional message and a caller-defined state.
     /// </summary>
     [Serializable]
     public class ProgressInfo
     {
         /// <summary>Creates a report for the given percentage.</summary>
-        /// <param name="percentComplete">Percentage done, normally 0 to 100 (not checked).</param>
+        /// <param name="percentComplete">Percentage done; not kept, nothing in the stand-in host shows it.</param>
         public ProgressInfo(int percentComplete)
         {
-            PercentComplete = percentComplete;
         }
-
-        /// <summary>Percentage done.</summary>
-        public int PercentComplete { get; private set; }
 
         /// <summary>Text shown with the progress, or null.</summary>
         public string Message { get; set; }

@@ -22,18 +22,6 @@ namespace Fdi.StandIn
             _owner = owner;
         }
 
-        /// <summary>Paths of the locks held, once per InitLock not yet matched by an ExitLock ("" is the whole device).</summary>
-        public IList<string> LockedNodes
-        {
-            get
-            {
-                lock (_sync)
-                {
-                    return _lockedNodes.ToArray();
-                }
-            }
-        }
-
         /// <summary>Whether any lock is held.</summary>
         public bool IsLocked
         {

@@ -2,7 +2,6 @@
 // the asynchronous completion shared by the stand-in device access and frame.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 
@@ -11,9 +10,8 @@ namespace Fdi.StandIn
     /// <summary>
     /// The IAsyncResult the stand-in host returns from every Begin call. The operation itself runs
     /// inside the Begin call; its result (or error) is delivered afterwards through the
-    /// AsyncCallback, on a thread-pool thread or, when completing synchronously, before Begin
-    /// returns. The matching End call waits for completion, returns the result or rethrows the
-    /// error.
+    /// AsyncCallback, on a thread-pool thread. The matching End call waits for completion, returns
+    /// the result or rethrows the error.
     /// </summary>
     public sealed class StandInAsyncResult : IAsyncResult
     {
@@ -21,7 +19,6 @@ namespace Fdi.StandIn
         private object _result;
         private Exception _error;
         private volatile bool _isCompleted;
-        private bool _completedSynchronously;
 
         internal StandInAsyncResult(string operation, AsyncCallback callback, object asyncState)
         {
@@ -42,10 +39,10 @@ namespace Fdi.StandIn
             get { return _done; }
         }
 
-        /// <summary>Whether the operation completed before the Begin call returned.</summary>
+        /// <summary>Always false: the operation completes after the Begin call has returned.</summary>
         public bool CompletedSynchronously
         {
-            get { return _completedSynchronously; }
+            get { return false; }
         }
 
         /// <summary>Whether the operation has completed.</summary>
@@ -56,11 +53,10 @@ namespace Fdi.StandIn
 
         internal AsyncCallback Callback { get; private set; }
 
-        internal void SetOutcome(object result, Exception error, bool synchronously)
+        internal void SetOutcome(object result, Exception error)
         {
             _result = result;
             _error = error;
-            _completedSynchronously = synchronously;
             _isCompleted = true;
             _done.Set();
         }
@@ -98,30 +94,14 @@ namespace Fdi.StandIn
     }
 
     /// <summary>
-    /// Completes the stand-in's operations and delivers its notifications, either synchronously
-    /// or on the thread pool. Exceptions thrown by the caller's callbacks are caught and kept.
+    /// Completes the stand-in's operations and delivers its notifications on the thread pool.
+    /// Exceptions thrown by the caller's callbacks are not caught: they surface on the thread pool.
     /// </summary>
     internal sealed class StandInScheduler
     {
         private readonly object _sync = new object();
-        private readonly List<Exception> _callbackErrors = new List<Exception>();
         private readonly Queue<Action> _notifications = new Queue<Action>();
         private bool _draining;
-
-        /// <summary>When true, callbacks run before the Begin call (or the notifying call) returns.</summary>
-        public bool CompleteSynchronously { get; set; }
-
-        /// <summary>Exceptions thrown by callbacks so far.</summary>
-        public IList<Exception> CallbackErrors
-        {
-            get
-            {
-                lock (_sync)
-                {
-                    return _callbackErrors.ToArray();
-                }
-            }
-        }
 
         /// <summary>
         /// Runs <paramref name="work"/> now and delivers its outcome through a new
@@ -141,30 +121,16 @@ namespace Fdi.StandIn
                 error = e;
             }
 
-            if (CompleteSynchronously)
-            {
-                Complete(asyncResult, result, error, true);
-            }
-            else
-            {
-                ThreadPool.QueueUserWorkItem(_ => Complete(asyncResult, result, error, false));
-            }
-
+            ThreadPool.QueueUserWorkItem(_ => Complete(asyncResult, result, error));
             return asyncResult;
         }
 
         /// <summary>
-        /// Runs <paramref name="notification"/> now (synchronous mode) or queues it; queued
-        /// notifications run one after another in the order posted.
+        /// Queues <paramref name="notification"/>; queued notifications run one after another in
+        /// the order posted.
         /// </summary>
         public void Post(Action notification)
         {
-            if (CompleteSynchronously)
-            {
-                Invoke(notification);
-                return;
-            }
-
             lock (_sync)
             {
                 _notifications.Enqueue(notification);
@@ -195,33 +161,16 @@ namespace Fdi.StandIn
                     next = _notifications.Dequeue();
                 }
 
-                Invoke(next);
+                next();
             }
         }
 
-        private void Complete(StandInAsyncResult asyncResult, object result, Exception error, bool synchronously)
+        private static void Complete(StandInAsyncResult asyncResult, object result, Exception error)
         {
-            asyncResult.SetOutcome(result, error, synchronously);
+            asyncResult.SetOutcome(result, error);
             if (asyncResult.Callback != null)
             {
-                Invoke(() => asyncResult.Callback(asyncResult));
-            }
-        }
-
-        private void Invoke(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                lock (_sync)
-                {
-                    _callbackErrors.Add(e);
-                }
-
-                Trace.TraceError("Stand-in FDI host: a callback threw: {0}", e);
+                asyncResult.Callback(asyncResult);
             }
         }
     }

@@ -2,7 +2,6 @@
 // the device access handed to the plug-in, joining the in-memory device model, the locks and
 // the HART direct access.
 using System;
-using System.Collections.Generic;
 using Fdi.DeviceAccess;
 
 namespace Fdi.StandIn
@@ -10,9 +9,8 @@ namespace Fdi.StandIn
     /// <summary>
     /// An <see cref="IDeviceAccess"/> over an in-memory device. Tests set node values with
     /// <see cref="SetValue"/>, bad statuses with <see cref="SetStatus"/> and HART command replies
-    /// with <see cref="SetCommandResponse"/>. By default operations complete on the thread pool,
-    /// as a host would; set <see cref="CompleteSynchronously"/> for callbacks that run before the
-    /// Begin call returns.
+    /// with <see cref="SetCommandResponse"/>. Operations complete on the thread pool, as a host's
+    /// would.
     /// </summary>
     public class StandInDeviceAccess : IDeviceAccess
     {
@@ -54,28 +52,6 @@ namespace Fdi.StandIn
         }
 
         /// <summary>
-        /// When true, completion callbacks and data change notifications run before the Begin call
-        /// (or the value change) returns; when false (the default) they run on the thread pool.
-        /// </summary>
-        public bool CompleteSynchronously
-        {
-            get { return _scheduler.CompleteSynchronously; }
-            set { _scheduler.CompleteSynchronously = value; }
-        }
-
-        /// <summary>
-        /// When not null, every operation (device model, locks, direct access) fails with this
-        /// exception, rethrown by its End call. Set it back to null to recover.
-        /// </summary>
-        public Exception Failure { get; set; }
-
-        /// <summary>Exceptions thrown by the plug-in's callbacks so far (caught by the stand-in).</summary>
-        public IList<Exception> CallbackErrors
-        {
-            get { return _scheduler.CallbackErrors; }
-        }
-
-        /// <summary>
         /// Sets the value of a node, creating the node if needed, and notifies its subscribers.
         /// </summary>
         /// <param name="nameOrPath">A parameter name ("PV" means "/ParameterSet/PV") or a full path starting with "/".</param>
@@ -114,20 +90,7 @@ namespace Fdi.StandIn
         /// <summary>Runs an operation of one of the parts through the shared completion.</summary>
         internal IAsyncResult Start(string operation, Func<object> work, AsyncCallback callback, object asyncState)
         {
-            return _scheduler.Start(
-                operation,
-                () =>
-                {
-                    Exception failure = Failure;
-                    if (failure != null)
-                    {
-                        throw failure;
-                    }
-
-                    return work();
-                },
-                callback,
-                asyncState);
+            return _scheduler.Start(operation, work, callback, asyncState);
         }
 
         /// <summary>Delivers a data change notification through the shared completion.</summary>

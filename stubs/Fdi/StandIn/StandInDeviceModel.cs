@@ -31,42 +31,6 @@ namespace Fdi.StandIn
             _owner = owner;
         }
 
-        /// <summary>Paths of all nodes.</summary>
-        public IList<string> Paths
-        {
-            get
-            {
-                lock (_sync)
-                {
-                    return _nodes.Keys.ToArray();
-                }
-            }
-        }
-
-        /// <summary>Number of subscriptions not yet deleted.</summary>
-        public int SubscriptionCount
-        {
-            get
-            {
-                lock (_sync)
-                {
-                    return _subscriptions.Count;
-                }
-            }
-        }
-
-        /// <summary>Number of monitored items over all subscriptions.</summary>
-        public int MonitoredItemCount
-        {
-            get
-            {
-                lock (_sync)
-                {
-                    return _subscriptions.Values.Sum(s => s.Items.Count);
-                }
-            }
-        }
-
         /// <summary>Turns a parameter name into its path ("PV" gives "/ParameterSet/PV"); a path starting with "/" is kept.</summary>
         /// <param name="nameOrPath">A parameter name or a full path.</param>
         public static string ToPath(string nameOrPath)
@@ -81,8 +45,8 @@ namespace Fdi.StandIn
 
         /// <summary>
         /// Wraps a plain value as a DataValue: bool, int (and smaller signed types), uint (and
-        /// smaller unsigned types), float, double, string, DateTime and TimeSpan; a DataValue is
-        /// kept as it is.
+        /// smaller unsigned types), float, string, DateTime and TimeSpan; a DataValue is kept as
+        /// it is.
         /// </summary>
         /// <param name="value">The value.</param>
         /// <exception cref="ArgumentException">The value has another type.</exception>
@@ -97,7 +61,6 @@ namespace Fdi.StandIn
             if (value is int || value is short || value is sbyte) return new IntValue(Convert.ToInt32(value));
             if (value is uint || value is ushort || value is byte) return new UIntValue(Convert.ToUInt32(value));
             if (value is float) return new FloatValue((float)value);
-            if (value is double) return new DoubleValue((double)value);
             if (value is string) return new StringValue((string)value);
             if (value is DateTime) return new DateTimeValue((DateTime)value);
             if (value is TimeSpan) return new TimeSpanValue((TimeSpan)value);
@@ -126,19 +89,11 @@ namespace Fdi.StandIn
         /// <param name="nameOrPath">A parameter name or a full path.</param>
         public object GetValue(string nameOrPath)
         {
-            DataValue dataValue = GetDataValue(nameOrPath);
-            return dataValue == null ? null : dataValue.Value;
-        }
-
-        /// <summary>Returns the value of a node as stored, or null when there is no such node.</summary>
-        /// <param name="nameOrPath">A parameter name or a full path.</param>
-        public DataValue GetDataValue(string nameOrPath)
-        {
             string path = ToPath(nameOrPath);
             lock (_sync)
             {
                 Node node;
-                return _nodes.TryGetValue(path, out node) ? node.Value : null;
+                return _nodes.TryGetValue(path, out node) && node.Value != null ? node.Value.Value : null;
             }
         }
 
@@ -159,17 +114,6 @@ namespace Fdi.StandIn
             }
 
             PostAll(notifications);
-        }
-
-        /// <summary>Removes a node; reading it then gives BadNodeIdUnknown.</summary>
-        /// <param name="nameOrPath">A parameter name or a full path.</param>
-        public void Remove(string nameOrPath)
-        {
-            string path = ToPath(nameOrPath);
-            lock (_sync)
-            {
-                _nodes.Remove(path);
-            }
         }
 
         /// <summary>Starts listing the children of a node (the empty path is the root).</summary>
@@ -221,15 +165,15 @@ namespace Fdi.StandIn
         }
 
         /// <summary>
-        /// Starts adding monitored items; the current value of each added item is sent to the
-        /// subscription's callback right away, later changes when they happen.
+        /// Starts adding monitored items; a notice for each added item is sent to the
+        /// subscription's callback right away, later ones when the item changes.
         /// </summary>
         public IAsyncResult BeginSubscribe(SubscriptionId subscriptionId, FdiList<MonitoredItemSpecifier> monitoredItems, bool subscribeOption, AsyncCallback callback, object asyncState)
         {
             return _owner.Start("Subscribe", () => Subscribe(subscriptionId, monitoredItems), callback, asyncState);
         }
 
-        /// <summary>Ends adding monitored items: BadNodeIdUnknown for an unknown path.</summary>
+        /// <summary>Ends adding monitored items: one result per item, with no id for an unknown path.</summary>
         public FdiList<SubscribeResult> EndSubscribe(IAsyncResult asyncResult)
         {
             return StandInAsyncResult.End<FdiList<SubscribeResult>>(asyncResult, "Subscribe");
@@ -241,7 +185,7 @@ namespace Fdi.StandIn
             return _owner.Start("Unsubscribe", () => Unsubscribe(subscriptionId, monitoredItemIds), callback, asyncState);
         }
 
-        /// <summary>Ends removing monitored items: BadMonitoredItemIdInvalid for an unknown item.</summary>
+        /// <summary>Ends removing monitored items: one result per item.</summary>
         public FdiList<UnsubscribeResult> EndUnsubscribe(IAsyncResult asyncResult)
         {
             return StandInAsyncResult.End<FdiList<UnsubscribeResult>>(asyncResult, "Unsubscribe");
@@ -279,11 +223,10 @@ namespace Fdi.StandIn
                 IEnumerable<string> children = _nodes.Keys
                     .Where(p => p.StartsWith(prefix, StringComparison.Ordinal) && p.Length > prefix.Length)
                     .Select(p => p.Substring(prefix.Length).Split('/')[0])
-                    .Distinct()
-                    .OrderBy(name => name, StringComparer.Ordinal);
+                    .Distinct();
                 foreach (string child in children)
                 {
-                    results.Add(new BrowseResult(new NodeSpecifier(prefix + child, node.Online), child));
+                    results.Add(new BrowseResult());
                 }
             }
 
@@ -306,15 +249,15 @@ namespace Fdi.StandIn
                     Node node = Find(nodeSpecifier);
                     if (node == null)
                     {
-                        results.Add(new ReadResult(nodeSpecifier, null, StatusCode.BadNodeIdUnknown));
+                        results.Add(new ReadResult(null, StatusCode.BadNodeIdUnknown));
                     }
                     else if (node.Status != StatusCode.Good)
                     {
-                        results.Add(new ReadResult(nodeSpecifier, null, node.Status));
+                        results.Add(new ReadResult(null, node.Status));
                     }
                     else
                     {
-                        results.Add(new ReadResult(nodeSpecifier, node.Value, StatusCode.Good));
+                        results.Add(new ReadResult(node.Value, StatusCode.Good));
                     }
                 }
             }
@@ -339,20 +282,20 @@ namespace Fdi.StandIn
                     Node node = Find(nodeSpecifier);
                     if (node == null)
                     {
-                        results.Add(new WriteResult(nodeSpecifier, StatusCode.BadNodeIdUnknown));
+                        results.Add(new WriteResult(StatusCode.BadNodeIdUnknown));
                     }
                     else if (node.Status != StatusCode.Good)
                     {
-                        results.Add(new WriteResult(nodeSpecifier, node.Status));
+                        results.Add(new WriteResult(node.Status));
                     }
                     else if (specifier.Value == null)
                     {
-                        results.Add(new WriteResult(nodeSpecifier, StatusCode.BadTypeMismatch));
+                        results.Add(new WriteResult(StatusCode.BadTypeMismatch));
                     }
                     else
                     {
                         node.Value = specifier.Value;
-                        results.Add(new WriteResult(nodeSpecifier, StatusCode.Good));
+                        results.Add(new WriteResult(StatusCode.Good));
                         CollectNotifications(nodeSpecifier.NodePath, notifications);
                     }
                 }
@@ -395,14 +338,14 @@ namespace Fdi.StandIn
                     Node node = item == null ? null : Find(item.Node);
                     if (node == null)
                     {
-                        results.Add(new SubscribeResult(null, StatusCode.BadNodeIdUnknown));
+                        results.Add(new SubscribeResult(null));
                         continue;
                     }
 
                     MonitoredItemId id = new MonitoredItemId(++_lastMonitoredItemId);
                     subscription.Items.Add(id.Value, new MonitoredItem(item.Node.NodePath, item.ClientHandle));
-                    results.Add(new SubscribeResult(id, StatusCode.Good));
-                    initialValues.Add(ToNotification(item.ClientHandle, node));
+                    results.Add(new SubscribeResult(id));
+                    initialValues.Add(new ChangeNotificationData(item.ClientHandle));
                 }
             }
 
@@ -427,8 +370,12 @@ namespace Fdi.StandIn
                 Subscription subscription = GetSubscription(subscriptionId);
                 foreach (MonitoredItemId id in monitoredItemIds)
                 {
-                    bool removed = id != null && subscription.Items.Remove(id.Value);
-                    results.Add(new UnsubscribeResult(id, removed ? StatusCode.Good : StatusCode.BadMonitoredItemIdInvalid));
+                    if (id != null)
+                    {
+                        subscription.Items.Remove(id.Value);
+                    }
+
+                    results.Add(new UnsubscribeResult());
                 }
             }
 
@@ -475,12 +422,11 @@ namespace Fdi.StandIn
         }
 
         /// <summary>
-        /// Adds to <paramref name="notifications"/> the sending of the node's current value to every
-        /// monitored item on it. Called holding the lock; the notifications are posted after it is released.
+        /// Adds to <paramref name="notifications"/> the notice of a change to every monitored item on
+        /// the node. Called holding the lock; the notifications are posted after it is released.
         /// </summary>
         private void CollectNotifications(string path, List<Action> notifications)
         {
-            Node node = _nodes[path];
             foreach (Subscription subscription in _subscriptions.Values)
             {
                 FdiList<ChangeNotificationData> values = new FdiList<ChangeNotificationData>();
@@ -488,7 +434,7 @@ namespace Fdi.StandIn
                 {
                     if (item.Path == path)
                     {
-                        values.Add(ToNotification(item.ClientHandle, node));
+                        values.Add(new ChangeNotificationData(item.ClientHandle));
                     }
                 }
 
@@ -506,13 +452,6 @@ namespace Fdi.StandIn
             {
                 _owner.Post(notification);
             }
-        }
-
-        private static ChangeNotificationData ToNotification(uint clientHandle, Node node)
-        {
-            return node.Status == StatusCode.Good
-                ? new ChangeNotificationData(clientHandle, node.Value, StatusCode.Good)
-                : new ChangeNotificationData(clientHandle, null, node.Status);
         }
 
         private sealed class Node

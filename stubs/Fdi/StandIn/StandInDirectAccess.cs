@@ -34,18 +34,6 @@ namespace Fdi.StandIn
             _owner = owner;
         }
 
-        /// <summary>Whether direct access is open (between InitDirectAccess and ExitDirectAccess).</summary>
-        public bool IsOpen
-        {
-            get
-            {
-                lock (_sync)
-                {
-                    return _isOpen;
-                }
-            }
-        }
-
         /// <summary>Every transfer received so far, in order (also those that failed).</summary>
         public IList<StandInTransfer> Transfers
         {

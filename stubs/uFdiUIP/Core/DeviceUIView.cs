@@ -15,7 +15,6 @@ namespace uFdiUIP.Core
     public class DeviceUIView : UserControl, IDeviceUIView
     {
         private IDeviceModel _DeviceModel;
-        private ILogger _Log;
 
         /// <summary>Creates the view of a package on a device model.</summary>
         /// <param name="deviceModel">The device model.</param>
@@ -25,7 +24,6 @@ namespace uFdiUIP.Core
         public DeviceUIView(IDeviceModel deviceModel, ILogger log, string packageName, string packageVersion)
         {
             _DeviceModel = deviceModel;
-            _Log = log;
         }
 
         /// <summary>Raised when the view asks to be closed.</summary>
@@ -42,7 +40,6 @@ namespace uFdiUIP.Core
         public void Dispose()
         {
             _DeviceModel = null;
-            _Log = null;
         }
     }
 }

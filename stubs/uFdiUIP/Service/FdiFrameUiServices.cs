@@ -5,19 +5,17 @@ using uFdiUIP.Core.Log;
 
 namespace uFdiUIP.Service
 {
-    /// <summary>The FDI frame's user interface services, handed to DeviceFactory.CreateDeviceModel.</summary>
+    /// <summary>
+    /// The FDI frame's user interface services, handed to DeviceFactory.CreateDeviceModel. The
+    /// stand-in's device model uses none of them, so the services hold nothing.
+    /// </summary>
     public class FdiFrameUiServices
     {
-        private readonly IFrame _Frame;
-        private readonly ILogger _Log;
-
         /// <summary>Creates the services on a frame.</summary>
         /// <param name="frame">The FDI frame.</param>
         /// <param name="log">The logger.</param>
         public FdiFrameUiServices(IFrame frame, ILogger log)
         {
-            _Frame = frame;
-            _Log = log;
         }
     }
 }

@@ -28,26 +28,13 @@ namespace Fdi.Dtm.Ui
     public delegate void ApplicationSpecificActionsChangedHandler(FdiList<ApplicationSpecificActionItem> actionItemSet);
 
     /// <summary>
-    /// One standard action and whether it is enabled. Two items are equal when they name the
-    /// same action.
+    /// One standard action. Two items are equal when they name the same action.
     /// </summary>
     [Serializable]
     public class StandardActionItem
     {
-        /// <summary>Creates an item.</summary>
-        /// <param name="actionId">The action.</param>
-        /// <param name="isEnabled">Whether the action can be invoked now.</param>
-        public StandardActionItem(StandardActionId actionId, bool isEnabled)
-        {
-            ActionId = actionId;
-            IsEnabled = isEnabled;
-        }
-
         /// <summary>The action.</summary>
         public StandardActionId ActionId { get; private set; }
-
-        /// <summary>Whether the action can be invoked now.</summary>
-        public bool IsEnabled { get; set; }
 
         /// <summary>Whether <paramref name="obj"/> is an item for the same action.</summary>
         public override bool Equals(object obj)
@@ -64,31 +51,13 @@ namespace Fdi.Dtm.Ui
     }
 
     /// <summary>
-    /// One action of the plug-in's own, with its label and whether it is enabled. Two items are
-    /// equal when they have the same id.
+    /// One action of the plug-in's own. Two items are equal when they have the same id.
     /// </summary>
     [Serializable]
     public class ApplicationSpecificActionItem
     {
-        /// <summary>Creates an item.</summary>
-        /// <param name="actionId">Id passed to BeginInvokeApplicationSpecificAction.</param>
-        /// <param name="label">Text shown in the host's menu.</param>
-        /// <param name="isEnabled">Whether the action can be invoked now.</param>
-        public ApplicationSpecificActionItem(int actionId, string label, bool isEnabled)
-        {
-            ActionId = actionId;
-            Label = label;
-            IsEnabled = isEnabled;
-        }
-
         /// <summary>Id passed to BeginInvokeApplicationSpecificAction.</summary>
         public int ActionId { get; private set; }
-
-        /// <summary>Text shown in the host's menu.</summary>
-        public string Label { get; set; }
-
-        /// <summary>Whether the action can be invoked now.</summary>
-        public bool IsEnabled { get; set; }
 
         /// <summary>Whether <paramref name="obj"/> is an item with the same id.</summary>
         public override bool Equals(object obj)

@@ -9,34 +9,16 @@ using Fdi.Frame;
 
 namespace Fdi.Dtm.Ui
 {
-    /// <summary>Whether the plug-in works on the connected device or on offline data.</summary>
+    /// <summary>Whether the plug-in works on the connected device (the only context the callers name).</summary>
     public enum Context
     {
         /// <summary>Working on the connected device.</summary>
         Online = 0,
-
-        /// <summary>Working on offline data.</summary>
-        Offline = 1,
     }
 
-    /// <summary>Kinds of trace output the host asks the plug-in to write.</summary>
-    [Flags]
+    /// <summary>Kinds of trace output the host asks the plug-in to write (the plug-ins only keep the setting).</summary>
     public enum TraceEventTypes
     {
-        /// <summary>No trace output.</summary>
-        None = 0,
-
-        /// <summary>Errors.</summary>
-        Error = 1,
-
-        /// <summary>Warnings.</summary>
-        Warning = 2,
-
-        /// <summary>Information.</summary>
-        Information = 4,
-
-        /// <summary>Detailed output.</summary>
-        Verbose = 8,
     }
 
     /// <summary>Called by the plug-in to ask the host to close it.</summary>
@@ -68,7 +50,7 @@ namespace Fdi.Dtm.Ui
         /// <param name="deviceAccess">Access to the device.</param>
         /// <param name="frame">The host application.</param>
         /// <param name="closeMeRequestCallback">Called by the plug-in to ask the host to close it.</param>
-        /// <param name="context">Online or offline.</param>
+        /// <param name="context">Online.</param>
         /// <param name="currentCountry">The user's region.</param>
         /// <param name="currentCulture">The user's culture.</param>
         void Init(IDeviceAccess deviceAccess, IFrame frame, CloseMeRequestHandler closeMeRequestCallback, Context context, RegionInfo currentCountry, CultureInfo currentCulture);

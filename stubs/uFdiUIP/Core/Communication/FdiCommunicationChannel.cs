@@ -7,20 +7,16 @@ namespace uFdiUIP.Core.Communication
 {
     /// <summary>
     /// The channel to the device through the FDI host's device access, handed to
-    /// IDeviceModel.EnableCommunication when the plug-in runs online.
+    /// IDeviceModel.EnableCommunication when the plug-in runs online. The stand-in's device model
+    /// reads through its device model service, so the channel holds nothing.
     /// </summary>
     public class FdiCommunicationChannel
     {
-        private readonly IDeviceAccess _DeviceAccess;
-        private readonly ILogger _Log;
-
         /// <summary>Creates the channel.</summary>
         /// <param name="deviceAccess">The host's device access.</param>
         /// <param name="log">The logger.</param>
         public FdiCommunicationChannel(IDeviceAccess deviceAccess, ILogger log)
         {
-            _DeviceAccess = deviceAccess;
-            _Log = log;
         }
     }
 }

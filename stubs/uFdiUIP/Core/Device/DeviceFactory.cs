@@ -29,7 +29,6 @@ namespace uFdiUIP.Core.Device
         {
             private readonly ResourceProvider _ResourceProvider = new ResourceProvider();
             private FdiDeviceModelService _Service;
-            private FdiCommunicationChannel _Channel;
 
             internal DeviceModel(FdiDeviceModelService service)
             {
@@ -47,14 +46,14 @@ namespace uFdiUIP.Core.Device
                 return _Service != null;
             }
 
+            /// <summary>Nothing to start: reads go through the device model service.</summary>
             public void EnableCommunication(FdiCommunicationChannel channel)
             {
-                _Channel = channel;
             }
 
+            /// <summary>Nothing to stop: reads go through the device model service.</summary>
             public void DisableCommunication()
             {
-                _Channel = null;
             }
 
             /// <summary>Reads through the device model service: a fresh read of the device.</summary>
@@ -66,7 +65,6 @@ namespace uFdiUIP.Core.Device
 
             public void Dispose()
             {
-                _Channel = null;
                 _Service = null;
             }
         }
