@@ -45,8 +45,11 @@ namespace IXVAVAN.ZALREVAN.UIP
                 (_SpeedOverPosition as SpeedOverPositionTrend).ViewModel.DataPoints = dataPoint;
             }
             // Refresh makes the view pick up the reassigned collection before the graph is loaded.
-            CollectionViewSource.GetDefaultView((_SpeedOverPosition as SpeedOverPositionTrend).ViewModel.DataPoints).Refresh();
-            (_SpeedOverPosition as SpeedOverPositionTrend).Loaded += new RoutedEventHandler(OnLoaded);
+            if (_SpeedOverPosition != null)
+            {
+                CollectionViewSource.GetDefaultView((_SpeedOverPosition as SpeedOverPositionTrend).ViewModel.DataPoints).Refresh();
+                (_SpeedOverPosition as SpeedOverPositionTrend).Loaded += new RoutedEventHandler(OnLoaded);
+            }
         }
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
