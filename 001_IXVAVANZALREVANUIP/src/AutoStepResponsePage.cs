@@ -44,9 +44,12 @@ namespace IXVAVAN.ZALREVAN.UIP
             }
 
             // Bug 701. (ESROADMAP-18433)Invalidate the graph after changes are made. 
-            System.Windows.Data.CollectionViewSource.GetDefaultView((_StepResponseTrend as StepResponseTrend).ViewModel.DataPoints).Refresh();
+            if (_StepResponseTrend != null)
+            {
+                System.Windows.Data.CollectionViewSource.GetDefaultView((_StepResponseTrend as StepResponseTrend).ViewModel.DataPoints).Refresh();
 
-            (_StepResponseTrend as StepResponseTrend).Loaded+=  OnLoaded;
+                (_StepResponseTrend as StepResponseTrend).Loaded+=  OnLoaded;
+            }
         }
 
         /// <summary>
