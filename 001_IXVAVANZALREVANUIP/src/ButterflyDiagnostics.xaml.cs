@@ -356,8 +356,11 @@ namespace IXVAVAN.ZALREVAN.UIP
             float fArchieveRightDownY = fMidHeightWithTop + (float)_RightDownValue;
             _PointBtrFlyArchiveRightDown = new Point(fRectangleRight, fArchieveRightDownY);
             Line rightDownArchieveLine = new Line();
-
-            rightDownArchieveLine.X2 = _PointBtrFlyLeftUp.X;
+            rightDownArchieveLine.Stroke = new System.Windows.Media.SolidColorBrush(Colors.Black);
+            rightDownArchieveLine.StrokeThickness = 1;
+            rightDownArchieveLine.X1 = _PointBtrFlyLeftUp.X;
+            rightDownArchieveLine.Y1 = _PointBtrFlyLeftUp.Y;
+            rightDownArchieveLine.X2 = _PointBtrFlyArchiveRightDown.X;
             rightDownArchieveLine.Y2 = _PointBtrFlyArchiveRightDown.Y;
             _Canvas.Children.Add(rightDownArchieveLine);
 
@@ -370,7 +373,11 @@ namespace IXVAVAN.ZALREVAN.UIP
             _PointBtrFlyRightUp = new Point(fRectangleRight, fRightUpY);
 
             Line leftDownArchiveLine = new Line();
-            leftDownArchiveLine.X2 = _PointBtrFlyArchiveLeftDown.X;
+            leftDownArchiveLine.Stroke = new System.Windows.Media.SolidColorBrush(Colors.Black);
+            leftDownArchiveLine.StrokeThickness = 1;
+            leftDownArchiveLine.X1 = _PointBtrFlyArchiveLeftDown.X;
+            leftDownArchiveLine.Y1 = _PointBtrFlyArchiveLeftDown.Y;
+            leftDownArchiveLine.X2 = _PointBtrFlyRightUp.X;
             leftDownArchiveLine.Y2 = _PointBtrFlyRightUp.Y;
             _Canvas.Children.Add(leftDownArchiveLine);
         }
