@@ -362,8 +362,8 @@ namespace IXVAVAN.ZALREVAN.UIP
             ReportView.LocalReport.SetParameters(SetReportParamValue("DRAVEVIO_Steps", "Steps", string.Empty));
 
             // GetTestResult sets _ImageName as a side effect, so each image parameter must follow
-            // the result call for the same test; if the result is not found, the previous test's
-            // image name is reused.
+            // the result call for the same test; if the result is not found, the image name is
+            // empty.
             ReportView.LocalReport.SetParameters(new ReportParameter("DRAVEVIO_ValveSignatureTest", GetTestResult("ValveSignatureResult")));
             ReportView.LocalReport.SetParameters(new ReportParameter("DRAVEVIO_ValveSignatureTestResultImage", _ImageName));
             ReportView.LocalReport.SetParameters(new ReportParameter("DRAVEVIO_SpeedOverPositionTest", GetTestResult("SpeedOverPositionTestResult")));
@@ -565,8 +565,9 @@ namespace IXVAVAN.ZALREVAN.UIP
         {
             string testresult = string.Empty;
             DataItemCollection itemCollection = Controller.BindableItemCollection;
+            _ImageName = string.Empty;
             // Returns empty when the result item is absent or its value is not an integer; in
-            // those cases _ImageName is left unchanged.
+            // those cases _ImageName is left empty.
             if (itemCollection == null || !itemCollection.Contains(testResultName))
             {
                 return testresult;
