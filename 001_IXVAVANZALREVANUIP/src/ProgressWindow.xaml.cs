@@ -18,12 +18,15 @@ namespace IXVAVAN.ZALREVAN.UIP {
             btnAbort.Visibility = isAbortRequired ? Visibility.Visible : Visibility.Collapsed;
             var owner = 0;
             // This window is already last in Application.Windows, so Count - 2 picks the window
-            // opened just before it; with two or fewer windows, index 0 is used.
+            // opened just before it; with two or fewer windows, index 0 is used unless it is this window.
             if (Application.Current.Windows.Count > 2)
             {
                 owner = Application.Current.Windows.Count - 2;
             }
-            this.Owner = Application.Current.Windows[owner];
+            if (Application.Current.Windows[owner] != this)
+            {
+                this.Owner = Application.Current.Windows[owner];
+            }
         }
     }
 }
