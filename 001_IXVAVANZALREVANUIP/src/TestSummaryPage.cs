@@ -21,10 +21,12 @@ namespace IXVAVAN.ZALREVAN.UIP
     public class TestSummaryPage : SOLRELIO.Controls.MethodPage
     {
         string _Path = string.Empty;
+        bool _TestCompleted = false;
 
         public override void Enter()
         {
             base.Enter();
+            _TestCompleted = false;
             
             this.Wizard.SetButtonState(MethodPageButtonState.Back | MethodPageButtonState.Next | MethodPageButtonState.Cancel);
 
@@ -191,8 +193,8 @@ namespace IXVAVAN.ZALREVAN.UIP
 
         /// <summary>
         /// Gives back the parsed status, or -1 when the value is null or not an integer. The print
-        /// button is turned off for NotSelected or NotStarted and on for Passed, Aborted or Failed,
-        /// so the test handled last decides the final state.
+        /// button is turned off for NotSelected or NotStarted and on for Passed, Aborted or Failed;
+        /// once a completed test has been handled, later tests do not turn it off again.
         /// </summary>
         public int HandlePrintButton(object objValue)
         {
@@ -204,13 +206,15 @@ namespace IXVAVAN.ZALREVAN.UIP
             {
                 return val;
             }
+            if (val.Equals((int)TestStatus.Passed) || val.Equals((int)TestStatus.Aborted) || val.Equals((int)TestStatus.Failed))
+                _TestCompleted = true;
             IControl control = this.Controller.GetControl("PrintReport");
             if (control == null)
                 return val;
 
             // Each branch checks the current Enabled state first, so the control is only written
             // when its state actually changes.
-            if (control.Enabled && (val.Equals((int)TestStatus.NotSelected) || val.Equals((int)TestStatus.NotStarted)))
+            if (control.Enabled && !_TestCompleted && (val.Equals((int)TestStatus.NotSelected) || val.Equals((int)TestStatus.NotStarted)))
             {
                 control.Enabled = false;
             }
