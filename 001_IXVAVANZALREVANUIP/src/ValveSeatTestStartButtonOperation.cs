@@ -112,7 +112,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             if (StatusCode.IsError(statusCode))
             {
                 // Passes the per-item results so the failing items can be reported individually.
-                HandleWriteStatusCode(statusCode.Message, itemResults);
+                HandleWriteStatusCode(statusCode.Message, itemResults, true);
                 _DataItem.SetValue(2);
                 Controller.EnableOrDisableGroups(true, controlList);
                 EnableDisable();
