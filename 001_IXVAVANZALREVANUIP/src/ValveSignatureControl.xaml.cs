@@ -458,17 +458,28 @@ namespace IXVAVAN.ZALREVAN.UIP
                 lnsPressureOutPut1Close.XAxis = _pressChartXAxisBase2D;
                 lnsPressureOutPut2Close.XAxis = _pressChartXAxisBase2D;
                 lnsSupplyPressureClose.XAxis = _pressChartXAxisBase2D;
+                lnsPressureOutPut1Open.YAxis = secondaryAxis;
+                lnsPressureOutPut2Open.YAxis = secondaryAxis;
+                lnsSupplyPressureOpen.YAxis = secondaryAxis;
+                lnsPressureOutPut1Close.YAxis = secondaryAxis;
+                lnsPressureOutPut2Close.YAxis = secondaryAxis;
+                lnsSupplyPressureClose.YAxis = secondaryAxis;
             }
             else
             {
-                // This only runs after an earlier flip. The flip-time axis is hidden rather than
-                // detached, and the series' XAxis is not reset here, so the pressure lines keep
-                // referencing it.
+                // This only runs after an earlier flip. The flip-time axis is hidden, and the
+                // series' XAxis is reset so the pressure lines use the chart's primary axis again.
                 if (_pressChartXAxisBase2D != null)
                 {
                     _pressChartXAxisBase2D.Visibility = Visibility.Collapsed;
                     _pressChartXAxisBase2D.Interval = 20;
                 }
+                lnsPressureOutPut1Open.XAxis = null;
+                lnsPressureOutPut2Open.XAxis = null;
+                lnsSupplyPressureOpen.XAxis = null;
+                lnsPressureOutPut1Close.XAxis = null;
+                lnsPressureOutPut2Close.XAxis = null;
+                lnsSupplyPressureClose.XAxis = null;
                 // This puts every pressure line back on the opposed pressure axis declared in
                 // XAML. Without it, only output 1 open would use it after unflipping.
                 lnsPressureOutPut1Open.YAxis = numericalPressureYAxis;
