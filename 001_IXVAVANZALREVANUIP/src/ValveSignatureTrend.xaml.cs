@@ -184,6 +184,13 @@ namespace IXVAVAN.ZALREVAN.UIP
                 lnsPressureOutPut1Close.XAxis = _pressChartXAxisBase2D;
                 lnsPressureOutPut2Close.XAxis = _pressChartXAxisBase2D;
                 lnsSupplyPressureClose.XAxis = _pressChartXAxisBase2D;
+
+                lnsPressureOutPut1Open.YAxis = secondaryAxis;
+                lnsPressureOutPut2Open.YAxis = secondaryAxis;
+                lnsSupplyPressureOpen.YAxis = secondaryAxis;
+                lnsPressureOutPut1Close.YAxis = secondaryAxis;
+                lnsPressureOutPut2Close.YAxis = secondaryAxis;
+                lnsSupplyPressureClose.YAxis = secondaryAxis;
             }
             else
             {
@@ -205,6 +212,13 @@ namespace IXVAVAN.ZALREVAN.UIP
                 lnsPressureOutPut1Close.YAxis = numericalPressureYAxis;
                 lnsPressureOutPut2Close.YAxis = numericalPressureYAxis;
                 lnsSupplyPressureClose.YAxis = numericalPressureYAxis;
+
+                lnsPressureOutPut1Open.XAxis = primaryAxis;
+                lnsPressureOutPut2Open.XAxis = primaryAxis;
+                lnsSupplyPressureOpen.XAxis = primaryAxis;
+                lnsPressureOutPut1Close.XAxis = primaryAxis;
+                lnsPressureOutPut2Close.XAxis = primaryAxis;
+                lnsSupplyPressureClose.XAxis = primaryAxis;
             }
 
             // These bindings must match the axis assignment above. A pressure binding on X while
