@@ -920,7 +920,7 @@ namespace SOLRELIO.Client
             ItemValueResult value = null;
             FDAVariableDefinition definition = this.FDADeviceConfiguration.GetDataItemTag(item.Name);
             // The unit value is read before the definitions are checked. If the read returned no
-            // value, value.Value in the loop below throws.
+            // value, no enum item is looked up.
             status = ReadUnitValueForDataItem(context, item, out value, out diagnosticInfo);
             if (definition != null && definition.ContainsElement("Unit"))
             {
@@ -930,7 +930,7 @@ namespace SOLRELIO.Client
                 {
                     PropertyDefinition enumDefinition = enumValueDefinition.GetElement("Enum") as PropertyDefinition;
                     EnumVariableDefinition element = (this.FDADeviceConfiguration.GetDataItemTag(enumDefinition.Value) as EnumVariableDefinition);
-                    if (element != null)
+                    if (element != null && value != null && value.Value != null)
                     {
                         ElementDefinition def = null;
                         foreach (ElementDefinition enumElement in element.Children)
@@ -984,6 +984,7 @@ namespace SOLRELIO.Client
             catch (Exception e)
             {
                 Debug.Assert(false, e.Message);
+                status = StatusCode.Bad;
                 Log.Error("Error _DataSource.Read " + itemsToRead.ToString(), e);
                 Debug.Assert(_DataSource != null);
             }
