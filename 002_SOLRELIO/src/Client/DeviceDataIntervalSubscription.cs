@@ -65,17 +65,16 @@ namespace SOLRELIO.Client
                 IAsync=lDevice.ReadAsync(lOpContext, lItemCollection, delegate(ReadResponse response)
                   {
                       // Results are stored only while the subscription is active and has a
-                      // listener; otherwise the first widget of the device shows an error.
+                      // listener; a failed read for such a subscription shows an error on the first widget.
                       if (_Device != null && response!=null && _IsActive  && _DeviceSubscriptionEvent!=null && response.ResultCollection!=null )
                         {
                             ResultCollection = response.ResultCollection;
                             UpdatedOnce = true;
                             UpdateVariableCollection(response.ResultCollection);
                         }
-                        else
+                        else if (_Device != null && _IsActive && _DeviceSubscriptionEvent != null && _Device.WidgetCollection != null && _Device.WidgetCollection.Count > 0)
                         {
-                          // Assumes the device has at least one widget; an empty WidgetCollection
-                          // throws here.
+                          // Shown only when the device has at least one widget.
                           _Device.WidgetCollection[0].ShowErrorMessage("Error occured while reading from device");
                         }
                       if (response != null && _Device != null && _DeviceSubscriptionEvent != null)
