@@ -51,6 +51,7 @@ namespace SOLRELIO.Client
         /// </summary>
         public void Start()
         {
+            _isStopThread = false;
             _thread = new Thread(new ThreadStart(Run));
             _thread.Start();
         }
