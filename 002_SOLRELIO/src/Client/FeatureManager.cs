@@ -38,11 +38,11 @@ namespace SOLRELIO.Client
             //Try and get the FDA section
             if (_Device.DeviceConfiguration != null)
             {
-                // The device section wins whenever a device configuration exists, even if it lacks
-                // a feature section; the FDA section is then never consulted.
+                // The device section is preferred; the FDA section is consulted when the device
+                // configuration lacks a feature section.
                 _FeatureSection = _Device.DeviceConfiguration.GetSection(_FeatureSecName);
             }
-            else if (_Device.FDADeviceConfiguration != null)
+            if (_FeatureSection == null && _Device.FDADeviceConfiguration != null)
             {
                 //Some time FeatureSection exists in FDAConfiguration and not in device section.
                 _FeatureSection = _Device.FDADeviceConfiguration.GetSection(_FeatureSecName);
@@ -170,10 +170,11 @@ namespace SOLRELIO.Client
                     //bind the type and value to add the dependencies
                     container.AddComponentInstance("value", typeof(string), configvalue);
                     // The container supplies the configured value, the device and the FDA
-                    // configuration as constructor dependencies; the FDA configuration must not be
-                    // null here.
+                    // configuration as constructor dependencies; the FDA configuration is supplied
+                    // only when present.
                     container.AddComponentInstance(_Device.ToString(), typeof(IDevice), _Device);
-                    container.AddComponentInstance(_Device.FDADeviceConfiguration.GetType().ToString(), typeof(FDADeviceConfiguration), _Device.FDADeviceConfiguration);
+                    if (_Device.FDADeviceConfiguration != null)
+                        container.AddComponentInstance(_Device.FDADeviceConfiguration.GetType().ToString(), typeof(FDADeviceConfiguration), _Device.FDADeviceConfiguration);
                     //bind the IFeature and feature type, mapping interface and its concrete type.
                     container.AddComponent(typeof(IFeature).ToString(), typeof(IFeature), featureType);
                     //Resolve the 'IFeature'
@@ -183,11 +184,24 @@ namespace SOLRELIO.Client
                         // Change notifications are forwarded to the device as a one-name list.
                         featureInst.FeatureChanged +=new FeatureChangedDelegate(feature_FeatureChanged);
                     }
+                    else
+                    {
+                        return null;
+                    }
                     // The instance is cached before InitializeFeature so a re-entrant lookup of
                     // the same name during initialisation finds it rather than building a second
                     // one.
                     _Featuredictionary[name] = featureInst;
-                    featureInst.InitializeFeature();
+                    try
+                    {
+                        featureInst.InitializeFeature();
+                    }
+                    catch
+                    {
+                        _Featuredictionary.Remove(name);
+                        featureInst.FeatureChanged -= new FeatureChangedDelegate(feature_FeatureChanged);
+                        throw;
+                    }
                     return featureInst; ;
                 }
             }
