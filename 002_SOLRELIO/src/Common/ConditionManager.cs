@@ -91,8 +91,12 @@ namespace SOLRELIO.Common
             if (_ConditionSection != null)
             {
                 // A name missing from the section, or not a ConditionDefinition, leaves condDefn
-                // null and the next line throws before RunExpression's catch can log it.
+                // null and the condition evaluates to false.
                 ConditionDefinition condDefn = _ConditionSection.GetElement(name) as ConditionDefinition;
+                if (condDefn == null)
+                {
+                    return result;
+                }
                 // Only the first child expression is evaluated; a combination of several top-level
                 // expressions has to be written as one Or expression.
                 ExpressionDefinition expDefn = condDefn.Children.ElementAtOrDefault(0) as ExpressionDefinition;
