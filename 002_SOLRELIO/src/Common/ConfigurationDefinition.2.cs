@@ -476,7 +476,7 @@ namespace SOLRELIO.Common
             string strValue = string.Empty;
             foreach (EnumItemDefinition item in this.Children)
             {
-                if (item.Value == name)
+                if (item.Name == name)
                 {
                     strValue = item.Value;
                     break;
@@ -657,7 +657,7 @@ namespace SOLRELIO.Common
         /// <param name="item">The item.</param>
         public void AddItem(GroupItemName item)
         {
-            if (!itemList.Contains(item))
+            if (item.Name == null ? !itemList.Contains(item) : !itemList.Contains(item.Name))
             {
                 itemList.Add(item);
             }
