@@ -69,9 +69,15 @@ namespace SOLRELIO.Common
         public DeviceIdentity(IDictionary<string, string> dictionary)
             : base(dictionary)
         {
-            // Initialize runs after the base constructor copies the dictionary, so any UID and
-            // HOST in the dictionary are replaced with fresh values.
+            // Initialize runs after the base constructor copies the dictionary; any UID and
+            // HOST already in the dictionary are restored afterwards.
+            string storedUid = this.GetFailSafeString("UID");
+            string storedHost = this.GetFailSafeString("HOST");
             this.Initialize();
+            if (!string.IsNullOrEmpty(storedUid))
+                this["UID"] = storedUid;
+            if (!string.IsNullOrEmpty(storedHost))
+                this["HOST"] = storedHost;
         }
 
         /// <summary>
