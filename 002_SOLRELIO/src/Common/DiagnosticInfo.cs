@@ -292,18 +292,15 @@ namespace SOLRELIO.Common
         /// <returns>returns a string with current object</returns>
         public string ToString(string format, IFormatProvider formatProvider)
         {
-            // A null or empty format throws here, and any other format throws below, so this
-            // method never returns normally.
-            Guard.StringNotNullOrEmpty(format, "format");
+            // A null or empty format selects the default; any other format throws below.
 
             // only support the default format
-            if (format != null)
+            if (!string.IsNullOrEmpty(format))
             {
                 throw new FormatException("Invalid format string");
             }
 
-            // This line cannot be reached; a null inner info would print as empty text after the
-            // colon.
+            // A null inner info would print as empty text after the colon.
             return string.Format("{0}:{1}", AdditionalInfo, InnerDiagnosticInfo);
         }
 
