@@ -46,6 +46,8 @@ namespace SOLRELIO.Common
         #region regular methods
         public override string  ToString()
         {
+            if (Count == 0)
+                return string.Empty;
  	        return ToString(this);
         }
 
