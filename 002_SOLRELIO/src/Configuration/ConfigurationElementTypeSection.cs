@@ -37,8 +37,8 @@ namespace SOLRELIO.Configuration
 						string typeOf =  configXmlReader.GetAttribute("typeof");
 						ElementTypeDefinition elementTypeDefinition = null;
 
-						// Any typeof other than "type" leaves the definition null, so the next
-						// line throws and ends processing.
+						// Any typeof other than "type" is skipped and processing continues
+						// with the next element.
 						switch(typeOf)
 						{
 							case "type":
@@ -47,7 +47,7 @@ namespace SOLRELIO.Configuration
 
 							default:
 								Debug.Assert(false, "Invalid type for property");
-								break;
+								continue;
 						}
 
 						elementTypeDefinition.Parent = parentConfigElement;
