@@ -287,14 +287,16 @@ namespace SOLRELIO.Data
                 if (ret)
                 {
                     Value = validatedValue;
+                    IsInvalidData = false;
+                    ValidationError = null;
                 }
                 else
                 {
                     // Since the return value is not a valid type we need to indicate
                     // that the user has entered invalid data
                     IsInvalidData = true;
-                    // This is a resource key, not display text. Nothing in this method clears
-                    // IsInvalidData after a later valid edit.
+                    // This is a resource key, not display text. A later valid edit clears
+                    // IsInvalidData and this error.
                     ValidationError = "res_InputStringNotCorrectFormat";
                 }
 
@@ -456,13 +458,13 @@ namespace SOLRELIO.Data
                 // Compare the inputValue against the existing value
                 ValueComparer valueComparer = new ValueComparer( Definition.DataType);
                     
-                // The change event is raised before DeviceValue is stored, so handlers still see
-                // the old device value. ReadCompleted is raised on every read.
+                // The change event is raised after DeviceValue is stored, so handlers see
+                // the new device value. ReadCompleted is raised on every read.
                 if( valueComparer.Comapre( _DeviceValue, value ) != 0 )
                 {
+                    DeviceValue = value;        
                     //raise hte event
                     OnDeviceValueChanged( this, new DataItemEventArgs( this ));
-                    DeviceValue = value;        
                 }
 
                 // raise the read completed event
