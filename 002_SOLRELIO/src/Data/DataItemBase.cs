@@ -435,9 +435,8 @@ namespace SOLRELIO.Data
                 }
                 else
                 {
-                    // Turning dynamic reads off always resets Status to Good, even while the item
-                    // is hot or invalid.
-                    Status = IOStatus.Good;
+                    // Turning dynamic reads off restores Status from the invalid and hot flags.
+                    Status = _IsInvalidData ? IOStatus.Error : (_IsHot ? IOStatus.Edit : IOStatus.Good);
                 }
             }
         }
@@ -493,9 +492,8 @@ namespace SOLRELIO.Data
             set
             {
                 _isHighlight = value;
-                // The name raised here is Highlight, not IsHighlight, so bindings to IsHighlight
-                // do not refresh.
-                OnPropertyChanged("Highlight");
+                // The name raised here is IsHighlight, so bindings to IsHighlight refresh.
+                OnPropertyChanged("IsHighlight");
             }
         }
 
