@@ -331,9 +331,9 @@ namespace SOLRELIO.Data
 					else
 					{
 						// Numeric fallback: "1.0" and 1 fail the text match but compare equal as
-						// Int32; non-numeric values throw here, get logged, and the loop moves on
+						// Int64; non-numeric values throw here, get logged, and the loop moves on
 						// to the next item.
-						if (Convert.ToInt32(entry.Value) == Convert.ToInt32(this.Value))
+						if (Convert.ToInt64(entry.Value) == Convert.ToInt64(this.Value))
 						{
 							this.SetCurrentDataItem(entry);
 							break;
@@ -438,9 +438,9 @@ namespace SOLRELIO.Data
 						case "UInt32":
 							if (!String.IsNullOrEmpty(item.Value))
 							{
-								// Integer types are normalised through int and back to text, so
+								// Integer types are normalised through long and back to text, so
 								// "01" becomes "1" and text matches in SetValue succeed.
-								int val = Convert.ToInt32(Convert.ToString(item.Value, culture), culture);
+								long val = Convert.ToInt64(Convert.ToString(item.Value, culture), culture);
 								itemValue = val.ToString();
 							}
 							break;
