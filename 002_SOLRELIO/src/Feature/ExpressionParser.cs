@@ -71,8 +71,8 @@ namespace SOLRELIO.Feature
 						operatorStack.Push(token);
 						break;
 					case "And":
-						// Precedence is Not over And over Or; only one higher operator is popped
-						// per token.
+						// Precedence is Not over And over Or; And pops at most one Not per
+						// token.
 						if (operatorStack.Count > 0)
 						{
 							if (operatorStack.Peek() == "Not")
@@ -84,7 +84,7 @@ namespace SOLRELIO.Feature
 						operatorStack.Push(token);
 						break;
 					case "Or":
-						if (operatorStack.Count > 0)
+						while (operatorStack.Count > 0)
 						{
 							if (operatorStack.Peek() == "And")
 							{
@@ -95,6 +95,10 @@ namespace SOLRELIO.Feature
 							{
 								String op = operatorStack.Pop();
 								prefixStack.Add(op);
+							}
+							else
+							{
+								break;
 							}
 						}
 						operatorStack.Push(token);
