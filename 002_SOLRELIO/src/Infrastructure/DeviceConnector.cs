@@ -360,6 +360,7 @@ namespace SOLRELIO.Infrastructure
                     {
                         if (IsStopConnection)
                         {
+                            e.Result = result;
                             _ConnectionBackgroundWorker.CancelAsync();
                             return;
                         }
@@ -384,11 +385,6 @@ namespace SOLRELIO.Infrastructure
 
                         if (tmpConnector.IsConnected)
                         {
-                            if (IsStopConnection)
-                            {
-                                _ConnectionBackgroundWorker.CancelAsync();
-                                return;
-                            }
                             // some modification on the device must be done before it can be considered properly connected
                             if (tmpConnector.DataSource != null)
                             {
@@ -398,6 +394,12 @@ namespace SOLRELIO.Infrastructure
                                 {
                                     result.Add(tmpConnector.DataSource);
                                 }
+                            }
+                            if (IsStopConnection)
+                            {
+                                e.Result = result;
+                                _ConnectionBackgroundWorker.CancelAsync();
+                                return;
                             }
                         }
                     }
