@@ -9,16 +9,6 @@ namespace SOLRELIO.Localization
     public class BurstTriggerUpdateRateFormatter : FormatterBase, IValueFormatter
     {
 
-        #region variables
-
-        /// <summary>
-        /// Shared between calls, so an unparsable value returns the text from the previous
-        /// successful call, or an empty string on the first call.
-        /// </summary>
-        string formatedValue = string.Empty;
-
-        #endregion
-
         #region Constructor
 
         /// <summary>
@@ -40,6 +30,7 @@ namespace SOLRELIO.Localization
         /// <returns>returns the formatted value</returns>
         public string Format(object value, string formatString)
         {
+            string formatedValue = string.Empty;
             try
             {
                 if (value != null)
