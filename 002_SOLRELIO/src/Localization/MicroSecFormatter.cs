@@ -53,7 +53,14 @@ namespace SOLRELIO.Localization
             }
             if (value != null && !string.IsNullOrWhiteSpace(value.ToString()))
             {
-                return string.Format("{0:0.00000}", Convert.ToDouble(value));
+                try
+                {
+                    return string.Format("{0:0.00000}", Convert.ToDouble(value));
+                }
+                catch (FormatException ex)
+                {
+                    Log.Error("Exception Captured", ex);
+                }
             }
             return null;
         }
