@@ -43,7 +43,7 @@ namespace SOLRELIO.Localization
             {
                 // Type names are matched case-insensitively. A null dataType throws inside the try
                 // and yields false.
-                switch (dataType.ToLower())
+                switch (dataType.ToLowerInvariant())
                 {
                     case "bool":
                         // Besides True and False, the text "1" gives true and "0" gives false.
