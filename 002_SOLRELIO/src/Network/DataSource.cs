@@ -386,7 +386,11 @@ namespace SOLRELIO.Network
                         if (RequestQueue != null && RequestQueue.Count > 0)
                         {
 
-                            Prio<Request> request = RequestQueue.DeleteMin();
+                            Prio<Request> request;
+                            lock (_RequestQueueLock)
+                            {
+                                request = RequestQueue.DeleteMin();
+                            }
                             if (null == request)
                                 continue;
 
@@ -512,9 +516,12 @@ namespace SOLRELIO.Network
             var data = new Prio<Request>(readReq, readReq.Context.Priority);
 
             // The queue handle is stored so CancelRequests can later delete this exact entry.
-            if (RequestQueue.Add(ref handle, data))
+            lock (_RequestQueueLock)
             {
-                data.Handle = handle;
+                if (RequestQueue.Add(ref handle, data))
+                {
+                    data.Handle = handle;
+                }
             }
 
             return deviceReadWriteAsyncResult;
@@ -601,9 +608,17 @@ namespace SOLRELIO.Network
                 return deviceReadWriteAsyncResult;
             }
 
-            // Unlike reads, no handle is stored here, so CancelRequests cannot delete write
-            // entries by handle.
-            RequestQueue.Add(new Prio<Request>(writeReq, writeReq.Context.Priority));
+            // As for reads, the queue handle is stored so CancelRequests can later delete this
+            // exact entry.
+            IPriorityQueueHandle<Prio<Request>> handle = null;
+            var data = new Prio<Request>(writeReq, writeReq.Context.Priority);
+            lock (_RequestQueueLock)
+            {
+                if (RequestQueue.Add(ref handle, data))
+                {
+                    data.Handle = handle;
+                }
+            }
 
             return deviceReadWriteAsyncResult;
         }
@@ -630,30 +645,33 @@ namespace SOLRELIO.Network
         {
             if (RequestQueue == null)
                 return;
-            var q = from Prio<Request> R in RequestQueue
-                    where R.data.Context.SessionID == sessionID
-                    select R;
-
-            //we should not dequeue items in the foreach loop since it will change collection 
-            // So first copy it to an generic collection and do the deletion of selected item then
-            List<Prio<Request>> selectedRequests = q.ToList();
-
-            if (selectedRequests != null)
+            lock (_RequestQueueLock)
             {
-                foreach (Prio<Request> req in selectedRequests)
+                var q = from Prio<Request> R in RequestQueue
+                        where R.data.Context.SessionID == sessionID
+                        select R;
+
+                //we should not dequeue items in the foreach loop since it will change collection 
+                // So first copy it to an generic collection and do the deletion of selected item then
+                List<Prio<Request>> selectedRequests = q.ToList();
+
+                if (selectedRequests != null)
                 {
-                    if (req == null)
-                        continue;
-                    req.data.AsyncResult.CancelRequest = true;
-                    req.data.AsyncResult.IsCompleted = true;
-                    RequestQueue.Delete(req.Handle);
+                    foreach (Prio<Request> req in selectedRequests)
+                    {
+                        if (req == null)
+                            continue;
+                        req.data.AsyncResult.CancelRequest = true;
+                        req.data.AsyncResult.IsCompleted = true;
+                        RequestQueue.Delete(req.Handle);
+                    }
                 }
             }
 
-            if (null != CurrentRequest)
+            if (null != CurrentRequest && CurrentRequest.Context.SessionID == sessionID)
             {
-                // The running request is flagged regardless of its session, so its callback is
-                // suppressed too.
+                // The running request is flagged when it belongs to this session, so its callback
+                // is suppressed too.
                 CurrentRequest.AsyncResult.CancelRequest = true;
             }
 
@@ -711,6 +729,7 @@ namespace SOLRELIO.Network
         {
             if (disposing)
             {
+                _Isstopped = true;
                 // The queue is drained first so pending requests are disposed before the objects
                 // they depend on.
                 DisposeRequestQueue();                
