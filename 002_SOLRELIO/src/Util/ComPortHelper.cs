@@ -135,7 +135,7 @@ namespace SOLRELIO.Util
                 while (bok)
                 {
                     SP_DEVINFO_DATA devInfo = new SP_DEVINFO_DATA();
-                    devInfo.cbSize = 28;
+                    devInfo.cbSize = IntPtr.Size == 8 ? 32 : 28;
                     // Enumeration ends at the first index the setup API rejects. Indices past 255
                     // are never tried.
                     bok = SetupDiEnumDeviceInfo(g_hDevInfo, memberindex, out devInfo);
