@@ -116,9 +116,9 @@ namespace SOLRELIO.Windows
             set
             {
                 _CPort = value;
-                // The notification name "CPort" differs from the property name ComPort, so
-                // bindings to ComPort are not told of changes.
-                OnPropertyChanged("CPort");
+                // The notification name matches the property name ComPort, so
+                // bindings to ComPort are told of changes.
+                OnPropertyChanged("ComPort");
             }
         }
 
