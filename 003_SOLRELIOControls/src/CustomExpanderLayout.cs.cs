@@ -27,8 +27,8 @@ namespace SOLRELIO.Controls
         }
 
         /// <summary>
-        /// Starts false, unlike ExpanderLayout, so Enabled reads false until it is set even though
-        /// Initialize sets IsEnabled from the definition.
+        /// Starts false, unlike ExpanderLayout; Initialize sets it and IsEnabled from the
+        /// definition.
         /// </summary>
         public bool _Enabled = false;
         public bool _Visible = false;
@@ -170,7 +170,7 @@ namespace SOLRELIO.Controls
             KeyboardNavigation.SetTabNavigation(this, KeyboardNavigationMode.Local);
 
             // Set last, so it overrides anything the children changed during building.
-            this.IsEnabled = Definition.Enabled;
+            this.Enabled = Definition.Enabled;
         }
 
 
