@@ -95,7 +95,7 @@ namespace SOLRELIO.Controls
         {
             this.Label.Visibility = Visibility.Visible;
             this.Text.Visibility = Visibility.Visible;
-            this.Unit.Visibility = Visibility.Visible;
+            this.Unit.Visibility = (this.Definition == null || this.Definition.ShowUnit) ? Visibility.Visible : Visibility.Hidden;
         }
 
         public override void OnCultureChanged(string culture)
