@@ -71,10 +71,12 @@ namespace SOLRELIO.Controls
                     Dispatcher.Invoke((Action)delegate()
                     {
                         _Enabled = value;
+                        this.IsEnabled = value;
                     });
                     return;
                 }
                 _Enabled = value;
+                this.IsEnabled = value;
             }
         }
         public bool _Visible;
@@ -207,8 +209,7 @@ namespace SOLRELIO.Controls
             // Cycle keeps Tab inside this stack, wrapping from the last child to the first.
             KeyboardNavigation.SetTabNavigation(this, KeyboardNavigationMode.Cycle);
 
-            // This uses the definition's Enabled, not the Enabled property, which only sets a
-            // field.
+            // This uses the definition's Enabled, not the Enabled property.
             this.IsEnabled = this.Definition.Enabled;
         }
 
