@@ -93,6 +93,7 @@ namespace SOLRELIO.Controls
             {                
                 if (Device != null)
                 {            
+                    Device.ResourceProvider.LanguageChanged -= new LanguageChangedDelegate(ResourceProvider_LanguageChanged);
                     Device = null;
                 }
             }
@@ -241,6 +242,7 @@ namespace SOLRELIO.Controls
 
         public void Close()
         {
+            Device.ResourceProvider.LanguageChanged -= new LanguageChangedDelegate(ResourceProvider_LanguageChanged);
             Device.RemoveControl(this);
         }
 
