@@ -33,15 +33,16 @@ namespace SOLRELIO.Controls
             }
             set
             {
-                // Enabled only stores the flag; IsEnabled is set from the definition in
-                // Initialize.
+                // Enabled stores the flag and applies it to IsEnabled; Initialize applies the
+                // definition's value.
                 if (!Dispatcher.CheckAccess())
                 {
-                    Dispatcher.Invoke((Action)(() => _Enabled=value));
+                    Dispatcher.Invoke((Action)(() => { _Enabled = value; IsEnabled = value; }));
                 }
                 else
                 {
                     _Enabled = value;
+                    IsEnabled = value;
                 }
             }
         }
