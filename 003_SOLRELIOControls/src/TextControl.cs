@@ -598,7 +598,7 @@ namespace SOLRELIO.Controls
                 DataItem.IsHot = false;
                 textBox.Text = Definition.DefaultValue;
             }
-            else if (Definition.DataType.Equals("Float"))
+            else if (Definition.DataType.Equals("Float") || Definition.DataType.Equals("Double"))
             {
                 ValidateFloatVariables(textBox);
             }
