@@ -449,9 +449,12 @@ namespace SOLRELIO.Controls
 
             // Clearing Page makes Load build a fresh control and page and call Enter, not ReEnter.
             // If no IsFirst page is in the list and no view child has IsLast, _MethodCompletePage
-            // is still null here and this line throws.
-            _MethodCompletePage.Value.Page = null;
-            this.Load(_MethodCompletePage);
+            // is still null here and nothing is loaded.
+            if (null != _MethodCompletePage)
+            {
+                _MethodCompletePage.Value.Page = null;
+                this.Load(_MethodCompletePage);
+            }
         }
 
         /// <summary>
