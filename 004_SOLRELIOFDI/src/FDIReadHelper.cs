@@ -69,9 +69,10 @@ namespace SOLRELIO.FDI
             }
             catch (Exception ex)
             {
-                // If BeginRead itself throws, this is only logged and the callback is never
-                // invoked, so a caller waiting on it would wait forever.
+                // If BeginRead itself throws, this is logged and the exception is reported to the
+                // caller through the callback.
                 Log.Debug("StartRead :: Exception occurred while reading. ", ex);
+                readResponseCallback(new ReadResponse { Exception = ex });
             }
         }
     }
