@@ -29,6 +29,7 @@ namespace SOLRELIO.FDI
             // This first pass collects each transaction whose reply names a requested item. Keying
             // by name means each transaction runs at most once per read.
             ConfigurationElementCollection transactionDefinitionCollection = GetTransactionCollection();
+            _TransactionElements.Clear();
             foreach (Item item in itemsToRead)
             {
                 if (item == null) continue;
