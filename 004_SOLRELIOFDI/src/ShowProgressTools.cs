@@ -243,6 +243,7 @@ namespace SOLRELIO.FDI
         private void cancelEventHandler()
         {
             EventCanceled = true;
+            TerminateRunningTest = true;
             // Cancelling also closes the progress UI at 100 percent with no message; any failure
             // there only sets ExceptionMessage.
             EndShowProgressBar(null, 100);
