@@ -143,14 +143,18 @@ namespace SOLRELIO.FDI
         {
             // Guid parsing throws on malformed input before any frame call is made.
             this.calledGuid = new Guid(guidString);
-            // Returns straight away. The invoke id is set later on the callback thread, and
-            // ReturnedAsyncResult is never stored. The callback tools argument is not used.
+            // The invoke id is set on the callback thread, and this call waits for that callback
+            // before returning. ReturnedAsyncResult is never stored.
+            CallBackTools.Clear();
+            AsyncCallback openDone = CallBackTools.GetCallBackDelegate(null);
+            bool opened = false;
             this.frame.FrameUi.BeginOpenDtmUi(this.calledGuid, (ReturnedAsyncResult) =>
             {
                 try
                 {
                     //wait until Dtm has been opened
                     this.ReturnedInvokeId = this.frame.FrameUi.EndOpenDtmUi(ReturnedAsyncResult);
+                    opened = true;
                 }
                 catch (Fdi.FdiTimeoutException openUIPException)
                 {
@@ -165,10 +169,12 @@ namespace SOLRELIO.FDI
                 {
                     this.ExceptionMessage = openUIPException2.Message;
                 }
+                openDone(ReturnedAsyncResult);
             }, "Begin Open");
-            // True only means the open was requested; a failure shows up later in
-            // ExceptionMessage.
-            return true;
+            if (!CallBackTools.WaitForCallback())
+                return false;
+            // True means the open completed; a failure is stored in ExceptionMessage.
+            return opened;
         }
         #endregion
 
