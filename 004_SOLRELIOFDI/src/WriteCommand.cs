@@ -65,11 +65,10 @@ namespace SOLRELIO.FDI
                     {
                         ItemValueResultCollection remainData = null;
                         DiagnosticInfoCollection diagInfo = null;
-                        retVal = _HartDataSource.Read(context, itemsToRead, out remainData, out diagInfo);
-                        // When the read fails the command is still sent, with the default values
-                        // from the configuration, and the failed status is overwritten by
-                        // ExecuteCommand.
-                        if (StatusCode.IsGood(retVal))
+                        StatusCode readStatus = _HartDataSource.Read(context, itemsToRead, out remainData, out diagInfo);
+                        // When the read fails the transaction is not sent, and the failed status is
+                        // returned.
+                        if (StatusCode.IsGood(readStatus))
                         {
                             foreach (IParameter reqParam in requestCollection)
                             {
@@ -79,14 +78,23 @@ namespace SOLRELIO.FDI
                                 }
                             }
                         }
+                        else
+                        {
+                            retVal = readStatus;
+                            continue;
+                        }
                     }
 
 
                     // assign which have matched request data 
                     Requests = requestCollection;
-                    // Only the status of the last transaction that ran is returned; an earlier
-                    // failure is hidden by a later success.
-                    retVal = ExecuteCommand(); // Execute command will pack the commmand, send request packet and unpack the replyPacket.
+                    // The status of the first failed transaction is kept; a later success does not
+                    // hide it.
+                    StatusCode execStatus = ExecuteCommand(); // Execute command will pack the commmand, send request packet and unpack the replyPacket.
+                    if (StatusCode.IsGood(retVal))
+                    {
+                        retVal = execStatus;
+                    }
                 }
             }
 
