@@ -390,7 +390,11 @@ namespace ZALREVAN_ButterflyDiagnosticsUIP.Control
 
             //Draw first line as butterfly line
             Line butterflyLine = new Line();
-            butterflyLine.X2 = _PointBtrFlyLeftUp.X;
+            butterflyLine.Stroke = new SolidColorBrush(Colors.Black);
+            butterflyLine.StrokeThickness = 1;
+            butterflyLine.X1 = _PointBtrFlyLeftUp.X;
+            butterflyLine.Y1 = _PointBtrFlyLeftUp.Y;
+            butterflyLine.X2 = _PointBtrFlyArchiveRightDown.X;
             butterflyLine.Y2 = _PointBtrFlyArchiveRightDown.Y;
 
             _Canvas.Children.Add(butterflyLine);
@@ -407,7 +411,11 @@ namespace ZALREVAN_ButterflyDiagnosticsUIP.Control
 
             //2nd line drawn
             Line linetwo = new Line();
-            linetwo.X2 = _PointBtrFlyArchiveLeftDown.X;
+            linetwo.Stroke = new SolidColorBrush(Colors.Black);
+            linetwo.StrokeThickness = 1;
+            linetwo.X1 = _PointBtrFlyArchiveLeftDown.X;
+            linetwo.Y1 = _PointBtrFlyArchiveLeftDown.Y;
+            linetwo.X2 = _PointBtrFlyRightUp.X;
             linetwo.Y2 = _PointBtrFlyRightUp.Y;
 
             _Canvas.Children.Add(linetwo);
