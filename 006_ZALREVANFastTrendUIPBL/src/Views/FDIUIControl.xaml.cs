@@ -149,8 +149,14 @@ namespace ZALREVAN_FastTrendUIP.BL.Views
                     asyncOperation.Complete();
                     return;
                 }
-                _DeviceModel.DisableCommunication();
-                asyncOperation.Complete();
+                try
+                {
+                    _DeviceModel.DisableCommunication();
+                }
+                finally
+                {
+                    asyncOperation.Complete();
+                }
             }).BeginInvoke(null, null);
 
             return asyncOperation;
