@@ -33,13 +33,16 @@ namespace IXVAVAN.ZALREVAN.UIP
             btnAbort.Content = controller.ResourceProvider.GetString("res_Abort");
             Title = controller.ResourceProvider.GetString("res_AutomaticDiagnosticTestExecution");
             // With more than two open windows, the owner is the second to last one. For example, 4
-            // windows gives index 2. Otherwise the owner is the first window.
+            // windows gives index 2. Otherwise the owner is the first window, unless it is this one.
             int nIndex = 0;
             if (System.Windows.Application.Current.Windows.Count > 2)
             {
                 nIndex = System.Windows.Application.Current.Windows.Count - 2;
             }
-            this.Owner = System.Windows.Application.Current.Windows[nIndex];
+            if (System.Windows.Application.Current.Windows[nIndex] != this)
+            {
+                this.Owner = System.Windows.Application.Current.Windows[nIndex];
+            }
         }
         #endregion
 

@@ -51,7 +51,8 @@ namespace IXVAVAN.ZALREVAN.UIP
                 gbCustomScale.Header = device.ResourceProvider.GetString("res_CustomScale");
             }
 
-            // With two or fewer open windows the owner falls back to the first window, index 0.
+            // With two or fewer open windows the owner falls back to the first window, index 0,
+            // unless it is this window.
             int i = 0;
             if (Application.Current.Windows.Count > 2)
             {
@@ -62,7 +63,10 @@ namespace IXVAVAN.ZALREVAN.UIP
 
             // Setting Owner lets WindowStartupLocation CenterOwner centre the dialog and keeps it
             // above that window.
-            this.Owner = Application.Current.Windows[i];
+            if (Application.Current.Windows[i] != this)
+            {
+                this.Owner = Application.Current.Windows[i];
+            }
         }
         #endregion
 
