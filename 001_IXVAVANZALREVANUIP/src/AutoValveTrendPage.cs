@@ -46,13 +46,14 @@ namespace IXVAVAN.ZALREVAN.UIP
             }
 
             // Bug 701. (ESROADMAP-18433)Invalidate the graph after changes are made. 
-            System.Windows.Data.CollectionViewSource.GetDefaultView((_ValveSignatureTrend as ValveSignatureTrend).ViewModel.X1DataPoints).Refresh();
-            // Both views are refreshed so the graph redraws with the new collections. This throws
-            // if the graph control is missing, because the null check above does not cover these
-            // lines.
-            System.Windows.Data.CollectionViewSource.GetDefaultView((_ValveSignatureTrend as ValveSignatureTrend).ViewModel.X2DataPoints).Refresh();
+            if (_ValveSignatureTrend != null)
+            {
+                System.Windows.Data.CollectionViewSource.GetDefaultView((_ValveSignatureTrend as ValveSignatureTrend).ViewModel.X1DataPoints).Refresh();
+                // Both views are refreshed so the graph redraws with the new collections.
+                System.Windows.Data.CollectionViewSource.GetDefaultView((_ValveSignatureTrend as ValveSignatureTrend).ViewModel.X2DataPoints).Refresh();
 
-            (_ValveSignatureTrend as ValveSignatureTrend).Loaded+= OnLoaded;
+                (_ValveSignatureTrend as ValveSignatureTrend).Loaded+= OnLoaded;
+            }
 
         }
 
