@@ -7,17 +7,12 @@ namespace SOLRELIO.Localization
     ///</summary>
     public class RetryTimeFormatter : FormatterBase, IValueFormatter, IDisposable
     {
-        /// <summary>
-        /// Kept between calls, so a failed conversion returns the last successful result, or empty
-        /// before any success.
-        /// </summary>
-        private string formatedValue = string.Empty;
-
         public RetryTimeFormatter()
         {
         }
         public string Format(Object value, string formatString)
         {
+            string formatedValue = string.Empty;
             try
             {
                 UInt32 retryCount = Convert.ToUInt32(value);
