@@ -280,14 +280,14 @@ namespace SOLRELIO.FDI
                     float.TryParse(item.Value.ToString(), out f);
                     dataValue = new FloatValue(f);
                 }
-                else if (item.DataType.ToLower().StartsWith("int"))
+                else if (item.DataType.ToLowerInvariant().StartsWith("int"))
                 {
                     int i;
                     int.TryParse(item.Value.ToString(), out i);
                     // Types such as "int8" or "int32" all land here as a 32-bit int.
                     dataValue = new IntValue(i);
                 }
-                else if (item.DataType.ToLower().StartsWith("uint"))
+                else if (item.DataType.ToLowerInvariant().StartsWith("uint"))
                 {
                     uint ui;
                     uint.TryParse(item.Value.ToString(), out ui);
