@@ -63,10 +63,12 @@ namespace SOLRELIO.Controls
                     Dispatcher.Invoke((Action)delegate()
                     {
                         _Enabled = value;
+                        this.IsEnabled = value;
                     });
                     return;
                 }
                 _Enabled = value;
+                this.IsEnabled = value;
             }
         }
         public bool _Visible;

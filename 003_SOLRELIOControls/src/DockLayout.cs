@@ -65,15 +65,15 @@ namespace SOLRELIO.Controls
             }
             set
             {
-                // Marshals to the UI thread; only the flag is stored, while IsEnabled is set from
-                // the definition in Initialize.
+                // Marshals to the UI thread.
                 if (!this.Dispatcher.CheckAccess())
                 {
-                    this.Dispatcher.Invoke(new Action(() => _Enabled = value));
+                    this.Dispatcher.Invoke(new Action(() => { _Enabled = value; this.IsEnabled = value; }));
                 }
                 else
                 {
                     _Enabled = value;
+                    this.IsEnabled = value;
                 }
             }
         }

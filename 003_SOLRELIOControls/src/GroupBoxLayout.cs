@@ -49,19 +49,19 @@ namespace SOLRELIO.Controls
             }
             set
             {
-                // Only the backing flag is stored. IsEnabled is set from Definition.Enabled in
-                // Initialize.
                 if (!this.Dispatcher.CheckAccess())
                     this.Dispatcher.Invoke(
                         (Action)
                         delegate
                             {
                                 this._Enabled = value;
+                                this.IsEnabled = value;
                             },
                         new object[] {});
                 else
                 {
                     this._Enabled = value;
+                    this.IsEnabled = value;
                 }
             }
         }
