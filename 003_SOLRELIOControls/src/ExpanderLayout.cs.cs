@@ -120,7 +120,7 @@ namespace SOLRELIO.Controls
 
             // Runs after the children are built, so the definition's Enabled flag is the last word
             // on the initial state.
-            this.IsEnabled = Definition.Enabled;
+            this.Enabled = Definition.Enabled;
 
 
         }
