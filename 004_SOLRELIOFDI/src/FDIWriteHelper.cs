@@ -28,31 +28,37 @@ namespace SOLRELIO.FDI
             WriteResponse writeResponse = new WriteResponse();
             try
             {
-                // An exception thrown by EndInitLock inside this callback is not caught here. In
-                // that case the write never starts and the callback is not invoked.
                 _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
                 {
-                    _DeviceAccess.AccessControl.EndInitLock(arInitLock);
-                    _DeviceAccess.DeviceModel.BeginWrite(writeSpecifiers, false, arWrite =>
+                    try
                     {
-                        try
+                        _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                        _DeviceAccess.DeviceModel.BeginWrite(writeSpecifiers, false, arWrite =>
                         {
-                            writeResponse.WriteResults = _DeviceAccess.DeviceModel.EndWrite(arWrite);
-                            // The lock is released only after the write results have been read.
-                            // The callback waits for the exit lock to finish.
-                            _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, arExitLock =>
-                                {
-                                    _DeviceAccess.AccessControl.EndExitLock(arExitLock);
-                                    writeResponseCallback(writeResponse);
-                                }, "BeginExitLock");
-                        }
-                        catch (Exception e)
-                        {
-                            writeResponse.Exception = e;
-                            writeResponseCallback(writeResponse);
-                            Log.Debug("StartWrite :: Exception occurred while writing. ",writeResponse.Exception);
-                        }
-                    }, "BeginWrite");
+                            try
+                            {
+                                writeResponse.WriteResults = _DeviceAccess.DeviceModel.EndWrite(arWrite);
+                                // The lock is released only after the write results have been read.
+                                // The callback waits for the exit lock to finish.
+                                _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, arExitLock =>
+                                    {
+                                        _DeviceAccess.AccessControl.EndExitLock(arExitLock);
+                                        writeResponseCallback(writeResponse);
+                                    }, "BeginExitLock");
+                            }
+                            catch (Exception e)
+                            {
+                                writeResponse.Exception = e;
+                                writeResponseCallback(writeResponse);
+                                Log.Debug("StartWrite :: Exception occurred while writing. ",writeResponse.Exception);
+                            }
+                        }, "BeginWrite");
+                    }
+                    catch (Exception e)
+                    {
+                        writeResponse.Exception = e;
+                        writeResponseCallback(writeResponse);
+                    }
                 }, "BeginInitLock");
             }
             catch (Exception e)
