@@ -135,6 +135,43 @@ namespace ZALREVAN.Tests.FDI
             Assert.Equal(5100, results[0].StatusCode.Code);
         }
 
+        [Fact]
+        public void WriteCommandIsNotSentWhenItsOtherRequestParameterCannotBeRead()
+        {
+            // Command 33, which reads Slot0Value, has no reply; command 36 has one.
+            _Device.SetCommandResponse(36, new byte[] { 0, 0 });
+            ItemResultCollection results;
+            DiagnosticInfoCollection diagnostics;
+
+            StatusCode status = _Source.DDConfiguration.GetCommandByName("Cmd36").Write(new OperationContext(),
+                new ItemValueCollection { new ItemValue("Trim", 1.5f) }, out results, out diagnostics);
+
+            Assert.False(StatusCode.IsGood(status));
+            Assert.DoesNotContain(_Device.Direct.Transfers, t => t.Command == 36);
+        }
+
+        [Fact]
+        public void ReadThatCannotStartReportsItsErrorToTheCaller()
+        {
+            ReadResponse response = null;
+
+            new FDIReadHelper(new NoDeviceModelAccess(_Device)).StartRead(new Fdi.FdiList<ReadSpecifier>(),
+                AttributeType.AttributeBasic, r => response = r);
+
+            Assert.NotNull(response);
+            Assert.NotNull(response.Exception);
+        }
+
+        /// <summary>A device access whose device model is gone, so BeginRead cannot start.</summary>
+        private class NoDeviceModelAccess : IDeviceAccess
+        {
+            private readonly IDeviceAccess _Device;
+            public NoDeviceModelAccess(IDeviceAccess device) { _Device = device; }
+            public IDeviceModel DeviceModel { get { return null; } }
+            public IAccessControl AccessControl { get { return _Device.AccessControl; } }
+            public IDirectAccess DirectAccess { get { return _Device.DirectAccess; } }
+        }
+
         private StatusCode Read(out ItemValueResult[] values, params string[] names)
         {
             ItemCollection items = new ItemCollection();

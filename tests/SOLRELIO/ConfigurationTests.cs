@@ -2,9 +2,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Configuration;
 using SOLRELIO.Core;
+using SOLRELIO.Data;
+using SOLRELIO.Localization;
 using Xunit;
 
 namespace ZALREVAN.Tests.SOLRELIO
@@ -47,6 +50,22 @@ namespace ZALREVAN.Tests.SOLRELIO
 
             Assert.Equal("V2", definition.Name);
             Assert.Equal("V2.xml", definition.ClientDeviceDefinition.ConfigurationPath);
+        }
+
+        [Fact]
+        public void EnumItemsKeepUInt32ValuesAboveTheIntRange()
+        {
+            SOLRELIOContainer container = new SOLRELIOContainer();
+            container.RegisterInstance<IResourceProvider>(new ResourceProvider());
+            container.RegisterInstance<IDPIPackage>(NewPackage());
+            ClientFDADevice device = new ClientFDADevice(container, null);
+            EnumerationDefinition enumeration = new EnumerationDefinition();
+            enumeration.AddElement(new EnumItemDefinition { Name = "Max", Value = "4294967295", Label = "res_Max" });
+            EnumDataItem item = new EnumDataItem(new VariableDefinition { Name = "Mode", DataType = "UInt32" }, device, device.ResourceProvider);
+
+            item.AttachEnumeration(enumeration);
+
+            Assert.Equal("4294967295", item.Enumeration.Single().Value);
         }
     }
 }

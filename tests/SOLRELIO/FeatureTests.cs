@@ -27,6 +27,7 @@ namespace ZALREVAN.Tests.SOLRELIO
         [InlineData("A And Not B", true)]
         [InlineData("(A Or B) And C", true)]
         [InlineData("Not (A And C)", false)]
+        [InlineData("A Or B And C And D", true)]
         public void ExpressionEvaluatesOverTheFeatures(string expression, bool expected)
         {
             Assert.Equal(expected, new FeatureExpression(new Features()).Evaluate(expression));

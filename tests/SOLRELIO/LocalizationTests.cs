@@ -1,4 +1,6 @@
 // Tests of 002's value formatters and of reading texts from language files through ResourceProvider.
+using System.Globalization;
+using System.Threading;
 using SOLRELIO.Localization;
 using Xunit;
 
@@ -22,6 +24,35 @@ namespace ZALREVAN.Tests.SOLRELIO
                 new DateFormatter().Format(value, format);
 
             Assert.Equal(expected, formatted);
+        }
+
+        [Fact]
+        public void FormatterGivesNoTextOfAnEarlierValueForText()
+        {
+            BurstTriggerUpdateRateFormatter burst = new BurstTriggerUpdateRateFormatter();
+            Assert.Equal(1.0.ToString("0.000"), burst.Format("32000", null));
+            Assert.Equal(string.Empty, burst.Format("abc", null));
+            RetryTimeFormatter retry = new RetryTimeFormatter();
+            Assert.Equal(0.003125.ToString(), retry.Format(100, null));
+            Assert.Equal(string.Empty, retry.Format("abc", null));
+            Assert.Null(new MicroSecFormatter().Format("abc", "0.00"));
+        }
+
+        [Fact]
+        public void IntegerTypeNamesConvertUnderTurkishCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("tr-TR");
+            try
+            {
+                object value;
+                Assert.True(SystemLanguageConvertor.ConvertValueToNativeType("UInt32", "5", out value));
+                Assert.Equal(5u, value);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
