@@ -1,10 +1,12 @@
-// Tests of 002's channel base (DataAccess/ChannelBase): its traffic log; and of the request queue of
-// its data source (Network/DataSource).
+// Tests of 002's channel base (DataAccess/ChannelBase): its traffic log; of the request queue of its
+// data source (Network/DataSource); and of the device data transfer (Client/DeviceDataTransfer).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using SOLRELIO.Client;
 using SOLRELIO.Common;
+using SOLRELIO.Configuration;
 using SOLRELIO.Data;
 using SOLRELIO.Network;
 using SOLRELIO.DataAccess;
@@ -82,6 +84,55 @@ namespace ZALREVAN.Tests.SOLRELIO
 
             Assert.Equal(101, log.Count);
             Assert.Same(buffers[4], log[0]);
+        }
+
+        [Fact]
+        public void SecondTransferRunCopiesEveryItem()
+        {
+            ClientFDADevice device = ConfigurationTests.NewDevice();
+            FDADeviceConfiguration fda = new FDADeviceConfiguration();
+            SmartParserSection variables = new SmartParserSection("variableSection", fda);
+            fda.AddSection(variables);
+            foreach (string name in new[] { "A", "B", "C" })
+                variables.AddElement(new VariableDefinition { Name = name });
+            device.FDADeviceConfiguration = fda;
+            Copier copier = new Copier { Device = device };
+            DeviceDataTransfer transfer = new DeviceDataTransfer(copier, copier);
+            ItemValueCollection items = new ItemValueCollection();
+            foreach (string name in new[] { "A", "B", "C" })
+                items.Add(new ItemValue { Name = name });
+            transfer.SetCollection(items);
+            int reported = 0;
+            AutoResetEvent done = new AutoResetEvent(false);
+            transfer.DataTransferStatus += A => reported++;
+            transfer.DataTransferCompleted += A => done.Set();
+
+            transfer.Start();
+            Assert.True(done.WaitOne(10000));
+            transfer.Start();
+            Assert.True(done.WaitOne(10000));
+
+            Assert.Equal(6, reported);
+        }
+
+        private class Copier : IDeviceDataDownload, IDeviceDataUpload
+        {
+            public global::SOLRELIO.Network.IDevice Device { get; set; }
+            public int GetTotalItemToCollect() { return 0; }
+            public StatusCode Read(UploadDownloadItemCollection itemsToRead, out UploadDownloadResultItemCollection result, out DiagnosticInfoCollection diagnosticInfoCollection)
+            {
+                result = new UploadDownloadResultItemCollection();
+                foreach (UploadDownloadItem item in itemsToRead)
+                    result.Add(new UploadDownloadResultItem(item.ItemName) { Statuscode = StatusCode.Good });
+                diagnosticInfoCollection = new DiagnosticInfoCollection();
+                return StatusCode.Good;
+            }
+            public StatusCode Write(UploadDownloadItemCollection itemsToWrite, out UploadDownloadResultItemCollection result, out DiagnosticInfoCollection diagnosticInfoCollection)
+            {
+                result = new UploadDownloadResultItemCollection();
+                diagnosticInfoCollection = new DiagnosticInfoCollection();
+                return StatusCode.Good;
+            }
         }
     }
 }

@@ -52,13 +52,19 @@ namespace ZALREVAN.Tests.SOLRELIO
             Assert.Equal("V2.xml", definition.ClientDeviceDefinition.ConfigurationPath);
         }
 
-        [Fact]
-        public void EnumItemsKeepUInt32ValuesAboveTheIntRange()
+        /// <summary>A device over the test package, reading through the given data source.</summary>
+        internal static ClientFDADevice NewDevice(global::SOLRELIO.Network.IDataSource source = null)
         {
             SOLRELIOContainer container = new SOLRELIOContainer();
             container.RegisterInstance<IResourceProvider>(new ResourceProvider());
             container.RegisterInstance<IDPIPackage>(NewPackage());
-            ClientFDADevice device = new ClientFDADevice(container, null);
+            return new ClientFDADevice(container, source);
+        }
+
+        [Fact]
+        public void EnumItemsKeepUInt32ValuesAboveTheIntRange()
+        {
+            ClientFDADevice device = NewDevice();
             EnumerationDefinition enumeration = new EnumerationDefinition();
             enumeration.AddElement(new EnumItemDefinition { Name = "Max", Value = "4294967295", Label = "res_Max" });
             EnumDataItem item = new EnumDataItem(new VariableDefinition { Name = "Mode", DataType = "UInt32" }, device, device.ResourceProvider);
@@ -66,6 +72,36 @@ namespace ZALREVAN.Tests.SOLRELIO
             item.AttachEnumeration(enumeration);
 
             Assert.Equal("4294967295", item.Enumeration.Single().Value);
+        }
+
+        [Fact]
+        public void UnknownConditionIsFalse()
+        {
+            ClientFDADevice device = NewDevice();
+            device.FDADeviceConfiguration = new FDADeviceConfiguration();
+            device.FDADeviceConfiguration.AddSection(new SmartParserSection("conditionSection", device.FDADeviceConfiguration));
+
+            Assert.False(new ConditionManager(device).IsConditionValid("Missing"));
+        }
+
+        [Fact]
+        public void ReadIsBadWhenTheDataSourceThrows()
+        {
+            global::SOLRELIO.FDI.FDIDataSource source = new global::SOLRELIO.FDI.FDIDataSource("test");
+            try
+            {
+                ClientFDADevice device = NewDevice(source);
+                ItemCollection items = new ItemCollection();
+                items.Add(new Item("PV"));
+                ItemValueResultCollection values;
+                DiagnosticInfoCollection diagnostics;
+
+                Assert.False(StatusCode.IsGood(device.Read(new OperationContext(), items, out values, out diagnostics)));
+            }
+            finally
+            {
+                source.Stop();
+            }
         }
     }
 }

@@ -1,6 +1,8 @@
 // Tests of 002's input validators and of the value comparison they and the data items rest on.
 using SOLRELIO.Common;
+using SOLRELIO.Configuration;
 using SOLRELIO.Core;
+using SOLRELIO.Data;
 using SOLRELIO.Validators;
 using Xunit;
 
@@ -31,6 +33,26 @@ namespace ZALREVAN.Tests.SOLRELIO
             }
 
             Assert.Equal(valid, v.isValid(input));
+        }
+
+        [Fact]
+        public void ValidEditAfterAnInvalidOneIsNoLongerInvalid()
+        {
+            DataItem item = new DataItem(new VariableDefinition { Name = "Gain", DataType = "Int" }, ConfigurationTests.NewDevice(), null);
+            item.ForceSetDeviceValue((object)5);
+            object seen = null;
+            item.DeviceValueChanged += (s, e) => seen = item.DeviceValue;
+
+            item.SetUserValue("abc");
+            Assert.True(item.IsInvalidData);
+            item.SetUserValue("7");
+
+            Assert.False(item.IsInvalidData);
+            Assert.Null(item.ValidationError);
+            Assert.Equal(IOStatus.Edit, item.Status);
+
+            item.ForceSetDeviceValue((object)9);
+            Assert.Equal(9, seen);
         }
 
         [Fact]
