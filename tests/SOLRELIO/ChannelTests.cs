@@ -1,6 +1,14 @@
-// Tests of 002's channel base (DataAccess/ChannelBase): its traffic log.
+// Tests of 002's channel base (DataAccess/ChannelBase): its traffic log; of the request queue of its
+// data source (Network/DataSource); and of the device data transfer (Client/DeviceDataTransfer).
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using SOLRELIO.Client;
+using SOLRELIO.Common;
+using SOLRELIO.Configuration;
+using SOLRELIO.Data;
+using SOLRELIO.Network;
 using SOLRELIO.DataAccess;
 using Xunit;
 
@@ -18,6 +26,53 @@ namespace ZALREVAN.Tests.SOLRELIO
             }
         }
 
+        /// <summary>Test data source whose read blocks its worker until released.</summary>
+        private class BlockingSource : DataSource
+        {
+            internal readonly ManualResetEvent Reading = new ManualResetEvent(false), Release = new ManualResetEvent(false);
+
+            public override StatusCode Read(OperationContext context, ItemCollection itemsToRead, out ItemValueResult[] values, out DiagnosticInfo[] diagnosticInfos)
+            {
+                Reading.Set();
+                Release.WaitOne(5000);
+                values = new ItemValueResult[0];
+                diagnosticInfos = new DiagnosticInfo[0];
+                return StatusCode.Good;
+            }
+        }
+
+        [Fact]
+        public void CancelRequestsRemovesAQueuedWrite()
+        {
+            BlockingSource source = new BlockingSource();
+            source.ReadAsync(new OperationContext(), new Item("PV"), response => { });
+            Assert.True(source.Reading.WaitOne(5000));
+            OperationContext context = new OperationContext { SessionID = Guid.NewGuid() };
+            IAsyncResult write = source.WriteAsync(context, new ItemValue("SP", 1f), response => { });
+
+            source.CancelRequests(context.SessionID);
+            source.Release.Set();
+            source.Stop();
+
+            Assert.True(write.IsCompleted);
+        }
+
+        [Fact]
+        public void CancelRequestsOfOneSessionKeepsAnotherSessionsRunningRead()
+        {
+            BlockingSource source = new BlockingSource();
+            bool called = false;
+            IAsyncResult read = source.ReadAsync(new OperationContext { SessionID = Guid.NewGuid() }, new Item("PV"), response => called = true);
+            Assert.True(source.Reading.WaitOne(5000));
+
+            source.CancelRequests(Guid.NewGuid());
+            source.Release.Set();
+            SpinWait.SpinUntil(() => read.IsCompleted, 5000);
+            source.Stop();
+
+            Assert.True(called);
+        }
+
         [Fact]
         public void TrafficLogKeepsTheNewest101Entries()
         {
@@ -29,6 +84,55 @@ namespace ZALREVAN.Tests.SOLRELIO
 
             Assert.Equal(101, log.Count);
             Assert.Same(buffers[4], log[0]);
+        }
+
+        [Fact]
+        public void SecondTransferRunCopiesEveryItem()
+        {
+            ClientFDADevice device = ConfigurationTests.NewDevice();
+            FDADeviceConfiguration fda = new FDADeviceConfiguration();
+            SmartParserSection variables = new SmartParserSection("variableSection", fda);
+            fda.AddSection(variables);
+            foreach (string name in new[] { "A", "B", "C" })
+                variables.AddElement(new VariableDefinition { Name = name });
+            device.FDADeviceConfiguration = fda;
+            Copier copier = new Copier { Device = device };
+            DeviceDataTransfer transfer = new DeviceDataTransfer(copier, copier);
+            ItemValueCollection items = new ItemValueCollection();
+            foreach (string name in new[] { "A", "B", "C" })
+                items.Add(new ItemValue { Name = name });
+            transfer.SetCollection(items);
+            int reported = 0;
+            AutoResetEvent done = new AutoResetEvent(false);
+            transfer.DataTransferStatus += A => reported++;
+            transfer.DataTransferCompleted += A => done.Set();
+
+            transfer.Start();
+            Assert.True(done.WaitOne(10000));
+            transfer.Start();
+            Assert.True(done.WaitOne(10000));
+
+            Assert.Equal(6, reported);
+        }
+
+        private class Copier : IDeviceDataDownload, IDeviceDataUpload
+        {
+            public global::SOLRELIO.Network.IDevice Device { get; set; }
+            public int GetTotalItemToCollect() { return 0; }
+            public StatusCode Read(UploadDownloadItemCollection itemsToRead, out UploadDownloadResultItemCollection result, out DiagnosticInfoCollection diagnosticInfoCollection)
+            {
+                result = new UploadDownloadResultItemCollection();
+                foreach (UploadDownloadItem item in itemsToRead)
+                    result.Add(new UploadDownloadResultItem(item.ItemName) { Statuscode = StatusCode.Good });
+                diagnosticInfoCollection = new DiagnosticInfoCollection();
+                return StatusCode.Good;
+            }
+            public StatusCode Write(UploadDownloadItemCollection itemsToWrite, out UploadDownloadResultItemCollection result, out DiagnosticInfoCollection diagnosticInfoCollection)
+            {
+                result = new UploadDownloadResultItemCollection();
+                diagnosticInfoCollection = new DiagnosticInfoCollection();
+                return StatusCode.Good;
+            }
         }
     }
 }
