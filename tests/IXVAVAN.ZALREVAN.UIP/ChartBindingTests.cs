@@ -32,7 +32,7 @@ namespace ZALREVAN.Tests.UIP
 
         private static string SourceOf(string xamlFile, [CallerFilePath] string testFile = "")
         {
-            return Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "001_IXVAVANZALREVANUIP", "src", xamlFile);
+            return Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "IXVAVAN.ZALREVAN.UIP", "src", xamlFile);
         }
     }
 }
