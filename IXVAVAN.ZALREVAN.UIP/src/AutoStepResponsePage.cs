@@ -43,7 +43,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 (_StepResponseTrend as StepResponseTrend).ViewModel.DataPoints = dataCollection;
             }
 
-            // Bug 701. (ESROADMAP-18433)Invalidate the graph after changes are made. 
+            // Invalidate the graph after changes are made.
             if (_StepResponseTrend != null)
             {
                 System.Windows.Data.CollectionViewSource.GetDefaultView((_StepResponseTrend as StepResponseTrend).ViewModel.DataPoints).Refresh();

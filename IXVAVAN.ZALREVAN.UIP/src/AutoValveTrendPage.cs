@@ -45,7 +45,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 (_ValveSignatureTrend as ValveSignatureTrend).ViewModel.X2DataPoints = x2dataPoints; 
             }
 
-            // Bug 701. (ESROADMAP-18433)Invalidate the graph after changes are made. 
+            // Invalidate the graph after changes are made.
             if (_ValveSignatureTrend != null)
             {
                 System.Windows.Data.CollectionViewSource.GetDefaultView((_ValveSignatureTrend as ValveSignatureTrend).ViewModel.X1DataPoints).Refresh();

@@ -105,7 +105,7 @@ namespace IXVAVAN.ZALREVAN.UIP
         /// </summary>
         internal void LegendVisibility(bool status)
         {
-            // Showing pressure output 1 hides pressure output 2 and the reverse, and its legend
+            // A true status (pressure output 2 deactivated) hides pressure output 2, and its legend
             // check box follows the same state.
             UpdateChartVisibility("lnsPressureOutput2", !status);
         }
