@@ -154,9 +154,8 @@ namespace SOLRELIO.Controls
                 this.Orientation = Orientation.Vertical;
             }
 
-            // Only one alignment is applied: a Center or Bottom vertical alignment stops the
-            // horizontal one being read, and when neither is set the horizontal alignment defaults
-            // to Center.
+            // Each axis is read on its own; a horizontal alignment other than Right or Left gives
+            // Center.
             if (stackLayoutDefn.VerticalAlignment == "Center")
             {
                 this.VerticalAlignment = VerticalAlignment.Center;
@@ -165,7 +164,8 @@ namespace SOLRELIO.Controls
             {
                 this.VerticalAlignment = VerticalAlignment.Bottom;
             }
-            else if (stackLayoutDefn.HorizontalAlignment == "Right")
+
+            if (stackLayoutDefn.HorizontalAlignment == "Right")
             {
                 this.HorizontalAlignment = HorizontalAlignment.Right;
             }
