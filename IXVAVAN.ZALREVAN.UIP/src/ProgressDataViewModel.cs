@@ -186,10 +186,10 @@ namespace IXVAVAN.ZALREVAN.UIP
             TestItem _testItem = _ProgressDataCollection.Where(PD => PD.Name.Equals("ValveSignatureTest")).FirstOrDefault() as TestItem;
             if (_testItem != null && _testItem.IsSeleted && !IsAborted)
             {
-                // Invoke blocks the worker until the test method returns on the UI thread, so the
-                // tests run strictly one after another and the polling loops inside them run on
-                // the dispatcher.
-                Application.Current.Dispatcher.Invoke(new Action(delegate { ValveSignatureTest(_testItem); }));
+                // The tests run strictly one after another on the worker thread, so their polling
+                // loops leave the window free for Abort. Only the trend fetch, which fills the
+                // chart's collections, is sent to the dispatcher.
+                ValveSignatureTest(_testItem);
             }
 
             if (IsAborted) return;
@@ -199,7 +199,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 // Waits until the device reports ActualMode "1" before the next test drives the
                 // valve. This wait has no timeout and does not check IsAborted.
                 CheckForActualMode();
-                Application.Current.Dispatcher.Invoke(new Action(delegate { StepResponseTest(_testItem); }));
+                StepResponseTest(_testItem);
             }
 
             if (IsAborted) return;
@@ -207,7 +207,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             if (_testItem != null && _testItem.IsSeleted && !IsAborted)
             {
                 CheckForActualMode();
-                Application.Current.Dispatcher.Invoke(new Action(delegate { SpeedOverPositionTest(_testItem); }));
+                SpeedOverPositionTest(_testItem);
             }
 
             if (IsAborted) return;
@@ -215,8 +215,6 @@ namespace IXVAVAN.ZALREVAN.UIP
             if (_testItem != null && _testItem.IsSeleted && !IsAborted)
             {
                 CheckForActualMode();
-                // Leakage and valve seat tests are called directly on the worker thread, not
-                // through the dispatcher like the three trend tests above.
                 StartLeakageTest(_testItem);
             }
 
@@ -362,7 +360,7 @@ namespace IXVAVAN.ZALREVAN.UIP
             // the last StartTest or Read status.
             if (_IsGetDataCompleted)
             {
-                _StatusCode = _ValveSignatureTrend.GetTrend(testItem);
+                Application.Current.Dispatcher.Invoke(new Action(delegate { _StatusCode = _ValveSignatureTrend.GetTrend(testItem); }));
             }
 
             #endregion
@@ -483,7 +481,7 @@ namespace IXVAVAN.ZALREVAN.UIP
 
             if (_IsGetDataCompleted)
             {
-                _StatusCode = stepResponseTrend.GetTrend(testItem);
+                Application.Current.Dispatcher.Invoke(new Action(delegate { _StatusCode = stepResponseTrend.GetTrend(testItem); }));
             }
 
             #endregion
@@ -598,7 +596,7 @@ namespace IXVAVAN.ZALREVAN.UIP
 
             if (_IsGetDataCompleted)
             {
-                _StatusCode = _SpeedOverPositionTrend.GetTrend(testItem);
+                Application.Current.Dispatcher.Invoke(new Action(delegate { _StatusCode = _SpeedOverPositionTrend.GetTrend(testItem); }));
             }
 
             #endregion
