@@ -484,7 +484,7 @@ namespace SOLRELIO.FDI
 
         /// <summary>
         /// Executes the query block (synchronous) method. This works by calling the scan counter func except that it calls it repeatedly
-        /// until the response is received or an exception occurs. The caller is blocked while the result is being read.
+        /// until the response is received, an exception occurs or 5 minutes pass. The caller is blocked while the result is being read.
         /// </summary>
         /// <param name="query">The query.</param>
         /// <returns>
@@ -512,8 +512,8 @@ namespace SOLRELIO.FDI
             //Define our timer, that will control how long we will wait for
             //the response
             HiPerfTimer hipTimer = new HiPerfTimer();
-            // The 300000 ms limit only causes an error to be logged; the loop keeps waiting until
-            // the result completes or the master stops.
+            // After 300000 ms the wait ends with an error logged and the result is returned as it
+            // is; one still not completed has no status code, which the callers treat as failed.
             hipTimer.Start(300000);//5 minute
 
             MSG msgApi;
@@ -529,12 +529,14 @@ namespace SOLRELIO.FDI
                     {
                         TranslateMessage(ref msgApi);
                         DispatchMessage(ref msgApi);
-                        if (query.AsyncResult.IsCompleted || _StopMaster)
+                        if (query.AsyncResult.IsCompleted || _StopMaster || hipTimer.IsExpired)
                             break;
-                        if (hipTimer.IsExpired)
-                        {
-                            Log.Error("Timer expired while waiting, response delayed error!");
-                        }
+                    }
+
+                    if (hipTimer.IsExpired)
+                    {
+                        Log.Error("Timer expired while waiting, response delayed error!");
+                        break;
                     }
 
                     // This sleep runs whenever the queue is empty so polling does not use a full
