@@ -210,10 +210,19 @@ namespace ZALREVAN_FastTrendUIP.BL.Views
                 // result is read only after Invoke returns.
                 this.Dispatcher.Invoke((Action)(() =>
                 {
+                    // EndClose runs on this thread; if it already ran, the model made above is
+                    // disposed here instead of initialized.
+                    if (_UipState == UipState.DeActive)
+                    {
+                        Dispose();
+                        return;
+                    }
                     result = _DeviceModel.Initialize();
                     //Loading gui
                     Task.Factory.StartNew(() => { InitializeGUI(); });
                 }));
+                // Once closed, the device model is disposed, so communication is not enabled.
+                if (_UipState == UipState.DeActive) return;
                 // On failure communication stays off and SystemGuiLabel stays unset, but the state
                 // is still Active, so a later close is allowed.
                 if (!result)
@@ -305,6 +314,8 @@ namespace ZALREVAN_FastTrendUIP.BL.Views
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
+                // No view is built for a UIP that EndClose has already closed.
+                if (_UipState == UipState.DeActive) return;
                 _DeviceUiView = new DeviceUIView(_DeviceModel, _Log, "ZALREVAN_FastTrendUIP.BL", "1.0.5");
                 // On failure the view is not added to the grid and no Close handler is attached,
                 // so the control stays empty.
