@@ -42,6 +42,18 @@ namespace ZALREVAN.Tests.SOLRELIO
         }
 
         [Fact]
+        public void SecondSectionOfAKnownNameParsesIntoTheRegisteredOne()
+        {
+            Configuration configuration = new Configuration();
+            Assert.True(configuration.Load(Path.Combine(DataDir, "Config.xml")));
+            SmartParserSection second = new SmartParserSection("itemSection", configuration);
+
+            second.Process(new ConfigXmlReader("<itemSection><add typeof=\"Item\" name=\"e\"/></itemSection>", "Extra.xml", 0));
+
+            Assert.True(configuration.GetSection("itemSection").ContainsElement("e"));
+        }
+
+        [Fact]
         public void RegistryFindsTheDeviceDefinitionForAVersion()
         {
             DeviceRegistry registry = new DeviceRegistry(NewPackage());

@@ -119,8 +119,8 @@ namespace SOLRELIO.Configuration
 				_Configuration.AddSection(configurationSection);
 			}
 
-			Depth = configXmlReader.Depth;
-			ProcessDataItems(this, configXmlReader);
+			configurationSection.Depth = configXmlReader.Depth;
+			ProcessDataItems(configurationSection, configXmlReader);
 		}
 
 		#endregion

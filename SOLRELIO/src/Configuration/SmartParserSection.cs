@@ -488,9 +488,9 @@ namespace SOLRELIO.Configuration
 			try
 			{
 				// The section's depth is the bound that the parent climb in Parse stops at.
-				Depth = configXmlReader.Depth;
+				configurationSection.Depth = configXmlReader.Depth;
 				configXmlReader.Read();
-				Parse(this, configXmlReader);
+				Parse(configurationSection, configXmlReader);
 			}
 			catch (Exception ex)
 			{
