@@ -1,5 +1,6 @@
 // Tests of 002's channel base (DataAccess/ChannelBase): its traffic log; of the request queue of its
-// data source (Network/DataSource); and of the device data transfer (Client/DeviceDataTransfer).
+// data source (Network/DataSource); of the device data transfer (Client/DeviceDataTransfer); and of
+// polling connections for devices (Infrastructure/DeviceFinder).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,9 +8,12 @@ using System.Threading;
 using SOLRELIO.Client;
 using SOLRELIO.Common;
 using SOLRELIO.Configuration;
+using SOLRELIO.Connection;
+using SOLRELIO.Core;
 using SOLRELIO.Data;
 using SOLRELIO.Network;
 using SOLRELIO.DataAccess;
+using SOLRELIO.Infrastructure;
 using Xunit;
 
 namespace ZALREVAN.Tests.SOLRELIO
@@ -113,6 +117,47 @@ namespace ZALREVAN.Tests.SOLRELIO
             Assert.True(done.WaitOne(10000));
 
             Assert.Equal(6, reported);
+        }
+
+        [Fact]
+        public void PollOfTwoConnectionsReturnsTheDevicesOfBoth()
+        {
+            SOLRELIOContainer container = new SOLRELIOContainer();
+            container.RegisterInstance<IConnectionService>(new OneDeviceService());
+            DeviceFinder finder = new DeviceFinder(container);
+            DeviceIdentifierList found = null;
+            AutoResetEvent done = new AutoResetEvent(false);
+            finder.DevicePollCompleted += (sender, args) => { found = args.DeviceList; done.Set(); };
+
+            finder.PollDevices("local", new List<string> { "COM1", "COM2" });
+
+            Assert.True(done.WaitOne(10000));
+            Assert.Equal(new[] { "COM1", "COM2" }, found.Select(D => D.DeviceTag));
+        }
+
+        /// <summary>Test connection service whose finder for each connection has found one device, tagged with the connection.</summary>
+        private class OneDeviceService : IConnectionService
+        {
+            public StatusCode Poll(string serverUrl, string deviceConnectionString, out IDeviceFinder finder)
+            {
+                finder = new OneDeviceFinder(deviceConnectionString);
+                return StatusCode.Good;
+            }
+            public StatusCode ConnectDevice(string serverUrl, string deviceConnectionString, out IDataSourceConnector deviceConnection) { throw new NotSupportedException(); }
+            public global::SOLRELIO.Network.IDevice SetupDevice(IDataSource dataSource) { throw new NotSupportedException(); }
+        }
+
+        private class OneDeviceFinder : IDeviceFinder
+        {
+            private readonly string _Tag;
+            public OneDeviceFinder(string tag) { _Tag = tag; }
+            public void Initialize(NamedProperties connectionProperties) { }
+            public void Find() { }
+            public void Stop() { }
+            public bool IsInProgress() { return false; }
+            public int GetTimeRemaining() { return 0; }
+            public string GetCurrentPollDevice() { return null; }
+            public DeviceIdentifierList GetDeviceList() { return new DeviceIdentifierList { new DeviceIdentity { DeviceTag = _Tag } }; }
         }
 
         private class Copier : IDeviceDataDownload, IDeviceDataUpload

@@ -155,6 +155,7 @@ namespace SOLRELIO.Infrastructure
 
                 int progress = 0;
                 Common.DeviceIdentifierList list = null;
+                Common.DeviceIdentifierList found = new Common.DeviceIdentifierList();
                 foreach (PollPair item in polls)
                 {
                     pp = item;
@@ -186,9 +187,10 @@ namespace SOLRELIO.Infrastructure
                         {
                             finder.Stop();
                         }
-                        // Each finder overwrites list, so the result is the list of the last
-                        // finder polled.
-                        list = finder.GetDeviceList();
+                        // Each finder's devices are added to those of the finders before it, so
+                        // the result holds the devices of every finder polled.
+                        found.AddRange(finder.GetDeviceList());
+                        list = found;
                     }
                 }
                 // A final 100% report goes out before the completion event.
