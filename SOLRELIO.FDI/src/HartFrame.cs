@@ -374,7 +374,7 @@ namespace SOLRELIO.FDI
             _Index = 0;
         }
 
-        private void PackAddress()
+        private void PackAddress(HartMasterType masterType)
         {
             // The address is rebuilt from its parts here, which replaces any value set through
             // Address.
@@ -382,7 +382,7 @@ namespace SOLRELIO.FDI
             // The address follows the delimiter, as its width in Pack does.
             if (IsLongAddress)
             {
-                if (_MasterType == HartMasterType.PrimaryMaster)
+                if (masterType == HartMasterType.PrimaryMaster)
                 {
                     _Address = 0x80;
                 }
@@ -400,7 +400,7 @@ namespace SOLRELIO.FDI
             }
             else
             {
-                if (_MasterType == HartMasterType.PrimaryMaster)
+                if (masterType == HartMasterType.PrimaryMaster)
                 {
                     _Address = 0x80;
                 }
@@ -578,7 +578,7 @@ namespace SOLRELIO.FDI
             // The address is written from its last byte backwards, so the most significant byte
             // comes first.
             int addrIndex = index + addrSize - 1;
-            PackAddress();
+            PackAddress(masterType);
             for (int ai = 0; ai < addrSize; ai++)
             {
                 frameBuffer[addrIndex] = (byte)(_Address & 0xff);

@@ -47,5 +47,13 @@ namespace ZALREVAN.Tests.FDI
             corrupted.Unpack(packed.Skip(frame.PreampleCount).ToArray());
             Assert.True(corrupted.CheckSumError);
         }
+
+        [Fact]
+        public void PackTakesTheMasterTypeFromItsArgument()
+        {
+            HartFrame frame = new HartFrame() { Delimiter = HartDelimiter.MasterToSlave, PollingAddress = 1 };
+
+            Assert.Equal(0x81, frame.Pack(HartMasterType.PrimaryMaster)[frame.PreampleCount + 1]);
+        }
     }
 }
