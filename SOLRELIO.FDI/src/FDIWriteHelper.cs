@@ -78,12 +78,16 @@ namespace SOLRELIO.FDI
             try
             {
                 // Order of steps: take the lock, enter direct access, transfer, leave direct
-                // access. Every failure is stored on the response and the callback is invoked.
+                // access, release the lock. Every failure is stored on the response and the
+                // callback is invoked; once the lock is taken, it is released before that.
                 _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
                 {
                     try
                     {
                         _DeviceAccess.AccessControl.EndInitLock(arInitLock);
+                        // The lock is held from here on, so every report below releases it first.
+                        Action<TransferResponse> reportToCaller = transferResponseCallback;
+                        transferResponseCallback = response => ExitLock(lockNodeSpecifier, response, reportToCaller);
                         _DeviceAccess.DirectAccess.BeginInitDirectAccess("", (directInitLock) =>
                         {
                             try
@@ -99,8 +103,6 @@ namespace SOLRELIO.FDI
                                             transferResponse.TransferData = _DeviceAccess.DirectAccess.EndTransfer(arWrite);
                                             try
                                             {
-                                                // The device lock taken above is never released on
-                                                // this path; only direct access is exited.
                                                 _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, arExitLock =>
                                                 {
                                                      try
@@ -155,6 +157,34 @@ namespace SOLRELIO.FDI
             {
                 transferResponse.Exception = e;
                 transferResponseCallback(transferResponse);
+            }
+        }
+
+        /// <summary>
+        /// Releases the device lock taken on the root node, then runs the callback. A failure to
+        /// release is stored on the response, and the callback still runs once.
+        /// </summary>
+        private void ExitLock<T>(NodeSpecifier lockNodeSpecifier, T response, Action<T> responseCallback) where T : Response
+        {
+            try
+            {
+                _DeviceAccess.AccessControl.BeginExitLock(lockNodeSpecifier, arExitLock =>
+                {
+                    try
+                    {
+                        _DeviceAccess.AccessControl.EndExitLock(arExitLock);
+                    }
+                    catch (Exception e)
+                    {
+                        response.Exception = e;
+                    }
+                    responseCallback(response);
+                }, "BeginExitLock");
+            }
+            catch (Exception e)
+            {
+                response.Exception = e;
+                responseCallback(response);
             }
         }
     }

@@ -124,6 +124,23 @@ namespace ZALREVAN.Tests.FDI
             Assert.False(_Device.Locks.IsLocked);
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void HartCommandTransferReleasesTheDeviceLock(bool deviceAnswers)
+        {
+            if (deviceAnswers)
+            {
+                _Device.SetCommandResponse(33, new byte[] { 0, 0, 2, 39, 0x41, 0x48, 0x00, 0x00 });
+            }
+
+            ItemValueResult[] values;
+            Assert.Equal(deviceAnswers, StatusCode.IsGood(Read(out values, "Slot0Value")));
+
+            Assert.Single(_Device.Direct.Transfers);
+            Assert.False(_Device.Locks.IsLocked);
+        }
+
         [Fact]
         public void WriteOfItemWithoutDDEntryFails()
         {
