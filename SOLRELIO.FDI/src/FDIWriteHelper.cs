@@ -49,7 +49,7 @@ namespace SOLRELIO.FDI
                             catch (Exception e)
                             {
                                 writeResponse.Exception = e;
-                                writeResponseCallback(writeResponse);
+                                ExitLock(lockNodeSpecifier, writeResponse, writeResponseCallback);
                                 Log.Debug("StartWrite :: Exception occurred while writing. ",writeResponse.Exception);
                             }
                         }, "BeginWrite");

@@ -124,6 +124,19 @@ namespace ZALREVAN.Tests.FDI
             Assert.False(_Device.Locks.IsLocked);
         }
 
+        [Fact]
+        public void FailedWriteReleasesTheDeviceLock()
+        {
+            WriteResponse response = null;
+
+            // The stand-in host refuses an empty write list when the write ends.
+            new FDIWriteHelper(_Device).StartWrite(new Fdi.FdiList<WriteSpecifier>(), r => response = r);
+
+            Assert.True(SpinWait.SpinUntil(() => response != null, 5000));
+            Assert.NotNull(response.Exception);
+            Assert.False(_Device.Locks.IsLocked);
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
