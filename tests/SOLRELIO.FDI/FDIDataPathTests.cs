@@ -125,6 +125,36 @@ namespace ZALREVAN.Tests.FDI
         }
 
         [Fact]
+        public void FailedWriteReleasesTheDeviceLock()
+        {
+            WriteResponse response = null;
+
+            // The stand-in host refuses an empty write list when the write ends.
+            new FDIWriteHelper(_Device).StartWrite(new Fdi.FdiList<WriteSpecifier>(), r => response = r);
+
+            Assert.True(SpinWait.SpinUntil(() => response != null, 5000));
+            Assert.NotNull(response.Exception);
+            Assert.False(_Device.Locks.IsLocked);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void HartCommandTransferReleasesTheDeviceLock(bool deviceAnswers)
+        {
+            if (deviceAnswers)
+            {
+                _Device.SetCommandResponse(33, new byte[] { 0, 0, 2, 39, 0x41, 0x48, 0x00, 0x00 });
+            }
+
+            ItemValueResult[] values;
+            Assert.Equal(deviceAnswers, StatusCode.IsGood(Read(out values, "Slot0Value")));
+
+            Assert.Single(_Device.Direct.Transfers);
+            Assert.False(_Device.Locks.IsLocked);
+        }
+
+        [Fact]
         public void WriteOfItemWithoutDDEntryFails()
         {
             ItemValueCollection items = new ItemValueCollection { new ItemValue("Unknown", 1f) };
