@@ -28,6 +28,7 @@ namespace ZALREVAN.Tests.SOLRELIO
         [InlineData("(A Or B) And C", true)]
         [InlineData("Not (A And C)", false)]
         [InlineData("A Or B And C And D", true)]
+        [InlineData("A And B Or D", false)]
         public void ExpressionEvaluatesOverTheFeatures(string expression, bool expected)
         {
             Assert.Equal(expected, new FeatureExpression(new Features()).Evaluate(expression));

@@ -26,9 +26,9 @@ namespace SOLRELIO.Feature
         }
 
         /// <summary>
-        /// Operators are stacked while names are turned into invoke nodes. A "Not" directly before
-        /// a name is applied to that name at once; the rest are combined after the scan, latest
-        /// operator first.
+        /// Tokens are read from the last to the first while names are turned into invoke nodes,
+        /// so each operator is applied as soon as it is read, to the operands that follow it; e.g.
+        /// "Or And A B C" gives OrElse(AndAlso(A, B), C).
         /// </summary>
         private bool Resolve(string expressionString)
         {
@@ -42,8 +42,8 @@ namespace SOLRELIO.Feature
             Stack<string> stackOperator = new Stack<string>();
             Stack<Expression> stackExpression = new Stack<Expression>();     
             
-            //Traverse the Array   
-            for (int index = 0; index < prefixArray.Length; index++)   
+            //Traverse the Array from the end   
+            for (int index = prefixArray.Length - 1; index >= 0; index--)   
             {   
                 string mToken = prefixArray[index];
                 switch (mToken)   
@@ -54,8 +54,8 @@ namespace SOLRELIO.Feature
                         stackOperator.Push(mToken);   
                         break;
                     default:
-                        // Only a "Not" on top of the operator stack binds to the next name.
-                        // Example: "And Not A B" gives AndAlso(Not(A), B).
+                        // Operators are applied in the same pass they are read, so the stack
+                        // holds no "Not" here; "And Not A B" gives AndAlso(Not(A), B) below.
                         if (stackOperator.Count > 0 && stackOperator.Peek() == "Not")
                         {
                             stackOperator.Pop();
@@ -71,39 +71,39 @@ namespace SOLRELIO.Feature
 
                         break;
                 } 
-            }
             
-            // Binary operators pop two operands. The earlier pushed one becomes the left side, so
-            // short-circuiting follows the token order.
-            while (stackOperator.Count != 0)   
-            {   
-                string operatorSymbol = stackOperator.Pop();   
-                switch (operatorSymbol)   
+                // Binary operators pop two operands. The later pushed one is the earlier token and
+                // becomes the left side, so short-circuiting follows the token order.
+                while (stackOperator.Count != 0)   
                 {   
-                    case "And":   
+                    string operatorSymbol = stackOperator.Pop();   
+                    switch (operatorSymbol)   
                     {   
-                        Expression operand1 = stackExpression.Pop();   
-                        Expression operand2 = stackExpression.Pop();   
-                        Expression expression = Expression.AndAlso(operand2, operand1);   
-                        stackExpression.Push(expression);   
-                        break;   
+                        case "And":   
+                        {   
+                            Expression operand1 = stackExpression.Pop();   
+                            Expression operand2 = stackExpression.Pop();   
+                            Expression expression = Expression.AndAlso(operand1, operand2);   
+                            stackExpression.Push(expression);   
+                            break;   
+                        }   
+                        case "Or":   
+                        {   
+                            Expression operand1 = stackExpression.Pop();   
+                            Expression operand2 = stackExpression.Pop();   
+                            Expression expression = Expression.OrElse(operand1, operand2);   
+                            stackExpression.Push(expression);   
+                            break;   
+                        }   
+                        case "Not":   
+                        {   
+                            Expression operand2 = stackExpression.Pop();   
+                            Expression expression = Expression.Not(operand2);   
+                            stackExpression.Push(expression);   
+                            break;   
+                        }   
                     }   
-                    case "Or":   
-                    {   
-                        Expression operand1 = stackExpression.Pop();   
-                        Expression operand2 = stackExpression.Pop();   
-                        Expression expression = Expression.OrElse(operand2, operand1);   
-                        stackExpression.Push(expression);   
-                        break;   
-                    }   
-                    case "Not":   
-                    {   
-                        Expression operand2 = stackExpression.Pop();   
-                        Expression expression = Expression.Not(operand2);   
-                        stackExpression.Push(expression);   
-                        break;   
-                    }   
-                }   
+                }
             }
 
             // Only checked in debug builds. Unbalanced input either fails on an empty stack pop or
