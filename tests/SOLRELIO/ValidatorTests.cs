@@ -60,5 +60,14 @@ namespace ZALREVAN.Tests.SOLRELIO
         {
             Assert.NotEqual(0, new ValueComparer("Double").Comapre(1.000001, 1.000004));
         }
+
+        [Theory]
+        [InlineData("Float")]
+        [InlineData("Double")]
+        public void UnequalValuesCompareWithOppositeSignsEitherWay(string dataType)
+        {
+            ValueComparer comparer = new ValueComparer(dataType);
+            Assert.Equal(-comparer.Comapre(1.5, 2.5), comparer.Comapre(2.5, 1.5));
+        }
     }
 }

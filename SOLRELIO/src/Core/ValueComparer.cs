@@ -113,8 +113,8 @@ namespace SOLRELIO.Core
             }
            else
             {
-                // Float and Real only report equality: 0 when the difference is below
-                // float.Epsilon, otherwise 1, never -1, so this branch gives no ordering.
+                // Float and Real give 0 when the difference is below float.Epsilon; otherwise the
+                // sign follows the other types below: -1 when the left value is greater, else 1.
                 if (_DataType == "Float" || _DataType == "Real")
                 {
                     float lVal = Convert.ToSingle(l);
@@ -124,7 +124,7 @@ namespace SOLRELIO.Core
                     {
                         return 0;
                     }
-                    return 1;
+                    return lVal > rVal ? -1 : 1;
                 }
                 else if (_DataType == "Double")
                 {
@@ -135,7 +135,7 @@ namespace SOLRELIO.Core
                         {
                             return 0;
                         }
-                        return 1;
+                        return lVal > rVal ? -1 : 1;
                 }
                 else
                 {
