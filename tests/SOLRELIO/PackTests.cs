@@ -11,6 +11,7 @@ namespace ZALREVAN.Tests.SOLRELIO
         [Theory]
         [InlineData("Int16", 2, "-2", "FFFE")]
         [InlineData("Int32", 4, "305419896", "12345678")]
+        [InlineData("Int32", 4, "-2", "FFFFFFFE")]
         [InlineData("UInt32", 4, "4023233417", "EFCDAB89")]
         [InlineData("Float", 4, "1.5", "3FC00000")]
         [InlineData("Packed", 6, "ABCD1234", "0420C4C72CF4")]

@@ -752,15 +752,15 @@ namespace SOLRELIO.Core
                case "UInt32":
                case "Int32":
                    {
-                       // Int32 is also returned as uint, so negative values come back as large
-                       // positives.
+                       // UInt32 is returned as uint and Int32 as int, so negative values keep
+                       // their sign.
                        uint value = 0x00;
                        for (int k = 0; k < 4; k++)
                        {
                            value <<= 8;
                            value |= dataBuffer[k];
                        }
-                       _Value = value;
+                       _Value = _DataType == "Int32" ? (object)(int)value : value;
                    }
                    break;
 

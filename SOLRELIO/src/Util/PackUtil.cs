@@ -198,8 +198,8 @@ namespace SOLRELIO.Util
 				case "Int24":
 					uint int24 = 0;
 					int byteIndex = 0;
-					// Builds a big-endian unsigned value; the result is uint even for the Int24
-					// and Int32 types.
+					// Builds a big-endian unsigned value; Int24 keeps it as uint, Int32 returns
+					// it as int so negative values keep their sign.
 					for (int j = 0; j < 3; j++)
 					{
 						int24 <<= 8;
@@ -218,7 +218,7 @@ namespace SOLRELIO.Util
 						int32 |= dataBuffer[byteIndex];
 						byteIndex++;
 					}
-					param.Value = int32;
+					param.Value = (int)int32;
 					break;
 
 				case "Packed":
