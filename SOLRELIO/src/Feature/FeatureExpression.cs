@@ -54,20 +54,11 @@ namespace SOLRELIO.Feature
                         stackOperator.Push(mToken);   
                         break;
                     default:
-                        // Operators are applied in the same pass they are read, so the stack
-                        // holds no "Not" here; "And Not A B" gives AndAlso(Not(A), B) below.
-                        if (stackOperator.Count > 0 && stackOperator.Peek() == "Not")
-                        {
-                            stackOperator.Pop();
-                            Expression expression = Expression.Invoke(predicate, Expression.Constant(mToken));
-                            Expression unary = Expression.Not(expression);
-                            stackExpression.Push(unary);
-                        }
-                        else
-                        {
-                            Expression expression = Expression.Invoke(predicate, Expression.Constant(mToken));
-                            stackExpression.Push(expression);
-                        }
+                        // Operators are applied in the same pass they are read, so a "Not" is
+                        // applied below, to the name read just before it: "And Not A B" gives
+                        // AndAlso(Not(A), B).
+                        Expression expression = Expression.Invoke(predicate, Expression.Constant(mToken));
+                        stackExpression.Push(expression);
 
                         break;
                 } 
