@@ -334,10 +334,13 @@ namespace SOLRELIO.FDI
         /// <returns>这个函数做克隆的模式存储当前模式的副本。</returns>
         public object Clone()
         {
-            // The manufacturer, device type, device ID, polling address and master type are not
-            // copied. The clone keeps their defaults.
             HartFrame cloneObj = new HartFrame();
             cloneObj._Address = this._Address;
+            cloneObj._ManufactureID = this._ManufactureID;
+            cloneObj._DeviceTypeCode = this._DeviceTypeCode;
+            cloneObj._DeviceID = this._DeviceID;
+            cloneObj._PollingAddress = this._PollingAddress;
+            cloneObj._MasterType = this._MasterType;
             cloneObj._CheckSum = this.CheckSum;
             cloneObj._Command = this._Command;
             cloneObj._CommaFDAtaLength = this._CommaFDAtaLength;
@@ -557,7 +560,7 @@ namespace SOLRELIO.FDI
                 CommaFDAtaLength = (byte)this.Data.Length;
             }
             if (Command > 0xff)
-                total++;
+                total += 2;
 
             byte[] frameBuffer = new byte[total];
 
@@ -594,8 +597,12 @@ namespace SOLRELIO.FDI
             {
                 frameBuffer[index] = (byte)0x1f;
                 index++;
-                // Only the low byte of the command follows the 31. For example, 862 (0x35E) is
-                // sent as 31 then 0x5E.
+                // The two command bytes open the data field and are counted in the byte count.
+                // For example, 862 (0x35E) with no data is sent as 31, 2, 0x03, 0x5E.
+                frameBuffer[index] = (byte)(CommaFDAtaLength + 2);
+                index++;
+                frameBuffer[index] = (byte)(Command >> 8);
+                index++;
                 frameBuffer[index] = (byte)(0xff & Command);
                 index++;
             }
@@ -603,9 +610,9 @@ namespace SOLRELIO.FDI
             {
                 frameBuffer[index] = (byte)Command;
                 index++;
+                frameBuffer[index] = (byte)CommaFDAtaLength;
+                index++;
             }
-            frameBuffer[index] = (byte)CommaFDAtaLength;
-            index++;
             if (this.Data != null)
                 Array.Copy(this.Data, 0, frameBuffer, index, this.Data.Length);
             // The index advances by the byte count even when Data is null. A nonzero count with no

@@ -1,6 +1,6 @@
 // Tests of 004's HartFrame: packing a HART master request and unpacking it again, with the
 // checksum, for the short (polling address) and the long (unique identifier) address; a frame
-// cut before its check byte is a checksum error.
+// cut before its check byte is a checksum error, and a clone packs the same frame.
 using System.Linq;
 using SOLRELIO.FDI;
 using Xunit;
@@ -28,8 +28,10 @@ namespace ZALREVAN.Tests.FDI
                 Data = new byte[] { 2, 0 },
             };
 
+            HartFrame clone = (HartFrame)frame.Clone();
             byte[] packed = frame.Pack(HartMasterType.PrimaryMaster);
             Assert.Equal(expectedHex, string.Concat(packed.Select(b => b.ToString("X2"))));
+            Assert.Equal(packed, clone.Pack(HartMasterType.PrimaryMaster));
 
             HartFrame truncated = new HartFrame();
             truncated.Unpack(packed.Skip(frame.PreampleCount).Take(packed.Length - frame.PreampleCount - 1).ToArray());
@@ -46,6 +48,16 @@ namespace ZALREVAN.Tests.FDI
             HartFrame corrupted = new HartFrame();
             corrupted.Unpack(packed.Skip(frame.PreampleCount).ToArray());
             Assert.True(corrupted.CheckSumError);
+        }
+
+        [Fact]
+        public void PacksAnExpandedCommandAsTwoBytesAfter31()
+        {
+            HartFrame frame = new HartFrame() { Delimiter = HartDelimiter.MasterToSlave, PollingAddress = 1, Command = 862, Data = new byte[] { 7 } };
+
+            byte[] packed = frame.Pack(HartMasterType.PrimaryMaster);
+
+            Assert.Equal("FFFFFFFFFF" + "02" + "81" + "1F" + "03" + "035E" + "07" + "C5", string.Concat(packed.Select(b => b.ToString("X2"))));
         }
 
         [Fact]
