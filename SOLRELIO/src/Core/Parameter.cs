@@ -251,12 +251,9 @@ namespace SOLRELIO.Core
                                    int processItemValue = 0;
                                    bool isParsed = Int32.TryParse(_ProcessItemValue.ToString(), out processItemValue);
                                    if (!isParsed) break;
-                                   int processValue = 0;
-                                   // With Bitmask 0 the merged value stays 0.
-                                   if (_Bitmask != 0)
-                                   {
-                                       processValue = (processItemValue & _Bitmask) | (b << this.ShiftLeft);
-                                   }
+                                   // With Bitmask 0 no bits of the word are kept, and the
+                                   // shifted byte is the whole value.
+                                   int processValue = (processItemValue & _Bitmask) | (b << this.ShiftLeft);
                                    _ProcessItemValue = processValue;
                                }
                                else
@@ -708,8 +705,8 @@ namespace SOLRELIO.Core
                    break;
                case "Int8": //Signed char?
                    {
-                       // The raw byte is stored unsigned, so 0xFF reads as 255 and not -1.
-                       _Value = dataBuffer[0];
+                       // The raw byte is read signed, so 0xFF reads as -1.
+                       _Value = (sbyte)dataBuffer[0];
                    }
                    break;
 
@@ -737,15 +734,15 @@ namespace SOLRELIO.Core
                case "UInt24":
                case "Int24":
                    {
-                       // Signed and unsigned 24-bit read the same way, so a negative Int24 comes
-                       // back as a large positive uint.
+                       // UInt24 is returned as uint. Int24 is sign-extended from bit 23 and
+                       // returned as int, so 0xFFFFFE reads as -2.
                        uint value = 0x00;
                        for (int k = 0; k < 3; k++)
                        {
                            value <<= 8;
                            value |= dataBuffer[k];
                        }
-                       _Value = value;
+                       _Value = _DataType == "Int24" ? (object)((int)(value << 8) >> 8) : value;
                    }
                    break;
 

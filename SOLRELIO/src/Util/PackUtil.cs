@@ -198,15 +198,15 @@ namespace SOLRELIO.Util
 				case "Int24":
 					uint int24 = 0;
 					int byteIndex = 0;
-					// Builds a big-endian unsigned value; Int24 keeps it as uint, Int32 returns
-					// it as int so negative values keep their sign.
+					// Builds a big-endian unsigned value. Int24 is sign-extended from bit 23 and
+					// Int32 returned as int, so negative values keep their sign.
 					for (int j = 0; j < 3; j++)
 					{
 						int24 <<= 8;
 						int24 |= dataBuffer[byteIndex];
 						byteIndex++;
 					}
-					param.Value = int24;
+					param.Value = (int)(int24 << 8) >> 8;
 					break;
 
 				case "Int32":
