@@ -71,6 +71,9 @@ namespace ZALREVAN.Tests.SOLRELIO
             provider.LanguageChange = "de-DE";
 
             Assert.Equal("Ventil öffnen", provider.GetString("res_Open"));
+
+            provider.SetCurrentUICulture("en-US");
+            Assert.Equal("Open valve", provider.GetString("res_Open"));
         }
     }
 }

@@ -139,13 +139,13 @@ namespace SOLRELIO.Localization
 
         public void SetCurrentUICulture(string culture)
         {
-                        
+            _StringMap.Clear();
             LoadResourceFile(culture);
         }
 
         /// <summary>
         /// If the requested culture fails to load, the code falls back to en-US. The map is not
-        /// cleared first, so entries already loaded stay in place.
+        /// cleared between the two, so entries the failed load added stay in place.
         /// </summary>
         private void LoadResourceFile(string culture)
         {
