@@ -460,12 +460,13 @@ namespace SOLRELIO.UI
         /// <param name="item"></param>
         public void SubscribeItem(Item item)
         {
-            // Each call makes a new subscription for the single item; it is not added to
-            // _Subscriptions, so the class does not resume, pause or dispose it.
+            // Each call makes a new subscription for the single item. It joins _Subscriptions as
+            // the configured ones do, so the widget resumes, pauses and disposes it with them.
             IDeviceDataSubscription deviceSubscription =
                 Device.CreateSubscription(Guid.NewGuid().ToString(), _SessionID);
 
             SubscribeItem(item, ref deviceSubscription);
+            _Subscriptions.Add(deviceSubscription);
         }
 
         /// <summary>
@@ -2761,8 +2762,8 @@ namespace SOLRELIO.UI
                             {
                                 operation.Device = Device;
                                 bool bResult = operation.Execute();
-                                // The first operation that returns false stops the rest of the
-                                // event and returns false to the caller.
+                                // The first operation that returns false or throws stops the rest
+                                // of the event and returns false to the caller.
                                 if (!bResult)
                                     return bResult;
                             }
@@ -2771,6 +2772,7 @@ namespace SOLRELIO.UI
                         {
                             Debug.Assert(false, e.Message);
                             Log.Error("Event Error while performing the operation " + operationalDefinition.Name + " exception : " + e.Message);
+                            return false;
                         }
                     }
                 }
