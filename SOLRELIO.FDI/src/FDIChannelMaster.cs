@@ -146,16 +146,15 @@ namespace SOLRELIO.FDI
                             item.StatusCode = readResponse.ReadResults[Count].StatusCode;
                             if (item.StatusCode == Fdi.DeviceAccess.StatusCode.Good)
                             {
-                                // The group status ends as the status of the last item: a later
-                                // good item turns an earlier failure back to Good, though the
-                                // failing code and message stay set on the status object.
-                                statuscode = StatusCode.Good;
+                                // Only the first item can make the group Good, so a later good
+                                // item does not hide an earlier failure.
+                                if (Count == 0)
+                                    statuscode = StatusCode.Good;
                             }
                             else
                             {
                                 // This writes Code and Message onto the status object, which
-                                // starts as the shared StatusCode.Bad value unless an earlier item
-                                // replaced it with Good.
+                                // starts as Bad unless the first item made it Good.
                                 statuscode.Code = GetErrorCode(readResponse.ReadResults[Count].StatusCode);
                                 statuscode.Message = GetErrorMessage(readResponse.ReadResults[Count].StatusCode);
                                 Log.Error(string.Format("{0} item failed to read, Status code is {1}", item.Name, item.StatusCode));
@@ -255,49 +254,47 @@ namespace SOLRELIO.FDI
             DataValue dataValue = null;
 
             // Matching ignores case; "int" is tested before "uint" but "uint" does not start with
-            // "int", so both branches are reachable.
+            // "int", so both branches are reachable. A value that does not parse as its type gives
+            // no data value, so the device rejects the write instead of storing zero or false.
             if (item.DataType != null)
             {
                 // If the item type is date
                 if (item.DataType.ToLower().Equals("date"))
                 {
-                    // Convert.ToDateTime throws on an unparsable value, whereas every other branch
-                    // falls back to the default value when TryParse fails.
-                    DateTime dateTime = Convert.ToDateTime(item.Value.ToString());
-                    dataValue = new DateTimeValue(dateTime);
+                    DateTime dateTime;
+                    if (DateTime.TryParse(item.Value.ToString(), out dateTime))
+                        dataValue = new DateTimeValue(dateTime);
                 }
                 else if (item.DataType.ToLower().Equals("time"))
                 {
                     TimeSpan timeSpan;
-                    // A failed parse leaves the default value, so bad text is written as zero,
-                    // TimeSpan.Zero or false rather than rejected.
-                    TimeSpan.TryParse(item.Value.ToString(), out timeSpan);
-                    dataValue = new TimeSpanValue(timeSpan);
+                    if (TimeSpan.TryParse(item.Value.ToString(), out timeSpan))
+                        dataValue = new TimeSpanValue(timeSpan);
                 }
                 else if (item.DataType.ToLower().Equals("float"))
                 {
                     float f;
-                    float.TryParse(item.Value.ToString(), out f);
-                    dataValue = new FloatValue(f);
+                    if (float.TryParse(item.Value.ToString(), out f))
+                        dataValue = new FloatValue(f);
                 }
                 else if (item.DataType.ToLowerInvariant().StartsWith("int"))
                 {
                     int i;
-                    int.TryParse(item.Value.ToString(), out i);
                     // Types such as "int8" or "int32" all land here as a 32-bit int.
-                    dataValue = new IntValue(i);
+                    if (int.TryParse(item.Value.ToString(), out i))
+                        dataValue = new IntValue(i);
                 }
                 else if (item.DataType.ToLowerInvariant().StartsWith("uint"))
                 {
                     uint ui;
-                    uint.TryParse(item.Value.ToString(), out ui);
-                    dataValue = new UIntValue(ui);
+                    if (uint.TryParse(item.Value.ToString(), out ui))
+                        dataValue = new UIntValue(ui);
                 }
                 else if (item.DataType.ToLower().StartsWith("bool"))
                 {
                     bool b;
-                    bool.TryParse(item.Value.ToString(), out b);
-                    dataValue = new BooleanValue(b);
+                    if (bool.TryParse(item.Value.ToString(), out b))
+                        dataValue = new BooleanValue(b);
                 }
             }
             else
@@ -305,8 +302,8 @@ namespace SOLRELIO.FDI
                 //Parameter on Xmtr for some methods don't have data types, so treating them as UnInt
                 uint ui;
                 // A null Value throws here, as it does in every branch that calls ToString.
-                uint.TryParse(item.Value.ToString(), out ui);
-                dataValue = new UIntValue(ui);
+                if (uint.TryParse(item.Value.ToString(), out ui))
+                    dataValue = new UIntValue(ui);
             }
 
             return dataValue;
@@ -579,8 +576,8 @@ namespace SOLRELIO.FDI
 
             try
             {
-                // The lambda runs later; exceptions thrown while starting the transfer are only
-                // logged, leaving the result never completed.
+                // The lambda runs later; an exception thrown while starting the transfer completes
+                // the result as Bad.
                 new FDIWriteHelper(_DeviceAccess).StartTransfer(hartFrame, (TransferResponse writeResponse) =>
                 {
                 Response response = writeResponse;
@@ -605,6 +602,8 @@ namespace SOLRELIO.FDI
             catch (Exception ex)
             {
                 Log.Debug("ReadDataBytes:: Exception occurred", ex);
+                queryResult.Response.StatusCode = StatusCode.Bad;
+                queryResult.IsCompleted = true;
             }
 
             return queryResult;

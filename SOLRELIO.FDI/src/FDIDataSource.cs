@@ -191,10 +191,11 @@ namespace SOLRELIO.FDI
                     {
                         //Update the values of the Read Result list.
                         values[currentIndex] = tempResultsToUpdate;
-                        // Each item is given the running status, not its own. After one failure,
-                        // every item updated later carries that failure code, even if it was read
-                        // correctly.
-                        values[currentIndex].StatusCode = returnStatus;
+                        // An item read with a value keeps its own status. Only an item the read
+                        // left without a value takes the running status, since a read that fails
+                        // as a whole leaves its items at the default Good status.
+                        if (null == values[currentIndex].Value)
+                            values[currentIndex].StatusCode = returnStatus;
                     }
                 }
             }
@@ -285,7 +286,7 @@ namespace SOLRELIO.FDI
                         if (StatusCode.IsError(cmdStatus))
                         {
                             // An error from the command becomes the running status, which is then
-                            // stamped on the items that follow.
+                            // stamped on the items that follow and were left without a value.
                             returnStatus = cmdStatus;
                         }
 
@@ -303,7 +304,8 @@ namespace SOLRELIO.FDI
                             {
                                 //Update the values of the Read Result list.
                                 values[currentIndex] = tempResultsToUpdate;
-                                values[currentIndex].StatusCode = returnStatus;
+                                if (null == values[currentIndex].Value)
+                                    values[currentIndex].StatusCode = returnStatus;
                             }
                         }
                     }
@@ -358,9 +360,10 @@ namespace SOLRELIO.FDI
                             ItemValueResult valueResult = values[currentResult.Name];
                             valueResult.Value = currentResult.Value;
                         }
-                        // The overall status is the status of the last result processed, good or
-                        // not. An earlier failure is hidden if a later item succeeds.
-                        returnStatus = currentResult.StatusCode;
+                        // A failing result replaces the overall status, so a later item that
+                        // succeeds does not hide an earlier failure.
+                        if (!StatusCode.IsGood(currentResult.StatusCode))
+                            returnStatus = currentResult.StatusCode;
                     }
 
                 }
@@ -439,8 +442,7 @@ namespace SOLRELIO.FDI
                         // Trace every failed status
                         if (StatusCode.IsError(cmdStatus))
                         {
-                            // This may still be replaced by a later item's status in the loop
-                            // below, because that loop assigns every item's status.
+                            // Only a later failing item's status replaces this in the loop below.
                             returnStatus = cmdStatus;
                         }
 
@@ -456,9 +458,10 @@ namespace SOLRELIO.FDI
                                     ItemValueResult valueResult = values[currentCmdResult.Name];
                                     valueResult.Value = currentCmdResult.Value;
                                 }
-                                // As in the batch pass, the last item processed decides the
+                                // As in the batch pass, only a failing item replaces the
                                 // returned status.
-                                returnStatus = currentCmdResult.StatusCode;
+                                if (!StatusCode.IsGood(currentCmdResult.StatusCode))
+                                    returnStatus = currentCmdResult.StatusCode;
                             }
                         }
                     }
@@ -522,11 +525,13 @@ namespace SOLRELIO.FDI
                 }
             }
 
-            // After the loop, every item's status is replaced by the overall status, so per-item
-            // codes copied above are not what the caller sees.
+            // After the loop, the overall status is given only to items whose status is good, so
+            // a per-item failure, or the preset code of an item the DD command did not write, is
+            // kept.
             foreach (ItemResult result in results)
             {
-                result.StatusCode = (StatusCode)returnStatus.Code;
+                if (StatusCode.IsGood(result.StatusCode))
+                    result.StatusCode = (StatusCode)returnStatus.Code;
             }
             return returnStatus;
         }

@@ -79,7 +79,8 @@ namespace SOLRELIO.FDI
             {
                 // Order of steps: take the lock, enter direct access, transfer, leave direct
                 // access, release the lock. Every failure is stored on the response and the
-                // callback is invoked; once the lock is taken, it is released before that.
+                // callback is invoked; once the lock is taken, it is released before that, and
+                // once direct access is entered, it is left before that.
                 _DeviceAccess.AccessControl.BeginInitLock(lockNodeSpecifier, "", (arInitLock) =>
                 {
                     try
@@ -129,14 +130,14 @@ namespace SOLRELIO.FDI
                                         catch (Exception e)
                                         {
                                             transferResponse.Exception = e;
-                                            transferResponseCallback(transferResponse);
+                                            ExitDirectAccess(transferResponse, transferResponseCallback);
                                         }
                                     }, "BeginTransfer");
                                 }
                                 catch (Exception e)
                                 {
                                     transferResponse.Exception = e;
-                                    transferResponseCallback(transferResponse);
+                                    ExitDirectAccess(transferResponse, transferResponseCallback);
                                 }
                             }
                             catch (Exception e)
@@ -157,6 +158,34 @@ namespace SOLRELIO.FDI
             {
                 transferResponse.Exception = e;
                 transferResponseCallback(transferResponse);
+            }
+        }
+
+        /// <summary>
+        /// Leaves direct access after a failed transfer, then runs the callback. The transfer's
+        /// error stays on the response, and the callback still runs once.
+        /// </summary>
+        private void ExitDirectAccess(TransferResponse response, Action<TransferResponse> responseCallback)
+        {
+            try
+            {
+                _DeviceAccess.DirectAccess.BeginExitDirectAccess(false, arExit =>
+                {
+                    try
+                    {
+                        _DeviceAccess.DirectAccess.EndExitDirectAccess(arExit);
+                    }
+                    catch (Exception e)
+                    {
+                        Log.Debug("StartTransfer :: Exception occurred while leaving direct access. ", e);
+                    }
+                    responseCallback(response);
+                }, "BeginExitDirectAccess");
+            }
+            catch (Exception e)
+            {
+                Log.Debug("StartTransfer :: Exception occurred while leaving direct access. ", e);
+                responseCallback(response);
             }
         }
 

@@ -20,11 +20,13 @@ namespace ZALREVAN.Tests.FDI
     {
         private readonly StandInDeviceAccess _Device = new StandInDeviceAccess();
         private FDIDataSource _Source = new FDIDataSource("test");
+        private readonly PollingChannelMaster _Channel;
 
         public FDIDataPathTests()
         {
             _Source.DDConfigurationPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "FDI", "DDConfiguration.xml");
-            _Source.Initialize(new PollingChannelMaster(_Device));
+            _Channel = new PollingChannelMaster(_Device);
+            _Source.Initialize(_Channel);
         }
 
         public void Dispose()
@@ -103,6 +105,26 @@ namespace ZALREVAN.Tests.FDI
             Assert.Equal("BadCommunicationError", values[0].StatusCode.Message);
         }
 
+        // The first row reads two DD variables, the second a DD variable and a HART command item.
+        [Theory]
+        [InlineData("PV,SP")]
+        [InlineData("PV,Slot0Value")]
+        public void ReadWithAFailingItemFailsAndKeepsTheGoodItemGood(string names)
+        {
+            _Device.SetStatus("PV_VAR", Fdi.DeviceAccess.StatusCode.BadCommunicationError);
+            _Device.SetValue("SP_VAR", 1f);
+            _Device.SetCommandResponse(33, new byte[] { 0, 0, 2, 39, 0x41, 0x48, 0x00, 0x00 });
+            ItemValueResult[] values;
+            ItemValueResultCollection collection;
+            DiagnosticInfoCollection diagnostics;
+            ItemCollection items = new ItemCollection { new Item("PV"), new Item(names.Split(',')[1]) };
+
+            Assert.False(StatusCode.IsGood(Read(out values, names.Split(','))));
+            Assert.True(StatusCode.IsGood(values[1].StatusCode), values[1].StatusCode.ToString());
+            Assert.False(StatusCode.IsGood(_Source.Read(new OperationContext(), items, out collection, out diagnostics)));
+            Assert.False(StatusCode.IsGood(new DDCommand(_Source, _Channel).Read(new OperationContext(), items, out collection, out diagnostics)));
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -152,6 +174,17 @@ namespace ZALREVAN.Tests.FDI
 
             Assert.Single(_Device.Direct.Transfers);
             Assert.False(_Device.Locks.IsLocked);
+            Assert.False(_Device.Direct.IsOpen);
+        }
+
+        [Fact]
+        public void TransferThatCannotStartCompletesAsBad()
+        {
+            // A frame without data cannot be turned into a transfer request.
+            IAsyncResult result = _Channel.ReadDataBytes(new HartFrame() { Command = 33 });
+
+            Assert.True(result.IsCompleted);
+            Assert.False(StatusCode.IsGood(((FDIAsyncQueryResult)result).Response.StatusCode));
         }
 
         [Fact]
@@ -163,6 +196,30 @@ namespace ZALREVAN.Tests.FDI
 
             Assert.False(StatusCode.IsGood(_Source.Write(new OperationContext(), items, ref results, ref diagnostics)));
             Assert.Equal(5100, results[0].StatusCode.Code);
+        }
+
+        [Fact]
+        public void CollectionWriteKeepsTheFailureOfAnItemWithoutDDEntry()
+        {
+            _Device.SetValue("SP_VAR", 0f);
+            ItemResultCollection results;
+            DiagnosticInfoCollection diagnostics;
+
+            _Source.Write(new OperationContext(), new ItemValueCollection { new ItemValue("SP", 42.5f), new ItemValue("Unknown", 1f) }, out results, out diagnostics);
+
+            Assert.True(StatusCode.IsGood(results["SP"].StatusCode));
+            Assert.Equal(5100, results["Unknown"].StatusCode.Code);
+        }
+
+        [Fact]
+        public void WriteOfAValueThatDoesNotParseAsItsTypeIsRejected()
+        {
+            _Device.SetValue("SP_VAR", 7f);
+            ItemResultCollection results;
+            DiagnosticInfoCollection diagnostics;
+
+            Assert.False(StatusCode.IsGood(_Source.Write(new OperationContext(), new ItemValueCollection { new ItemValue("SP", "abc") }, out results, out diagnostics)));
+            Assert.Equal(7f, _Device.GetValue("SP_VAR"));
         }
 
         [Fact]

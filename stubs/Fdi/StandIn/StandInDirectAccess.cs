@@ -46,6 +46,18 @@ namespace Fdi.StandIn
             }
         }
 
+        /// <summary>True while direct access is open.</summary>
+        public bool IsOpen
+        {
+            get
+            {
+                lock (_sync)
+                {
+                    return _isOpen;
+                }
+            }
+        }
+
         /// <summary>Sets the reply data for a command; null removes it.</summary>
         /// <param name="command">The command number.</param>
         /// <param name="data">The reply bytes.</param>
