@@ -447,11 +447,17 @@ namespace IXVAVAN.ZALREVAN.UIP
 
                     if (StatusCode.IsGood(_StatusCode))
                     {
-                        // Unlike the signature test, only state "10" ends this wait. No state
-                        // value ends it as a failure.
+                        // As in the signature test, state "10" ends this wait and state "11" ends
+                        // it with a Bad status, which marks the test Failed below.
                         if (_ItemValueCollection["ValveDiagnosisState"].Value.ToString().Equals("10"))
                         {
                             _IsGetDataCompleted = true;
+                        }
+                        else if (_ItemValueCollection["ValveDiagnosisState"].Value.ToString().Equals("11"))
+                        {
+                            _IsGetDataCompleted = false;
+                            _StatusCode = StatusCode.Bad;
+                            break;
                         }
                     }
                 }
@@ -569,6 +575,12 @@ namespace IXVAVAN.ZALREVAN.UIP
                         if (_ItemValueCollection["ValveDiagnosisState"].Value.ToString().Equals("10"))
                         {
                             _IsGetDataCompleted = true;
+                        }
+                        else if (_ItemValueCollection["ValveDiagnosisState"].Value.ToString().Equals("11"))
+                        {
+                            _IsGetDataCompleted = false;
+                            _StatusCode = StatusCode.Bad;
+                            break;
                         }
                     }
                 }
@@ -936,7 +948,7 @@ namespace IXVAVAN.ZALREVAN.UIP
                 // Only tests whose result is 4 or 5 are relabelled as Aborted (3). Finished Passed
                 // and Failed results are kept. The running test sees IsAborted at its next loop
                 // check.
-                if (_TestItem.TestResultDataItem.Value.Equals(4) || _TestItem.TestResultDataItem.Value.Equals(5))
+                if (Equals(_TestItem.TestResultDataItem.Value, 4) || Equals(_TestItem.TestResultDataItem.Value, 5))
                 {
                     _TestItem.TestResultDataItem.SetValue(3);
                 }
